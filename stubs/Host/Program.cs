@@ -1,0 +1,68 @@
+// Plain stand-in for the Revit host program (a CAD host that can't be had here). It does Revit's
+// part for one ribbon command and no more: it loads DradaTec.dll from the add-in folder, opens a
+// model file, creates the command class a PushButtonData names, calls Execute, prints the result
+// and each element the command added, and keeps the message loop running while a window the
+// command showed is open. It does not call LT_Pak_App.OnStartup: the ribbon icons need WPF.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace RevitHost
+{
+    public static class Program
+    {
+        /// <summary>The add-in folder: %APPDATA%\Autodesk\Revit\Addins\2020\, as the add-in's directory class has it.</summary>
+        public static string AddinFolder
+        {
+            get
+            {
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Autodesk", "Revit", "Addins", "2020");
+            }
+        }
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            if (args.Length != 2)
+            {
+                Console.Error.WriteLine("usage: RevitHost.exe <model file> <command class, e.g. DradaTec.trials5>");
+                return 2;
+            }
+            Document document = RevitStandIn.Model.Open(args[0]);
+            string message;
+            Result result = Run(document, args[1], out message);
+            Console.WriteLine("Result: " + result + (string.IsNullOrEmpty(message) ? "" : " - " + message));
+            while (Application.OpenForms.Count > 0)
+                Application.Run(Application.OpenForms[0]);
+            return result == Result.Succeeded ? 0 : 1;
+        }
+
+        /// <summary>Loads the add-in assembly (once) and returns the command type.</summary>
+        public static Type CommandType(string className)
+        {
+            Assembly addin = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == "DradaTec")
+                ?? Assembly.LoadFrom(Path.Combine(AddinFolder, "DradaTec.dll"));
+            Type type = addin.GetType(className, true);
+            if (!typeof(IExternalCommand).IsAssignableFrom(type))
+                throw new ArgumentException(className + " is not an external command.");
+            return type;
+        }
+
+        /// <summary>Runs one command on the document as a ribbon button would, printing what it added.</summary>
+        public static Result Run(Document document, string className, out string message)
+        {
+            IExternalCommand command = (IExternalCommand)Activator.CreateInstance(CommandType(className));
+            HashSet<Element> before = new HashSet<Element>(document.Elements);
+            message = "";
+            Result result = command.Execute(new ExternalCommandData(document), ref message, new ElementSet());
+            foreach (Element added in document.Elements.Where(e => !before.Contains(e)))
+                Console.WriteLine("Added: " + RevitStandIn.Model.Describe(added));
+            return result;
+        }
+    }
+}
