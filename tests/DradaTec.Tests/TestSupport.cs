@@ -46,6 +46,20 @@ namespace DradaTec.Tests
 
         public static Document OpenSample() { return RevitStandIn.Model.Open(Path.Combine(Repo, "stubs", "sample", "model.txt")); }
 
+        /// <summary>The built solver stand-in, to be copied under a solver program's name.</summary>
+        public static readonly string SolverExe = Path.Combine(Repo, "stubs", "Solver", "bin", "Debug", "net48", "Solver.exe");
+
+        /// <summary>Waits up to 20 s for a file to hold a text (a program started without waiting writes it).</summary>
+        public static string WaitFor(string path, string text)
+        {
+            for (int i = 0; i < 200; i++)
+            {
+                if (File.Exists(path) && File.ReadAllText(path).Contains(text)) return File.ReadAllText(path);
+                System.Threading.Thread.Sleep(100);
+            }
+            return File.Exists(path) ? File.ReadAllText(path) : "";
+        }
+
         /// <summary>Runs a command as a ribbon button does, with the answers queued before.</summary>
         public static Result Run(Document document, string className)
         {
