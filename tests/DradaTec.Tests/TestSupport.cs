@@ -60,6 +60,30 @@ namespace DradaTec.Tests
             return File.Exists(path) ? File.ReadAllText(path) : "";
         }
 
+        /// <summary>A fresh solver folder holding the stand-in under the given program names; the add-in is pointed at it.</summary>
+        public static string SolverFolder(params string[] programs)
+        {
+            string dir = NewFolder("solver");
+            foreach (string program in programs) File.Copy(SolverExe, Path.Combine(dir, program));
+            Directory.CreateDirectory(directory.revitaddin_data_dir.Replace('\\', '/'));
+            File.WriteAllText(directory.revitaddin_data_dir.Replace('\\', '/') + "TALDELOR directory.txt", dir);
+            return dir;
+        }
+
+        /// <summary>The last open window of a type (a command shows it modelessly).</summary>
+        public static T Window<T>() where T : Form { return Application.OpenForms.OfType<T>().Last(); }
+
+        /// <summary>Clicks a window's button by its name, with the answers queued before.</summary>
+        public static void Click(Form window, string button)
+        {
+            StartAnswering();
+            try { ((Button)window.Controls.Find(button, true)[0]).PerformClick(); }
+            finally { StopAnswering(); }
+        }
+
+        /// <summary>The items of a window's listBox1, its log of actions.</summary>
+        public static string[] Log(Form window) { return ((ListBox)window.Controls.Find("listBox1", true)[0]).Items.Cast<object>().Select(i => i.ToString()).ToArray(); }
+
         /// <summary>Runs a command as a ribbon button does, with the answers queued before.</summary>
         public static Result Run(Document document, string className)
         {
