@@ -26,8 +26,8 @@ namespace DradaTec
 
 
         /// <summary>
-        /// As a command this only prompts for a folder, and it returns Succeeded whether or not one
-        /// was picked.
+        /// As a command this only prompts for the output folder and keeps it, and it returns
+        /// Succeeded whether or not one was picked.
         /// </summary>
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
@@ -43,10 +43,13 @@ namespace DradaTec
             }
             else
             {
+                directory.dir = Folders.SelectedPath;
+                directory.LatDir = directory.dir + "\\Overall Structure Files";
                 TaskDialog output = new TaskDialog("Output Folders and Files");
                 output.Title = "Output folders and files creation status";
                 output.MainInstruction = "TALRIRA-BE";
                 output.MainContent = "Output Folders and Files Directory is Determined";
+                output.Show();
                 return Result.Succeeded;
             }
 

@@ -37,9 +37,9 @@ namespace DradaTec
 
             // If no level reached Str.LevelList, indexing [0] throws here, outside any catch.
             string id = Str.LevelList[0].MainFloor(1).Id.ToString();
-            // With id 312 this gives "Floor_ID_312\Floor_ID_312", so the file opened is
-            // <dir>\Floor_ID_312\Floor_ID_312.gen.
-            string dir = "Floor_ID_" + id + "\\Floor_ID_" + id;
+            // With id 312 this gives "Floor_ID_312\Floor_ID_312", or "Raft_Floor_ID_312\Floor_ID_312"
+            // for a level at elevation 0, whose folder folders_files_dir names so.
+            string dir = (Str.LevelList[0].elevation == 0 ? "Raft_" : "") + "Floor_ID_" + id + "\\Floor_ID_" + id;
             System.Diagnostics.Process p2 = new System.Diagnostics.Process();
             // A .gen path is not an executable. Process.Start opens it through the shell's file
             // association, which is the default on .NET Framework.

@@ -573,6 +573,9 @@ namespace TaldeLor_Revit_Link
             if (Convert.ToDouble(DampRatio.Text) > 1)
             {
                 System.Windows.Forms.MessageBox.Show("The Damping Ratio is Inaccurate.");
+                // Nothing is written and FreeV2-2 does not run.
+                writer2.Close();
+                return;
             }
             else
             {
@@ -626,7 +629,7 @@ namespace TaldeLor_Revit_Link
                 proces1.Start();
                 proces1.WaitForExit();
 
-                listBox1.Items.Add("TBPAK has run successfully and solved, Modal analysis is ready.");
+                listBox1.Items.Add("TBPAK has run successfully and solved, Undamped Time History Analysis is ready.");
 
                 TimeHist.Enabled = true;
                 groupBox2.Enabled = true;
@@ -660,12 +663,12 @@ namespace TaldeLor_Revit_Link
                 proces1.Start();
                 proces1.WaitForExit();
 
-                listBox1.Items.Add("TBPAK has run successfully and solved, Modal analysis is ready.");
+                listBox1.Items.Add("TBPAK has run successfully and solved, Damped Time History Analysis is ready.");
 
                 TimeHist.Enabled = true;
                 groupBox2.Enabled = true;
             }
-            MessageBox.Show("Undamped Time History Analysis Done");
+            MessageBox.Show("Damped Time History Analysis Done");
 
         }
 
