@@ -53,14 +53,18 @@ namespace RevitHost
             return type;
         }
 
-        /// <summary>Runs one command on the document as a ribbon button would, printing what it added.</summary>
+        /// <summary>Runs one command on the document as a ribbon button would, printing what it added;
+        /// like Revit, it undoes what a command that throws or does not succeed added.</summary>
         public static Result Run(Document document, string className, out string message)
         {
             IExternalCommand command = (IExternalCommand)Activator.CreateInstance(CommandType(className));
-            HashSet<Element> before = new HashSet<Element>(document.Elements);
+            int count = document.Elements.Count;
             message = "";
-            Result result = command.Execute(new ExternalCommandData(document), ref message, new ElementSet());
-            foreach (Element added in document.Elements.Where(e => !before.Contains(e)))
+            Result result;
+            try { result = command.Execute(new ExternalCommandData(document), ref message, new ElementSet()); }
+            catch { document.EndCommand(count, false); throw; }
+            document.EndCommand(count, result == Result.Succeeded);
+            foreach (Element added in document.Elements.Skip(count))
                 Console.WriteLine("Added: " + RevitStandIn.Model.Describe(added));
             return result;
         }

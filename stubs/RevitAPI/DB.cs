@@ -39,6 +39,14 @@ namespace Autodesk.Revit.DB
             return element;
         }
 
+        /// <summary>Ends a command as Revit does: a transaction left open is rolled back, and unless
+        /// the command succeeded, the elements it added (from index count on) are dropped.</summary>
+        internal void EndCommand(int count, bool succeeded)
+        {
+            if (OpenTransaction != null) OpenTransaction.RollBack();
+            if (!succeeded) elements.RemoveRange(count, elements.Count - count);
+        }
+
         internal void RequireTransaction()
         {
             if (OpenTransaction == null)
@@ -309,11 +317,20 @@ namespace Autodesk.Revit.Creation
             {
                 Name = symbol.Name,
                 Symbol = symbol,
+                TypeId = symbol.Id,
+                Category = symbol.Category,
                 StructuralType = structuralType,
+                StructuralMaterialId = ElementId.InvalidElementId,
                 Location = new LocationCurve(curve),
             };
+            instance.AddParameter("Reference Level", StorageType.ElementId, level == null ? ElementId.InvalidElementId : level.Id, level == null ? "" : level.Name);
             instance.AddParameter("z Justification", StorageType.Integer, 2);
-            return document.Add(instance);
+            instance.AddParameter("Comments", StorageType.String, null);
+            document.Add(instance);
+            // Revit gives structural framing an analytical model along its curve.
+            instance.AnalyticalModel = document.Add(new AnalyticalModel { Name = "Analytical " + symbol.Name });
+            instance.AnalyticalModel.Curves.Add(curve);
+            return instance;
         }
     }
 }

@@ -33,8 +33,31 @@ namespace RevitStandIn
         /// <summary>One line for the host's report of an element a command added.</summary>
         public static string Describe(Element element)
         {
-            return element.GetType().Name + " " + element.Id + " " + element.Name;
+            string text = element.GetType().Name + " " + element.Id + " \"" + element.Name + "\"";
+            Rebar rebar = element as Rebar;
+            AreaReinforcement area = element as AreaReinforcement;
+            LocationCurve location = element.Location as LocationCurve;
+            if (rebar != null) text += ", host " + rebar.Host.Id + ", bar type " + rebar.BarType.Id + Curves(rebar.Curves);
+            else if (area != null) text += ", host " + area.Host.Id + Curves(area.Curves);
+            else if (location != null) text += Curves(new[] { location.Curve });
+            else if (element is AnalyticalModel) text += Curves(((AnalyticalModel)element).Curves);
+            RebarBarType barType = element as RebarBarType;
+            if (barType != null) text += ", diameter " + Number(barType.BarDiameter);
+            if (element.ParameterList.Count > 0)
+                text += ", parameters: " + string.Join(", ", element.ParameterList.Select(p =>
+                    p.Definition.Name + " = " + (p.StorageType == StorageType.Double ? Number(p.AsDouble()) : p.AsValueString())));
+            return text;
         }
+
+        private static string Curves(IEnumerable<Curve> curves)
+        {
+            return ", curves: " + string.Join("; ", curves.Select(c => c is Arc
+                ? "arc " + Point(c.GetEndPoint(0)) + " " + Point(((Arc)c).Evaluate(c.GetEndParameter(1) / 2)) + " " + Point(c.GetEndPoint(1))
+                : "line " + Point(c.GetEndPoint(0)) + " " + Point(c.GetEndPoint(1))));
+        }
+
+        private static string Point(XYZ p) { return "(" + Number(p.X) + ", " + Number(p.Y) + ", " + Number(p.Z) + ")"; }
+        private static string Number(double v) { return Math.Round(v, 4).ToString(CultureInfo.InvariantCulture); }
 
         private static void Load(Document doc, Line l)
         {
