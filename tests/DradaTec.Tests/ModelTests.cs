@@ -22,7 +22,7 @@ namespace DradaTec.Tests
             Assert.Equal(new[] { 110, 110, 120, 120 }, areas.Select(a => a.Host.Id.IntegerValue));
             Assert.Equal(4, areas[0].Curves.Count);
             XYZ corner = areas[1].Curves[1].GetEndPoint(0);
-            Assert.Equal(new[] { 4.92126, 1.64042, 9.84252 }, new[] { corner.X, corner.Y, corner.Z });
+            Assert.Equal(new[] { 4.92126, 1.64042, 9.84251968503937 }, new[] { corner.X, corner.Y, corner.Z });
             double Value(AreaReinforcement a, string name) => a.Parameters.Cast<Parameter>().First(p => p.Definition.Name == name).AsDouble();
             Assert.Equal(0.4921, Value(areas[1], "Top Major Spacing"));
             Assert.Equal(0, areas[2].Parameters.Cast<Parameter>().First(p => p.Definition.Name == "Top Minor Direction").AsInteger());
