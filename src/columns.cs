@@ -542,10 +542,8 @@ ElementSet elements)
                                                                     Curve curve = clm_.GetAnalyticalModel().GetCurve();
                                                                     XYZ topnode = curve.GetEndPoint(1) * 0.3048;
                                                                     Str.Log.AddLine("Assign top node as center of rectngular column");
-                                                                    // The length passed here is the raw curve length.
-                                                                    // The circular branch above multiplies its length by
-                                                                    // 0.3048.
-                                                                    Str.FloorNodeList.Add(new Str.Node(topnode, lsofpos.ToArray(), 0, curve.ApproximateLength));
+                                                                    // The length goes in metres, as in the circular branch above.
+                                                                    Str.FloorNodeList.Add(new Str.Node(topnode, lsofpos.ToArray(), 0, curve.ApproximateLength * 0.3048));
                                                                     Str.Log.AddLine(" floor node list is added with one node :" + Str.FloorNodeList[Str.FloorNodeList.Count - 1].ToString());
                                                                     break;
                                                                 }

@@ -31,6 +31,7 @@ namespace Autodesk.Revit.DB.Structure
     public class AreaLoad : LoadBase
     {
         public readonly List<XYZ> RefPoints = new List<XYZ>();
+        public int NumRefPoints { get { return RefPoints.Count; } }
         public XYZ GetRefPoint(int index) { return RefPoints[index]; }
         public XYZ ForceVector1 { get; set; }
     }
