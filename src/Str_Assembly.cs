@@ -337,7 +337,7 @@ namespace DradaTec
             }
         }
 
-        /// <summary>A point load's force (t), moment and load case.</summary>
+        /// <summary>A hosted point load's force and moment, as columns.cs converts them, and its load case.</summary>
         public class PointLoadCase
         {
             public XYZ Force;
