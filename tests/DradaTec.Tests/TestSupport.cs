@@ -49,6 +49,22 @@ namespace DradaTec.Tests
         /// <summary>The built solver stand-in, to be copied under a solver program's name.</summary>
         public static readonly string SolverExe = Path.Combine(Repo, "stubs", "Solver", "bin", "Debug", "net48", "Solver.exe");
 
+        /// <summary>
+        /// A new solver folder laid out as README.md shows (no inv*.exe), made the add-in's in
+        /// Addin Data\TALDELOR directory.txt.
+        /// </summary>
+        public static string SolverFolder()
+        {
+            string solver = NewFolder("solver");
+            Directory.CreateDirectory(Path.Combine(solver, "OpenGL"));
+            foreach (string name in new[] { "PLGEN", "Revit_Tbpak_Translator", "TBPAK2", "FreeV1-1", "FreeV2-1", "FreeV2-2", "FreeV3", "MRDampGui", "OpenGL/OpenTK Form" })
+                File.Copy(SolverExe, Path.Combine(solver, name + ".exe"));
+            File.WriteAllText(Path.Combine(solver, "$DynamicFiles$"), "1 Modes.txt\r\n0 Displacements\r\n-1 Case Forces\r\n");
+            Directory.CreateDirectory(directory.revitaddin_data_dir);
+            File.WriteAllText(directory.revitaddin_data_dir + "TALDELOR directory.txt", solver);
+            return solver;
+        }
+
         /// <summary>Waits up to 20 s for a file to hold a text (a program started without waiting writes it).</summary>
         public static string WaitFor(string path, string text)
         {
