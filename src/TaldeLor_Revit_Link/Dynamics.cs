@@ -487,13 +487,10 @@ namespace TaldeLor_Revit_Link
             OpenLoadsFolder.Description = "Select TALDELOR Folder Directory";
 
             OpenLoadsFolder.ShowDialog();
-            // SelectedPath stays empty when the dialog is cancelled; the stored folder is kept.
-            if (OpenLoadsFolder.SelectedPath == "")
-            {
-                return;
-            }
+            
 
-            // The text box is only repainted, not reloaded.
+            // SelectedPath is written whether or not the dialog was confirmed. The text box is
+            // only repainted, not reloaded.
             TALDELOR_newdir = OpenLoadsFolder.SelectedPath;
             StreamWriter lastpath = new StreamWriter(@directory.revitaddin_dir + "\\" + "Addin Data" + "\\" + "TALDELOR directory.txt");
             lastpath.Write(OpenLoadsFolder.SelectedPath);

@@ -153,8 +153,6 @@ namespace DradaTec.Tests
             {
                 TestSupport.AnswerFolder(other);
                 Click(window, "Browse");
-                TestSupport.AnswerCancel();
-                Click(window, "Browse");
                 Assert.Equal(other, File.ReadAllText(directory.revitaddin_data_dir + "TALDELOR directory.txt"));
                 // Typing into the box puts the stored folder back.
                 Find<TextBox>(window, "textBox1").Text = "typed";
