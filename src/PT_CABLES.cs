@@ -1584,15 +1584,6 @@ namespace DradaTec
                     this.Z2 = Z - ts + q4 + Tstrand;
 
 
-                    System.IO.StreamWriter file = new System.IO.StreamWriter("C:\\Users\\exampleuser\\Desktop\\text.txt");
-                    file.WriteLine(System.Convert.ToString(X1) + ",," + System.Convert.ToString(Y1) + ",," + System.Convert.ToString(Z1));
-                    file.WriteLine(System.Convert.ToString(X2) + ",," + System.Convert.ToString(Y2) + ",," + System.Convert.ToString(Z2));
-                    file.WriteLine(System.Convert.ToString(X3) + ",," + System.Convert.ToString(Y3) + ",," + System.Convert.ToString(Z3));
-                    file.WriteLine(System.Convert.ToString(X4) + ",," + System.Convert.ToString(Y4) + ",," + System.Convert.ToString(Z4));
-                    file.WriteLine(System.Convert.ToString(X5) + ",," + System.Convert.ToString(Y5) + ",," + System.Convert.ToString(Z5));
-                    file.WriteLine(System.Convert.ToString(X6) + ",," + System.Convert.ToString(Y6) + ",," + System.Convert.ToString(Z6));
-                    file.WriteLine(System.Convert.ToString(X7) + ",," + System.Convert.ToString(Y7) + ",," + System.Convert.ToString(Z7));
-                    file.Close();
 
                     Autodesk.Revit.DB.FilteredElementCollector collector = new FilteredElementCollector(doc).OfClass(typeof(Family));
 

@@ -302,11 +302,11 @@ namespace DradaTec
                     rr++;
 
                     // The break at the end means this body runs at most once, on the first element
-                    // of the column collector. It places the wall bars on that element.
-                    foreach (Element Wallobj in Columns )
+                    // of the walls collector. It places the wall bars on that wall.
+                    foreach (Element Wallobj in walls )
                     {
 
-                        FamilyInstance wall = Wallobj as FamilyInstance;
+                        Wall wall = Wallobj as Wall;
 
                         double Xb = 0;
                         double Yb = 0;
