@@ -45,7 +45,7 @@ namespace DradaTec.Tests
                 Find<CheckBox>(window, "checkBox1").Checked = true;
                 Stiffness(window, dir);
                 TestSupport.AnswerMessage();
-                Click(window, "MassDamping");
+                TestSupport.Click(window, "MassDamping");
 
                 Find<TextBox>(window, "NoOfSteps").Text = "3";
                 Find<TextBox>(window, "TimeStep").Text = "0.01";
@@ -56,19 +56,19 @@ namespace DradaTec.Tests
                     File.WriteAllLines(record, new[] { "0.1", "0.2", "0.3" });
                     TestSupport.AnswerFile(record);
                     TestSupport.AnswerMessage();
-                    Click(window, "TimeHistFile");
+                    TestSupport.Click(window, "TimeHistFile");
                 }
                 Find<ListBox>(window, "EQList").SelectedIndex = 0;
-                Click(window, "button8");
+                TestSupport.Click(window, "button8");
                 TestSupport.AnswerMessage();
-                Click(window, "TimeHist");
+                TestSupport.Click(window, "TimeHist");
 
                 Find<TextBox>(window, "DampRatio").Text = "0.05";
                 Find<ComboBox>(window, "DampTech").SelectedIndex = 0;
                 TestSupport.AnswerMessage();
-                Click(window, "Modal_analysis");
+                TestSupport.Click(window, "Modal_analysis");
                 TestSupport.AnswerMessage();
-                Click(window, "button5");
+                TestSupport.Click(window, "button5");
             }
             string[] runs = Runs(solver).Skip(3).ToArray();
             Assert.Equal(new[] { "Revit_Tbpak_Translator.exe", "FreeV1-1.exe", "FreeV2-1.exe", "FreeV2-2.exe", "FreeV3.exe" }, runs.Select(Name));
@@ -89,14 +89,14 @@ namespace DradaTec.Tests
             using (Dynamics window = Open())
             {
                 Stiffness(window, dir);
-                Click(window, "SaveResults");
+                TestSupport.Click(window, "SaveResults");
                 foreach (string result in results)
                 {
                     Assert.Equal(File.ReadAllText(Path.Combine(solver, result)), File.ReadAllText(Path.Combine(dir, "Overall Structure Files", result)));
                     File.Delete(Path.Combine(solver, result));
                 }
                 TestSupport.AnswerFolder(dir);
-                Click(window, "LoadResults");
+                TestSupport.Click(window, "LoadResults");
             }
             foreach (string result in results)
                 Assert.Equal(File.ReadAllText(Path.Combine(dir, "Overall Structure Files", result)), File.ReadAllText(Path.Combine(solver, result)));
@@ -119,13 +119,13 @@ namespace DradaTec.Tests
 
                 // Run CPU inv is hidden in the window (Visible = false); shown here to run its swap.
                 Find<Button>(window, "button6").Visible = true;
-                Click(window, "button6");
+                TestSupport.Click(window, "button6");
                 Assert.Equal(new[] { "Restore Defaults", "cpu", "gpu" }, new[] { Find<Button>(window, "button6").Text, read("inv.exe"), read("inv-gpu.exe") });
-                Click(window, "button6");
+                TestSupport.Click(window, "button6");
                 Assert.Equal(new[] { "Run CPU inv", "gpu" }, new[] { Find<Button>(window, "button6").Text, read("inv.exe") });
                 File.Delete(Path.Combine(solver, "inv-cpu.exe"));
                 TestSupport.AnswerMessage();
-                Click(window, "button6");
+                TestSupport.Click(window, "button6");
                 Assert.Equal("Required files does not exist, Contact Administrator", TestSupport.Messages.Last());
                 Assert.Equal("gpu", read("inv.exe"));
             }
@@ -137,10 +137,10 @@ namespace DradaTec.Tests
             string solver = TestSupport.SolverFolder();
             using (Dynamics window = Open())
             {
-                Click(window, "button3");
+                TestSupport.Click(window, "button3");
                 Assert.Contains("working directory: " + Path.Combine(solver, "OpenGL"), TestSupport.WaitFor(Path.Combine(solver, "OpenGL", "run.log"), "OpenTK Form.exe"));
                 Find<TabControl>(window, "tabControl1").SelectedIndex = 1;
-                Click(window, "button7");
+                TestSupport.Click(window, "button7");
                 Assert.Contains("working directory: " + solver, TestSupport.WaitFor(Path.Combine(solver, "run.log"), "MRDampGui.exe"));
             }
         }
@@ -152,7 +152,7 @@ namespace DradaTec.Tests
             using (Dynamics window = Open())
             {
                 TestSupport.AnswerFolder(other);
-                Click(window, "Browse");
+                TestSupport.Click(window, "Browse");
                 Assert.Equal(other, File.ReadAllText(directory.revitaddin_data_dir + "TALDELOR directory.txt"));
                 // Typing into the box puts the stored folder back.
                 Find<TextBox>(window, "textBox1").Text = "typed";
@@ -173,23 +173,16 @@ namespace DradaTec.Tests
         }
 
         /// <summary>Clicks a button of the window, answering the dialogs queued before.</summary>
-        private static void Click(Form window, string button)
-        {
-            TestSupport.StartAnswering();
-            try { Find<Button>(window, button).PerformClick(); }
-            finally { TestSupport.StopAnswering(); }
-        }
-
         /// <summary>Export Textfiles into dir, Create BEFILES, Extract Stiffness.</summary>
         private static void Stiffness(Form window, string dir)
         {
             TestSupport.AnswerFolder(dir);
             TestSupport.AnswerMessage();
             TestSupport.AnswerMessage();
-            Click(window, "button1");
-            Click(window, "button2");
+            TestSupport.Click(window, "button1");
+            TestSupport.Click(window, "button2");
             TestSupport.AnswerMessage();
-            Click(window, "button4");
+            TestSupport.Click(window, "button4");
         }
 
         /// <summary>The runs the solver programs logged, each from its program's name on.</summary>
