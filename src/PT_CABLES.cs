@@ -84,8 +84,8 @@ namespace DradaTec
             log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Found " + No_Levels + " Level/s in text file");
             string dummy_No_Cable = rd[k];
             k++;
-            // The first cable header is the third line of the file, index 2. Every level starts
-            // reading again from here.
+            // The first cable header is the third line of the file, index 2. Every matching floor
+            // starts reading again from here.
             int k_const = k;
             dummy_bel = dummy_No_Cable.Split(Delimiter_quote, StringSplitOptions.RemoveEmptyEntries);
             // This is the number of cable headers read for each matching floor. If the file holds
@@ -125,10 +125,6 @@ namespace DradaTec
             bool terminate = false;
             foreach (string item in dummy_bel_again)
             {
-                // Each level name restarts at the first cable header, so every level in the file
-                // gets the same set of cables, each drawn at its own floor's height. Every floor
-                // on a matching level also gets its own copy of them.
-                k = k_const;
                 log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Searching for matching floor with " + item);
                 foreach (Floor flor in elms)
                 {
@@ -162,6 +158,10 @@ namespace DradaTec
                     if (flor_name == item)
                     {
                         log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Find matching floor in Revit with Name " + flor_name);
+                        // Each matching floor restarts at the first cable header, so every floor on
+                        // every level in the file gets its own copy of the same set of cables, each
+                        // drawn at its own floor's height.
+                        k = k_const;
                         string dummy = "0";
                         // Each pass reads one cable: a header line, which must contain a quote;
                         // the Strands value; a template number; then a coordinate line and a

@@ -102,19 +102,22 @@ namespace DradaTec.Tests
         }
 
         [Fact]
-        public void PtCablesImportDrawsEachSegmentOfItsTemplate()
+        public void PtCablesImportDrawsEachSegmentOfItsTemplateOnEveryFloorOfTheLevel()
         {
             Document document = TestSupport.OpenSample();
             string log = Import(document, "PT_CABLES", Input("cables.TXT"), "PTLOG.txt");
-            Assert.Contains("modeling finished for Cable No \"C2\"", log);
+            Assert.DoesNotContain("Importing will terminate", log);
 
-            // Floor 130 (Level 2, 250 mm): C1 is template 1 (3 arcs) then template 4 (a line), C2
-            // template 13 (arc, line, arc); heights are metres above the soffit at 5.75 m.
+            // Level 1 holds floor 110 (250 mm) and drop panel 120 (400 mm); each gets both cables. C1
+            // is template 1 (3 arcs) then template 4 (a line), C2 template 13 (arc, line, arc);
+            // heights are metres above the soffit, at 2.75 m for 110 and 2.6 m for 120.
             FamilyInstance[] pieces = document.Elements.OfType<FamilyInstance>().Where(f => f.Name == "PT tendon").ToArray();
-            Assert.Equal(new[] { "Arc", "Arc", "Arc", "Line", "Arc", "Line", "Arc" }, pieces.Select(p => ((LocationCurve)p.Location).Curve.GetType().Name));
+            string[] cables = { "Arc", "Arc", "Arc", "Line", "Arc", "Line", "Arc" };
+            Assert.Equal(cables.Concat(cables), pieces.Select(p => ((LocationCurve)p.Location).Curve.GetType().Name));
             Assert.All(pieces, p => Assert.Equal(1, Named(p, "z Justification").AsInteger()));
-            Line(((LocationCurve)pieces[3].Location).Curve, 8 * M, 0, 5.9 * M, 10 * M, 0, 5.85 * M);
-            Line(((LocationCurve)pieces[5].Location).Curve, 1.6 * M, 2 * M, 5.8 * M, 4 * M, 2 * M, 5.8 * M);
+            Line(((LocationCurve)pieces[3].Location).Curve, 8 * M, 0, 2.9 * M, 10 * M, 0, 2.85 * M);
+            Line(((LocationCurve)pieces[5].Location).Curve, 1.6 * M, 2 * M, 2.8 * M, 4 * M, 2 * M, 2.8 * M);
+            Line(((LocationCurve)pieces[12].Location).Curve, 1.6 * M, 2 * M, 2.65 * M, 4 * M, 2 * M, 2.65 * M);
             Assert.Equal("6", Named(document.GetElement(new ElementId(1001)), "Strands").AsString());
         }
 
