@@ -1,8 +1,10 @@
 // Plain stand-in for the Revit host program (a CAD host that can't be had here). It does Revit's
-// part for one ribbon command and no more: it loads DradaTec.dll from the add-in folder, opens a
-// model file, creates the command class a PushButtonData names, calls Execute, prints the result
-// and each element the command added, and keeps the message loop running while a window the
-// command showed is open. It does not call LT_Pak_App.OnStartup: the ribbon icons need WPF.
+// part for ribbon commands in one session and no more: it loads DradaTec.dll from the add-in
+// folder, opens a model file once, and runs the command classes given (as PushButtonDatas name
+// them) in order on that one document, in one process, so the add-in's statics live on from one
+// command to the next as in Revit. For each it creates the class, calls Execute, and prints the
+// result and each element the command added. It then keeps the message loop running while a window
+// a command showed is open. It does not call LT_Pak_App.OnStartup: the ribbon icons need WPF.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,18 +30,23 @@ namespace RevitHost
         [STAThread]
         public static int Main(string[] args)
         {
-            if (args.Length != 2)
+            if (args.Length < 2)
             {
-                Console.Error.WriteLine("usage: RevitHost.exe <model file> <command class, e.g. DradaTec.trials5>");
+                Console.Error.WriteLine("usage: RevitHost.exe <model file> <command class, e.g. DradaTec.trials5> [<command class> ...]");
                 return 2;
             }
             Document document = RevitStandIn.Model.Open(args[0]);
-            string message;
-            Result result = Run(document, args[1], out message);
-            Console.WriteLine("Result: " + result + (string.IsNullOrEmpty(message) ? "" : " - " + message));
+            bool succeeded = true;
+            foreach (string className in args.Skip(1))
+            {
+                string message;
+                Result result = Run(document, className, out message);
+                Console.WriteLine("Result: " + result + (string.IsNullOrEmpty(message) ? "" : " - " + message));
+                succeeded &= result == Result.Succeeded;
+            }
             while (Application.OpenForms.Count > 0)
                 Application.Run(Application.OpenForms[0]);
-            return result == Result.Succeeded ? 0 : 1;
+            return succeeded ? 0 : 1;
         }
 
         /// <summary>Loads the add-in assembly (once) and returns the command type.</summary>
