@@ -106,6 +106,7 @@ namespace DradaTec.Tests
         {
             Document document = TestSupport.OpenSample();
             string log = Import(document, "PT_CABLES", Input("cables.TXT"), "PTLOG.txt");
+            Assert.Contains("modeling finished for Cable No \"C2\"", log);
             Assert.DoesNotContain("Importing will terminate", log);
 
             // Level 1 holds floor 110 (250 mm) and drop panel 120 (400 mm); each gets both cables. C1
