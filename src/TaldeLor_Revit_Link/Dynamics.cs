@@ -486,11 +486,10 @@ namespace TaldeLor_Revit_Link
             OpenLoadsFolder.ShowNewFolderButton = true;
             OpenLoadsFolder.Description = "Select TALDELOR Folder Directory";
 
-            OpenLoadsFolder.ShowDialog();
+            if (OpenLoadsFolder.ShowDialog() != DialogResult.OK) return;
             
 
-            // SelectedPath is written whether or not the dialog was confirmed. The text box is
-            // only repainted, not reloaded.
+            // The text box is only repainted, not reloaded.
             TALDELOR_newdir = OpenLoadsFolder.SelectedPath;
             StreamWriter lastpath = new StreamWriter(@directory.revitaddin_dir + "\\" + "Addin Data" + "\\" + "TALDELOR directory.txt");
             lastpath.Write(OpenLoadsFolder.SelectedPath);

@@ -154,6 +154,9 @@ namespace DradaTec.Tests
                 TestSupport.AnswerFolder(other);
                 TestSupport.Click(window, "Browse");
                 Assert.Equal(other, File.ReadAllText(directory.revitaddin_data_dir + "TALDELOR directory.txt"));
+                TestSupport.AnswerCancel();
+                TestSupport.Click(window, "Browse");
+                Assert.Equal(other, File.ReadAllText(directory.revitaddin_data_dir + "TALDELOR directory.txt"));
                 // Typing into the box puts the stored folder back.
                 Find<TextBox>(window, "textBox1").Text = "typed";
                 Assert.Equal(other, Find<TextBox>(window, "textBox1").Text);
