@@ -569,7 +569,7 @@ namespace TaldeLor_Revit_Link
             {
                 DampTecB = 2;
             }
-            if (Convert.ToDouble(DampRatio.Text) > 1)
+            if (!double.TryParse(DampRatio.Text, out double ratio) || ratio > 1)
             {
                 System.Windows.Forms.MessageBox.Show("The Damping Ratio is Inaccurate.");
                 // Nothing is written and FreeV2-2 does not run.

@@ -63,6 +63,10 @@ namespace DradaTec.Tests
                 TestSupport.AnswerMessage();
                 TestSupport.Click(window, "TimeHist");
 
+                // With no damping ratio typed, the modal run stops at its message.
+                TestSupport.AnswerMessage();
+                TestSupport.Click(window, "Modal_analysis");
+                Assert.Equal("The Damping Ratio is Inaccurate.", TestSupport.Messages.Last());
                 Find<TextBox>(window, "DampRatio").Text = "0.05";
                 Find<ComboBox>(window, "DampTech").SelectedIndex = 0;
                 TestSupport.AnswerMessage();
