@@ -28,6 +28,7 @@ namespace DradaTec
                   Process app = new Process();
                   app.StartInfo.FileName = appname;
                   app.Start();
+                  app.Dispose();
             return;
         }
     }

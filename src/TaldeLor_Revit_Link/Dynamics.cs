@@ -404,7 +404,6 @@ namespace TaldeLor_Revit_Link
             /// </summary>
             public string ToStringTHDAT()
             {
-                StreamWriter writer = new StreamWriter(directory.dir + "\\Dynamics\\TH-DAT_" + Name);
                 string writestring = "";
                 string str1 = Steps + " " + TimeS + "\r\n";
                 writestring += str1;
@@ -450,10 +449,7 @@ namespace TaldeLor_Revit_Link
                 }
 
 
-                if (Convert.ToInt32(Steps) > Acc.Length)
-                {
-                    MessageBox.Show("Number of steps is Inaccurate.");
-                }
+                StreamWriter writer = new StreamWriter(directory.dir + "\\Dynamics\\TH-DAT_" + Name);
                 writer.Write(writestring);
                 writer.Close();
                 return writestring;
