@@ -21,9 +21,9 @@ namespace DradaTec
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             TALDELOR_Directory d = new TALDELOR_Directory();
-            // Export catches and logs its own exceptions, so execution always reaches PLGEN, even
-            // after a failed export.
-            Export(commandData, message, elements, false);
+            // Export catches and logs its own exceptions; after a failed export the command
+            // stops here and reports the failure, without running PLGEN.
+            if (!Export(commandData, message, elements, false)) return Result.Failed;
 
             System.Diagnostics.Process plgen = new System.Diagnostics.Process();
             // Because Export has already finished, the list files it copies into d.Dir are in
@@ -51,9 +51,9 @@ namespace DradaTec
 
         /// <summary>
         /// IncludeOW is only passed to the floor and beam steps. Any exception is logged and
-        /// swallowed, and the remaining steps are skipped.
+        /// swallowed, the remaining steps are skipped, and false is returned.
         /// </summary>
-        private void Export(ExternalCommandData commandData, string message, ElementSet elements, bool IncludeOW)
+        private bool Export(ExternalCommandData commandData, string message, ElementSet elements, bool IncludeOW)
         {
             try
             {
@@ -105,9 +105,9 @@ namespace DradaTec
                 System.IO.File.Copy(directory.dir + "\\LCLIST", d.Dir + "\\LCLIST");
 
                 System.Windows.Forms.MessageBox.Show("Done");
-
+                return true;
             }
-            catch (Exception e) { string msg = "exception happened " + e.ToString(); Str.Log.AddLine(msg); Str.Log.AddLine("Unloading error happned, and cused the program to treminate"); Str.Log.UnLoad(); }
+            catch (Exception e) { string msg = "exception happened " + e.ToString(); Str.Log.AddLine(msg); Str.Log.AddLine("Unloading error happned, and cused the program to treminate"); Str.Log.UnLoad(); return false; }
         }
     }
 }

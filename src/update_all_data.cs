@@ -124,7 +124,7 @@ namespace DradaTec
                 Str.Log.AddLine(message1);
                 Str.Log.AddLine("Unloading error happned, and cused the program to treminate");
                 Str.Log.UnLoad();
-                return Autodesk.Revit.UI.Result.Succeeded;
+                return Autodesk.Revit.UI.Result.Failed;
             }
         }
     }

@@ -126,9 +126,13 @@ namespace DradaTec.Tests
             string dir = TestSupport.NewFolder("export");
             TestSupport.AnswerFolder(dir);
             TestSupport.AnswerMessage();
-            Assert.Equal(Result.Succeeded, TestSupport.Run(TestSupport.OpenSample(), "update_all_data"));
+            Assert.Equal(Result.Failed, TestSupport.Run(TestSupport.OpenSample(), "update_all_data"));
             string log = File.ReadAllText(Path.Combine(dir, "Log.txt"));
             Assert.True(log.IndexOf("Done") < log.IndexOf("exception happened"), log.Substring(log.Length - 300));
+            // The single floor export stops there too, without running PLGEN.
+            TestSupport.AnswerFolder(dir);
+            TestSupport.AnswerMessage();
+            Assert.Equal(Result.Failed, TestSupport.Run(TestSupport.OpenSample(), "trials4"));
         }
 
         /// <summary>Runs update_all_data into a new export folder, with a new solver folder.</summary>
