@@ -306,7 +306,7 @@ namespace DradaTec
                                                     {
                                                         wallEccentricity = 5;
                                                     }
-                                                    else wallEccentricity = Convert.ToInt32(param.AsString());
+                                                    else if (!int.TryParse(param.AsString(), out wallEccentricity)) wallEccentricity = 5;
                                                 }
                                             }
 
@@ -331,7 +331,7 @@ namespace DradaTec
                                             foreach (Parameter param in parmartersWall)
                                             {
                                                 // Same rule as the eccentricity: "5" when Comments
-                                                // is empty, otherwise its raw text.
+                                                // is empty or not a whole number, otherwise that number.
                                                 if (param.Definition.Name == "Comments")
                                                 {
 
@@ -339,7 +339,7 @@ namespace DradaTec
                                                     {
                                                         wallsupport.WriteLine("5");
                                                     }
-                                                    else wallsupport.WriteLine(param.AsString());
+                                                    else wallsupport.WriteLine(wallEccentricity);
                                                 }
                                             }
 

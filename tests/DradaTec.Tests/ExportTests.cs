@@ -13,8 +13,9 @@ namespace DradaTec.Tests
 
         /// <summary>
         /// Two levels at 10 and 20 ft. On A: two drops listed before the main floor (one fills the
-        /// main floor's second loop, one lies above it), a wall whose end carries the column above,
-        /// patch and point loads of two cases. On B: the column's top and a wall starting on it.
+        /// main floor's second loop, one lies above it), a wall whose end carries the column above
+        /// (its Comments no number), patch and point loads of two cases. On B: the column's top and
+        /// a wall starting on it.
         /// </summary>
         private static readonly string[] RulesModel =
         {
@@ -26,7 +27,7 @@ namespace DradaTec.Tests
             "floor id=14 model=15 level=1 type=5 material=4 loop=\"0,0 30,0 30,30 0,30\" loop=\"4,4 6,4 6,6 4,6\" loop=\"20,20 22,20 22,22 20,22\"",
             "floor id=16 model=17 level=2 type=5 material=4 loop=\"0,0 30,0 30,30 0,30\"",
             "column id=20 model=21 base=1 top=2 at=10,10 b=1 h=1 material=4",
-            "wall id=30 model=31 base=1 from=10,10 to=10,20 height=10 width=1 material=4",
+            "wall id=30 model=31 base=1 from=10,10 to=10,20 height=10 width=1 material=4 comments=\"on grid B\"",
             "wall id=32 model=33 base=2 from=10,10 to=20,10 height=10 width=1 material=4",
             "loadcase id=40 name=Dead", "loadcase id=41 name=Live",
             "areaload id=50 case=41 force=0,0,-3048 points=\"0,0,10 5,0,10 5,5,10\"",
@@ -111,6 +112,8 @@ namespace DradaTec.Tests
             // The column on B stands on A's wall node 2; B's wall starts on the column's top node 1.
             Assert.Equal(new double[] { 2, 3.048, 3.048, 3.048, -1, 0, 3, 3.048, 6.096, 3.048, -1, 0 }, Numbers(dir, "Floor_ID_14", "Nodes.txt"));
             Assert.Equal(new double[] { 1, 3.048, 3.048, 6.096, 0, 3.048, 4, 6.096, 3.048, 6.096, -1, 0 }, Numbers(dir, "Floor_ID_16", "Nodes.txt"));
+            // A Comments text that is no number gives the wall record the default code 5.
+            Assert.Equal("5", File.ReadLines(Path.Combine(dir, "Floor_ID_14", "Wall supports-1.txt")).Last());
             Assert.Equal(new[] { "1 1 2", "2 1 2", "3 0 3", "4 0 1", "5 0 4" }, File.ReadLines(Path.Combine(dir, "ASM.txt")).Select(l => l.Substring(0, 5)));
             // Without a raft the links ending on no floor stand on n1Pile piles; walls alone passes "something".
             Assert.Equal(new[] { "5", "2", "1", "2", "1", "2", "1", "0", "2", "0", "2", "1" }, File.ReadAllLines(Path.Combine(dir, "StructureVLConnectivity.txt")));
