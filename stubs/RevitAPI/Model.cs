@@ -76,7 +76,7 @@ namespace RevitStandIn
                     doc.Add(asset);
                     break;
                 case "material":
-                    doc.Add(new Material { Id = l.Id, Name = l.Text("name"), StructuralAssetId = l.Ref<PropertySetElement>(doc, "asset").Id });
+                    doc.Add(new Material { Id = l.Id, Name = l.Text("name"), StructuralAssetId = l.Has("asset") ? l.Ref<PropertySetElement>(doc, "asset").Id : ElementId.InvalidElementId });
                     break;
                 case "floortype":
                     FloorType floorType = new FloorType { Id = l.Id, Name = l.Text("name"), Category = new Category("Floors") };
