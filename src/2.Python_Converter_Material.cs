@@ -20,8 +20,8 @@ namespace DradaTec
         }
         /// <summary>
         /// Writes Materials.txt for each floor: a count line, then entries of up to four lines
-        /// each. Each matching beam's material is also appended to fc.MatID, and the beam export
-        /// later uses that list as an index.
+        /// each. Each matching beam's material that has a structural asset is also appended to
+        /// fc.MatID, and the beam export later uses that list as an index.
         /// </summary>
         public static void material_method(ExternalCommandData cd)
         {
@@ -172,11 +172,11 @@ namespace DradaTec
                                         {
                                             if(m.Id== frame.StructuralMaterialId)
                                             {
-                                                // One entry is added per beam, duplicates included.
+                                                // One entry is added per beam with a structural
+                                                // asset, beside its entry below, duplicates included.
                                                 // IndexOf in the beam export returns the first
-                                                // position of a material.
-                                                fc.MatID.Add(frame.StructuralMaterialId);
-
+                                                // position of a material; a beam without one gets -1
+                                                // and writes 0, the floor's entry.
                                                 ElementId structmatid = m.StructuralAssetId;
                                                 foreach (PropertySetElement pse in MaterialPropertySetFc)
                                                 {
@@ -214,6 +214,7 @@ namespace DradaTec
                                                                 name = name + (p1.AsDouble() / 929.3286287).ToString() + "\r\n";
                                                             }
                                                         }
+                                                        fc.MatID.Add(frame.StructuralMaterialId);
                                                         Str.MatGroup.Add(name);
                                                         matinfo.Add(name);
                                                         name = "";

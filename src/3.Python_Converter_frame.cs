@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
@@ -135,11 +136,11 @@ namespace DradaTec
                                         foreach (Autodesk.Revit.DB.Curve aCurve in aCurves)
                                         {
                                             XYZ startPoint = aCurve.GetEndPoint(0);
-                                            sw.WriteLine(startPoint.X * .3048);
-                                            sw.WriteLine(startPoint.Y * .3048);
+                                            sw.WriteLine((startPoint.X * .3048).ToString(CultureInfo.InvariantCulture));
+                                            sw.WriteLine((startPoint.Y * .3048).ToString(CultureInfo.InvariantCulture));
                                             XYZ endPoint = aCurve.GetEndPoint(1);
-                                            sw.WriteLine(endPoint.X * .3048);
-                                            sw.WriteLine(endPoint.Y * .3048);
+                                            sw.WriteLine((endPoint.X * .3048).ToString(CultureInfo.InvariantCulture));
+                                            sw.WriteLine((endPoint.Y * .3048).ToString(CultureInfo.InvariantCulture));
                                         }
 
                                         var fi = e as FamilyInstance;
@@ -149,18 +150,19 @@ namespace DradaTec
 
                                         IList<Parameter> sizepara = frame.Symbol.GetOrderedParameters();
 
-                                        // Only justification values 0 and 3 write a line, as -2
-                                        // and -1. Any other value writes nothing and shifts every
-                                        // later field of the record.
+                                        // Justification values 0 (top) and 3 (bottom) write -2
+                                        // and -1; any other value (centre, origin) writes 0.
                                         foreach (Parameter frpmp1 in frpm)
                                         {
                                             if (frpmp1.Definition.Name == "z Justification")
                                             {
-                                                Str.Log.AddLine(" add justification for the beam, current beam justification is :" + frpmp1.ToString());
+                                                Str.Log.AddLine(" add justification for the beam, current beam justification is :" + frpmp1.AsInteger());
                                                 if (frpmp1.AsInteger() == 0)
                                                     sw.WriteLine("-2");
                                                 else if (frpmp1.AsInteger() == 3)
                                                     sw.WriteLine("-1");
+                                                else
+                                                    sw.WriteLine("0");
                                             }
                                         }
                                         sw.WriteLine("0");
@@ -191,7 +193,7 @@ namespace DradaTec
                                         {
                                             if (sz.Definition.Name == "h")
                                             {
-                                                sw.WriteLine(sz.AsDouble() * 0.3048);
+                                                sw.WriteLine((sz.AsDouble() * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                 Str.Log.AddLine("FOUND h and = "+ (sz.AsDouble()*0.3048).ToString());
 
                                             }
@@ -202,7 +204,7 @@ namespace DradaTec
 
                                             if (sz.Definition.Name == "b")
                                             {
-                                                sw.WriteLine(sz.AsDouble() * 0.3048);
+                                                sw.WriteLine((sz.AsDouble() * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                 Str.Log.AddLine("FOUND B and = " + (sz.AsDouble() * 0.3048).ToString());
                                             }
                                         }

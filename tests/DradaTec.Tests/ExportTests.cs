@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Xunit;
@@ -14,19 +16,23 @@ namespace DradaTec.Tests
         /// <summary>
         /// Two levels at 10 and 20 ft. On A: two drops listed before the main floor (one fills the
         /// main floor's second loop, one lies above it), a wall whose end carries the column above
-        /// (its Comments no number), patch and point loads of two cases. On B: the column's top and
-        /// a wall starting on it.
+        /// (its Comments no number), patch and point loads of two cases. On B: the column's top, a
+        /// wall starting on it, and two beams: one centred of a material with no structural asset,
+        /// one of C.
         /// </summary>
         private static readonly string[] RulesModel =
         {
             "level id=1 name=A elevation=10", "level id=2 name=B elevation=20",
-            "asset id=3 name=C young=3048000 poisson=0.2 unitweight=929 shear=1524000", "material id=4 name=C asset=3",
+            "asset id=3 name=C young=3048000 poisson=0.2 unitweight=929 shear=1524000", "material id=4 name=C asset=3", "material id=7 name=Plain",
             "floortype id=5 name=Slab thickness=1", "floortype id=6 name=Drop thickness=2",
             "floor id=10 model=11 level=1 type=6 material=4 loop=\"4,4 6,4 6,6 4,6\"",
             "floor id=12 model=13 level=1 type=6 material=4 loop=\"1,1,11 2,1,11 2,2,11 1,2,11\"",
             "floor id=14 model=15 level=1 type=5 material=4 loop=\"0,0 30,0 30,30 0,30\" loop=\"4,4 6,4 6,6 4,6\" loop=\"20,20 22,20 22,22 20,22\"",
             "floor id=16 model=17 level=2 type=5 material=4 loop=\"0,0 30,0 30,30 0,30\"",
             "column id=20 model=21 base=1 top=2 at=10,10 b=1 h=1 material=4",
+            "beamtype id=8 name=B b=1 h=2",
+            "beam id=22 model=23 level=2 type=8 material=7 from=0,0,20 to=10,0,20 zjust=1",
+            "beam id=24 model=25 level=2 type=8 material=4 from=0,10,20 to=10,10,20",
             "wall id=30 model=31 base=1 from=10,10 to=10,20 height=10 width=1 material=4 comments=\"on grid B\"",
             "wall id=32 model=33 base=2 from=10,10 to=20,10 height=10 width=1 material=4",
             "loadcase id=40 name=Dead", "loadcase id=41 name=Live",
@@ -119,6 +125,18 @@ namespace DradaTec.Tests
             Assert.Equal(new[] { "5", "2", "1", "2", "1", "2", "1", "0", "2", "0", "2", "1" }, File.ReadAllLines(Path.Combine(dir, "StructureVLConnectivity.txt")));
             Assert.Equal(Result.Succeeded, TestSupport.Run(document, "walls"));
             Assert.Equal("something", File.ReadLines(Path.Combine(dir, "StructureVLConnectivity.txt")).Last());
+            // The centred beam writes justification 0 and, with no structural asset, the floor's
+            // material 0; the other beam material 1, its entry in Materials.txt.
+            string beams = Path.Combine(dir, "Floor_ID_16", "Beams.txt");
+            Assert.Equal(new double[] { 2, 0, 0, 3.048, 0, 0, 0, 0, 6, 0.61, 0.305, -1, 0, 0, 3.048, 3.048, 3.048, 1, -2, 0, 6, 0.61, 0.305, -1, 0 }, Numbers(beams));
+            Assert.Equal("2", File.ReadLines(Path.Combine(dir, "Floor_ID_16", "Materials.txt")).First());
+            // Beams alone, where decimals are written with commas, write the same file.
+            string before = File.ReadAllText(beams);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal(Result.Succeeded, TestSupport.Run(document, "beams")); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Equal(before, File.ReadAllText(beams));
         }
 
         [Fact]
