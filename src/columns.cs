@@ -195,11 +195,6 @@ ElementSet elements)
                                                 }
                                             }//taking the young modulus and shear modulus for each column.
 
-                                            // Incremented once for every column whose Top Level
-                                            // matches, before its geometry is looked at. This is
-                                            // the count written as the first line of
-                                            // Columns-1.txt.
-                                            columnsCounter++;
                                             Options geomOptions = new Options();
                                             GeometryElement geomElement = clm.get_Geometry(geomOptions);
 
@@ -210,6 +205,10 @@ ElementSet elements)
                                                     Solid geomsolid = geomObj as Solid;
                                                     if (geomsolid.Volume > 0)
                                                     {
+                                                        // Counted once for every solid the second pass
+                                                        // writes a record for. This is the count written
+                                                        // as the first line of Columns-1.txt.
+                                                        columnsCounter++;
                                                         FaceArray faces = geomsolid.Faces;
                                                         // A column is treated as circular when any face is
                                                         // cyclic in the U direction. All faces are checked
@@ -322,13 +321,13 @@ ElementSet elements)
                                                                             if (((p.Point) * 0.3048 - bottomnode.Pos).GetLength() < 1e-2)
                                                                             {
                                                                                 Str.Log.AddLine("point force added to bottom node");
-                                                                                bottomnode.PlList.Add(new Str.PointLoadCase(p.ForceVector / 3280.08398, p.MomentVector, p.LoadCaseName));
+                                                                                bottomnode.PlList.Add(new Str.PointLoadCase(p.ForceVector / 32800.8398, p.MomentVector, p.LoadCaseName));
                                                                                 bottomnode.PLList.Add(p);
                                                                             }
                                                                             else
                                                                             {
                                                                                 Str.Log.AddLine("point force added to top node");
-                                                                                topnode.PlList.Add(new Str.PointLoadCase(p.ForceVector / 3280.08398, p.MomentVector, p.LoadCaseName));
+                                                                                topnode.PlList.Add(new Str.PointLoadCase(p.ForceVector / 32800.8398, p.MomentVector, p.LoadCaseName));
                                                                                 topnode.PLList.Add(p);
                                                                             }
                                                                         }
@@ -381,13 +380,13 @@ ElementSet elements)
                                                     if (((p.Point) * 0.3048 - bottomnode2.Pos).GetLength() < 1e-2)
                                                     {
                                                         Str.Log.AddLine("point force added to bottom node");
-                                                        bottomnode2.PlList.Add(new Str.PointLoadCase(p.ForceVector / 3280.08398, p.MomentVector, p.LoadCaseName));
+                                                        bottomnode2.PlList.Add(new Str.PointLoadCase(p.ForceVector / 32800.8398, p.MomentVector, p.LoadCaseName));
                                                         bottomnode2.PLList.Add(p);
                                                     }
                                                     else
                                                     {
                                                         Str.Log.AddLine("point force added to top node");
-                                                        topnode2.PlList.Add(new Str.PointLoadCase(p.ForceVector / 3280.08398, p.MomentVector, p.LoadCaseName));
+                                                        topnode2.PlList.Add(new Str.PointLoadCase(p.ForceVector / 32800.8398, p.MomentVector, p.LoadCaseName));
                                                         topnode2.PLList.Add(p);
                                                     }
                                                 }
@@ -406,8 +405,8 @@ ElementSet elements)
                                 }
                             }
 
-                            // Header of Columns-1.txt: the first-pass count. One record per column
-                            // solid with positive volume follows.
+                            // Header of Columns-1.txt: the first-pass count of column solids with
+                            // positive volume. One record per such solid follows.
                             file.WriteLine(columnsCounter);
                             Str.Log.AddLine("write the count of elements");
 
@@ -501,7 +500,7 @@ ElementSet elements)
                                                                     // The node kept for Nodes.txt sits at the analytical
                                                                     // top end, with the centre-plus-radius pair as its
                                                                     // section points.
-                                                                    Str.FloorNodeList.Add(new Str.Node(curve.GetEndPoint(1) * 0.3048, new XYZ[2] { curve.GetEndPoint(1) * 0.3048, curve.GetEndPoint(1) * 0.3048 + new XYZ(arc.Radius * 0.3048, 0, 0) }, 1, curve.ApproximateLength * 0.3048));
+                                                                    Str.FloorNodeList.Add(new Str.Node(curve.GetEndPoint(1) * 0.3048, new XYZ[2] { curve.GetEndPoint(1) * 0.3048, curve.GetEndPoint(1) * 0.3048 + new XYZ(arc.Radius * 0.3048, 0, 0) }, 0, curve.ApproximateLength * 0.3048));
                                                                     Str.Log.AddLine(" floor node list is added with one node :" + Str.FloorNodeList[Str.FloorNodeList.Count - 1].ToString());
                                                                     break;
                                                                 }
@@ -543,7 +542,7 @@ ElementSet elements)
                                                                     XYZ topnode = curve.GetEndPoint(1) * 0.3048;
                                                                     Str.Log.AddLine("Assign top node as center of rectngular column");
                                                                     // The length goes in metres, as in the circular branch above.
-                                                                    Str.FloorNodeList.Add(new Str.Node(topnode, lsofpos.ToArray(), 0, curve.ApproximateLength * 0.3048));
+                                                                    Str.FloorNodeList.Add(new Str.Node(topnode, lsofpos.ToArray(), 1, curve.ApproximateLength * 0.3048));
                                                                     Str.Log.AddLine(" floor node list is added with one node :" + Str.FloorNodeList[Str.FloorNodeList.Count - 1].ToString());
                                                                     break;
                                                                 }

@@ -203,7 +203,9 @@ namespace RevitStandIn
         }
 
         /// <summary>A column from its base level to its top level at a plan point, rectangular
-        /// (b along X, h along Y) or circular (d), with the solid built from the section.</summary>
+        /// (b along X, h along Y) or circular (d), with the solid built from the section; with
+        /// instance=1, as a column joined to nothing, that solid stays in its family's instance and
+        /// get_Geometry holds no solid.</summary>
         private static void LoadColumn(Document doc, Line l)
         {
             Level bottomLevel = l.Ref<Level>(doc, "base"), topLevel = l.Ref<Level>(doc, "top");
@@ -248,6 +250,7 @@ namespace RevitStandIn
                     faces.Add(new PlanarFace(sides[i], new[] { polygon(new[] { p(i, bottom), p(i + 1, bottom), p(i + 1, top), p(i, top) }) }));
                 column.Solid = new Solid(b * h * height, faces);
             }
+            if (l.Has("instance")) column.Solid = null;
             Structural(doc, l, column, axis);
             column.AddParameter("Base Level", StorageType.ElementId, bottomLevel.Id, bottomLevel.Name);
             column.AddParameter("Top Level", StorageType.ElementId, topLevel.Id, topLevel.Name);

@@ -54,7 +54,7 @@ namespace DradaTec.Tests
             Assert.Equal(new double[] { 1, 1, 1, -10.002, 0 }, Numbers(one, "Column load.txt"));
             Assert.Equal(new double[] { 1, 1, 3000000, 1, 1 }, Numbers(one, "DropsCondition.txt"));
             Assert.Equal("1", File.ReadLines(Path.Combine(one, "Opening.txt")).First());
-            Assert.Equal(new double[] { 1, 5, 5, 3, 0, 3, 2, 1, 1, 3, 1, 3 }, Numbers(one, "Nodes.txt"));
+            Assert.Equal(new double[] { 1, 5, 5, 3, 1, 3, 2, 1, 1, 3, 0, 3 }, Numbers(one, "Nodes.txt"));
             Assert.Equal(new double[] { 1, -0.15, 0 }, Numbers(two, "Load Patch.txt").Where((v, k) => k == 0 || k > 9));
             Assert.Equal(new double[] { 5, 10, 2, 0, -1, 0, 6, 10, 6, 0, -1, 0 }, Numbers(raft, "Nodes.txt"));
             Assert.Equal(new double[] { 1, 5, 6, 4, 0.2, 3, 3000000, 1250000, 5 }, Numbers(raft, "Wall support assembly.txt"));
@@ -117,7 +117,7 @@ namespace DradaTec.Tests
             string dir = Export(document, out solver);
             // The column on B stands on A's wall node 2; B's wall starts on the column's top node 1.
             Assert.Equal(new double[] { 2, 3.048, 3.048, 3.048, -1, 0, 3, 3.048, 6.096, 3.048, -1, 0 }, Numbers(dir, "Floor_ID_14", "Nodes.txt"));
-            Assert.Equal(new double[] { 1, 3.048, 3.048, 6.096, 0, 3.048, 4, 6.096, 3.048, 6.096, -1, 0 }, Numbers(dir, "Floor_ID_16", "Nodes.txt"));
+            Assert.Equal(new double[] { 1, 3.048, 3.048, 6.096, 1, 3.048, 4, 6.096, 3.048, 6.096, -1, 0 }, Numbers(dir, "Floor_ID_16", "Nodes.txt"));
             // A Comments text that is no number gives the wall record the default code 5.
             Assert.Equal("5", File.ReadLines(Path.Combine(dir, "Floor_ID_14", "Wall supports-1.txt")).Last());
             Assert.Equal(new[] { "1 1 2", "2 1 2", "3 0 3", "4 0 1", "5 0 4" }, File.ReadLines(Path.Combine(dir, "ASM.txt")).Select(l => l.Substring(0, 5)));
@@ -137,6 +137,14 @@ namespace DradaTec.Tests
             try { Assert.Equal(Result.Succeeded, TestSupport.Run(document, "beams")); }
             finally { Thread.CurrentThread.CurrentCulture = culture; }
             Assert.Equal(before, File.ReadAllText(beams));
+        }
+
+        [Fact]
+        public void AColumnWithoutASolidIsNotCounted()
+        {
+            string solver;
+            string dir = Export(Model(RulesModel.Concat(new[] { "column id=26 model=27 base=1 top=2 at=20,20 b=1 h=1 material=4 instance=1" }).ToArray()), out solver);
+            Assert.Equal("1", File.ReadLines(Path.Combine(dir, "Floor_ID_16", "Columns-1.txt")).First());
         }
 
         [Fact]
