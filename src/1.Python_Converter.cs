@@ -48,9 +48,10 @@ namespace DradaTec
                 StreamReader sab = new StreamReader(dd.Dir + "\\Stages.txt");
                 int stagecount = 0;
                 string StagesLocation;
-                stagecount = Convert.ToInt32(sab.ReadLine());
+                string stageline = sab.ReadLine();
                 StagesLocation = sab.ReadLine();
                 sab.Close();
+                stagecount = Convert.ToInt32(stageline);
 
                 if (File.Exists(directoryfloor + "\\StagesLoadCases.txt"))
                 {

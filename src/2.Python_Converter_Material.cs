@@ -75,7 +75,6 @@ namespace DradaTec
                     directoryfloor = directoryroot + "\\Floor_ID_" + id;
 
                 }
-                StreamWriter sw = new StreamWriter(directoryfloor + "\\Materials.txt");
 
                 // Paint materials are left out. All of the floor's own materials are joined into
                 // one entry, so that entry may hold several materials, or none when no structural
@@ -236,6 +235,7 @@ namespace DradaTec
 
                 // The header counts entries, not lines. Write is used because every entry already
                 // ends in \r\n.
+                StreamWriter sw = new StreamWriter(directoryfloor + "\\Materials.txt");
                 sw.WriteLine(matinfo.Count);
                 foreach(string s in matinfo)
                 {

@@ -557,12 +557,7 @@ namespace DradaTec
                                     else
                                     {
                                         double Odiameter = Convert.ToDouble(p.AsString());
-                                        // This branch divides the chord length, not the curve
-                                        // length used above. For straight edges the two are equal.
-                                        // For a half circle of radius 1 the chord is 2 while the
-                                        // arc length is 3.14.
-                                        XYZ chord = x.GetEndPoint(0) - x.GetEndPoint(1);
-                                        int csa = Convert.ToInt32(chord.GetLength() * 0.3048 / Odiameter);
+                                        int csa = Convert.ToInt32(x.Length * 0.3048 / Odiameter);
                                         slab.WriteLine(Math.Max(csa, 8));
                                     }
                                 }
@@ -827,8 +822,8 @@ namespace DradaTec
                     {
                         // The atan result is shifted by π when the start point lies left of the
                         // centre, to recover the full-circle angle.
-                        double startAngle = ((i.GetEndPoint(0).X - arc.Center.X) > 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + inedAngle * (w - 1);
-                        double endAngle = ((i.GetEndPoint(0).X - arc.Center.X) > 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + inedAngle * w;
+                        double startAngle = ((i.GetEndPoint(0).X - arc.Center.X) >= 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + inedAngle * (w - 1);
+                        double endAngle = ((i.GetEndPoint(0).X - arc.Center.X) >= 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + inedAngle * w;
                         double x0 = arc.Center.X + arc.Radius * Math.Cos(startAngle);
                         double y0 = arc.Center.Y + arc.Radius * Math.Sin(startAngle);
                         double x1 = arc.Center.X + arc.Radius * Math.Cos(endAngle);

@@ -229,7 +229,7 @@ namespace DradaTec
                                             {
                                                 // A match is only logged; line loads are not written
                                                 // to any file.
-                                                if (load.HostElementId == currentWall.GetAnalyticalModel().Id)
+                                                if (load.HostElementId == currentWall.GetAnalyticalModelId())
                                                 {
                                                     Str.Log.AddLine("OK 5 - for load");
                                                     Str.Log.AddLine("Found Line Load");
