@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using Autodesk.Revit.UI;
@@ -109,10 +110,7 @@ namespace DradaTec
                                         if (p.Definition.Name == "Young modulus")
                                         {
                                             // Divided by 3048, so a stored 30480 is written as 10.
-                                            // double.ToString follows the current culture, so the
-                                            // decimal separator depends on the machine's regional
-                                            // settings.
-                                            name = name + (p.AsDouble() / 3048).ToString() + "\r\n";
+                                            name = name + (p.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                         }
 
                                     }
@@ -120,7 +118,7 @@ namespace DradaTec
                                     {
                                         if (p.Definition.Name == "Poisson ratio")
                                         {
-                                            name = name + p.AsDouble().ToString() + "\r\n";
+                                            name = name + p.AsDouble().ToString(CultureInfo.InvariantCulture) + "\r\n";
                                         }
 
                                     }
@@ -128,7 +126,7 @@ namespace DradaTec
                                     {
                                         if (p.Definition.Name == "Unit weight")
                                         {
-                                            name = name + (p.AsDouble() / 929.3286287).ToString() + "\r\n";
+                                            name = name + (p.AsDouble() / 929.3286287).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                         }
                                     }
                                 }
@@ -194,7 +192,7 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Young modulus")
                                                             {
-                                                                name = name + (p1.AsDouble() / 3048).ToString() + "\r\n";
+                                                                name = name + (p1.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                             }
 
                                                         }
@@ -202,7 +200,7 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Poisson ratio")
                                                             {
-                                                                name = name + p1.AsDouble().ToString() + "\r\n";
+                                                                name = name + p1.AsDouble().ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                             }
 
                                                         }
@@ -210,7 +208,7 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Unit weight")
                                                             {
-                                                                name = name + (p1.AsDouble() / 929.3286287).ToString() + "\r\n";
+                                                                name = name + (p1.AsDouble() / 929.3286287).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                             }
                                                         }
                                                         fc.MatID.Add(frame.StructuralMaterialId);

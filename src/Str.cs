@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -246,8 +247,8 @@ namespace DradaTec
             public override string ToString()
             {
                 string text = Points.Length + "\r\n";
-                foreach (XYZ p in Points) text += p.X + "\r\n" + p.Y + "\r\n";
-                foreach (double v in Values) text += v + "\r\n";
+                foreach (XYZ p in Points) text += p.X.ToString(CultureInfo.InvariantCulture) + "\r\n" + p.Y.ToString(CultureInfo.InvariantCulture) + "\r\n";
+                foreach (double v in Values) text += v.ToString(CultureInfo.InvariantCulture) + "\r\n";
                 return text;
             }
         }
@@ -269,8 +270,8 @@ namespace DradaTec
 
             public override string ToString()
             {
-                string text = Pos.X + "\r\n" + Pos.Y + "\r\n";
-                foreach (double v in Values) text += v + "\r\n";
+                string text = Pos.X.ToString(CultureInfo.InvariantCulture) + "\r\n" + Pos.Y.ToString(CultureInfo.InvariantCulture) + "\r\n";
+                foreach (double v in Values) text += v.ToString(CultureInfo.InvariantCulture) + "\r\n";
                 return text;
             }
         }

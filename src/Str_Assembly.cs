@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -244,11 +245,11 @@ namespace DradaTec
                 {
                     file.WriteLine(w.StartNode.ID);
                     file.WriteLine(w.EndNode.ID);
-                    file.WriteLine((w.End - w.Start).GetLength());
-                    file.WriteLine(w.Thickness);
-                    file.WriteLine(w.Height);
-                    file.WriteLine(w.E);
-                    file.WriteLine(w.G);
+                    file.WriteLine((w.End - w.Start).GetLength().ToString(CultureInfo.InvariantCulture));
+                    file.WriteLine(w.Thickness.ToString(CultureInfo.InvariantCulture));
+                    file.WriteLine(w.Height.ToString(CultureInfo.InvariantCulture));
+                    file.WriteLine(w.E.ToString(CultureInfo.InvariantCulture));
+                    file.WriteLine(w.G.ToString(CultureInfo.InvariantCulture));
                     file.WriteLine(w.Eccentricity);
                 }
                 file.Close();
@@ -282,7 +283,7 @@ namespace DradaTec
 
             public override string ToString()
             {
-                return ID + " " + Pos.X + " " + Pos.Y + " " + Pos.Z + " " + Type + " " + Length;
+                return ID + " " + Pos.X.ToString(CultureInfo.InvariantCulture) + " " + Pos.Y.ToString(CultureInfo.InvariantCulture) + " " + Pos.Z.ToString(CultureInfo.InvariantCulture) + " " + Type + " " + Length.ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -307,7 +308,7 @@ namespace DradaTec
 
             public override string ToString()
             {
-                return ID + " " + TopNode + " " + BotNode + " " + G + " " + E;
+                return ID + " " + TopNode + " " + BotNode + " " + G.ToString(CultureInfo.InvariantCulture) + " " + E.ToString(CultureInfo.InvariantCulture);
             }
         }
 

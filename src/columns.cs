@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
@@ -488,11 +489,11 @@ ElementSet elements)
                                                                     file.WriteLine("-x");
                                                                     file.WriteLine("-x");
                                                                     file.WriteLine("-x");
-                                                                    file.WriteLine(arc.Center.X * 0.3048);
-                                                                    file.WriteLine(arc.Center.Y * 0.3048);
+                                                                    file.WriteLine((arc.Center.X * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                    file.WriteLine((arc.Center.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                                     file.WriteLine("-x");
-                                                                    file.WriteLine((arc.Center.X * 0.3048 + arc.Radius * 0.3048).ToString());
-                                                                    file.WriteLine(arc.Center.Y * 0.3048);
+                                                                    file.WriteLine((arc.Center.X * 0.3048 + arc.Radius * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                    file.WriteLine((arc.Center.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                                     file.WriteLine("-x");
                                                                     Curve curve = clm_.GetAnalyticalModel().GetCurve();
                                                                     Str.Node topnode = new Str.Node(curve.GetEndPoint(1) * 0.3048);
@@ -530,8 +531,8 @@ ElementSet elements)
                                                                         {
                                                                             Curve crv = ed.AsCurve();
                                                                             XYZ P = crv.GetEndPoint(0);
-                                                                            file.WriteLine(P.X * 0.3048);
-                                                                            file.WriteLine(P.Y * 0.3048);
+                                                                            file.WriteLine((P.X * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                            file.WriteLine((P.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                                             file.WriteLine("0");
                                                                             lsofpos.Add(P * 0.3048);
 
@@ -557,7 +558,7 @@ ElementSet elements)
                                                         AnalyticalModel a = clm_.GetAnalyticalModel();
                                                         Curve curv = a.GetCurve();
                                                         Str.Log.AddLine("Add hight to column property");
-                                                        file.WriteLine(curv.ApproximateLength * 0.3048);
+                                                        file.WriteLine((curv.ApproximateLength * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                         file.WriteLine("0");
                                                         file.WriteLine("0");
 

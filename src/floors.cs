@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
@@ -237,12 +238,12 @@ namespace DradaTec
                                 {
                                     Arc arc = (Arc)y;
                                     Str.Log.AddLine("found a Cyclic curve");
-                                    OpeningData.WriteLine(y.GetEndPoint(0).X * 0.3048);
+                                    OpeningData.WriteLine((y.GetEndPoint(0).X * 0.3048).ToString(CultureInfo.InvariantCulture));
                                     Str.Log.AddLine("starting point is : " + y.GetEndPoint(0) + " and ending point is :" + y.GetEndPoint(1));
-                                    OpeningData.WriteLine(y.GetEndPoint(0).Y * 0.3048);
+                                    OpeningData.WriteLine((y.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                     Str.Log.AddLine("period value is: " + y.Period + " and end parameter 1 is :" + y.GetEndParameter(0) + " and end parameter 2 is :" + y.GetEndParameter(1));
                                     double internalPulge = getBulge(y.GetEndParameter(0), y.GetEndParameter(1), y.Period, y.GetEndPoint(0), y.GetEndPoint(1), arc.Center, arc.Radius, -1);
-                                    OpeningData.WriteLine(internalPulge);
+                                    OpeningData.WriteLine(internalPulge.ToString(CultureInfo.InvariantCulture));
                                     OpeningData.WriteLine("0");
                                     // The floor's "Comments" value is read as a division spacing
                                     // in metres: divisions = curve length in metres / spacing.
@@ -275,8 +276,8 @@ namespace DradaTec
                                 else
                                 {
                                     XYZ z = y.GetEndPoint(0);
-                                    OpeningData.WriteLine(z.X * 0.3048);
-                                    OpeningData.WriteLine(z.Y * 0.3048);
+                                    OpeningData.WriteLine((z.X * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                    OpeningData.WriteLine((z.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                     OpeningData.WriteLine("0");
                                     OpeningData.WriteLine("0");
                                     foreach (Parameter p in mainFloor.GetOrderedParameters())
@@ -329,7 +330,7 @@ namespace DradaTec
                         // drops are measured against 0.
                         if (param.Definition.Name == "Default Thickness")
                         {
-                            slab.WriteLine(param.AsDouble() * 0.3048);
+                            slab.WriteLine((param.AsDouble() * 0.3048).ToString(CultureInfo.InvariantCulture));
                             floorThickness = param.AsDouble() * 0.3048;
                             Str.Log.AddLine("default thickness is " + param.AsDouble() * 0.3048);
                         }
@@ -364,11 +365,11 @@ namespace DradaTec
                         {
                             Arc arc = (Arc)x;
                             Str.Log.AddLine("found a Cyclic curve");
-                            slab.WriteLine(x.GetEndPoint(0).X * 0.3048);
+                            slab.WriteLine((x.GetEndPoint(0).X * 0.3048).ToString(CultureInfo.InvariantCulture));
                             Str.Log.AddLine("starting point is : " + x.GetEndPoint(0) + " and ending point is :" + x.GetEndPoint(1));
-                            slab.WriteLine(x.GetEndPoint(0).Y * 0.3048);
+                            slab.WriteLine((x.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                             Str.Log.AddLine("period value is: " + x.Period + " and end parameter 1 is :" + x.GetEndParameter(0) + " and end parameter 2 is :" + x.GetEndParameter(1));
-                            slab.WriteLine(getBulge(x.GetEndParameter(0), x.GetEndParameter(1), x.Period, x.GetEndPoint(0), x.GetEndPoint(1), arc.Center, arc.Radius, 1));
+                            slab.WriteLine(getBulge(x.GetEndParameter(0), x.GetEndParameter(1), x.Period, x.GetEndPoint(0), x.GetEndPoint(1), arc.Center, arc.Radius, 1).ToString(CultureInfo.InvariantCulture));
                             slab.WriteLine("0");
                             foreach (Parameter p in mainFloor.GetOrderedParameters())
                             {
@@ -394,8 +395,8 @@ namespace DradaTec
                             // The fixed format writes small coordinates as plain decimals, never
                             // in exponent form such as 1E-05. Arc coordinates use the default
                             // ToString.
-                            slab.WriteLine((p.X * 0.3048).ToString("0.#################"));
-                            slab.WriteLine((p.Y * 0.3048).ToString("0.#################"));
+                            slab.WriteLine((p.X * 0.3048).ToString("0.#################", CultureInfo.InvariantCulture));
+                            slab.WriteLine((p.Y * 0.3048).ToString("0.#################", CultureInfo.InvariantCulture));
                             slab.WriteLine("0");
                             slab.WriteLine("0");
                             foreach (Parameter pp in mainFloor.GetOrderedParameters())
@@ -480,7 +481,7 @@ namespace DradaTec
                             if (Al.HostElementId == Floor_Base1.Id)
                                 if (Al.LoadCaseName == lc.Name)
                                 {
-                                    slab.WriteLine(Al.ForceVector1.Z / 3048);
+                                    slab.WriteLine((Al.ForceVector1.Z / 3048).ToString(CultureInfo.InvariantCulture));
                                     Str.Log.AddLine("found area load");
                                     exists = true;
                                 }
@@ -507,7 +508,7 @@ namespace DradaTec
 
                         if (param.Definition.Name == "Default Thickness")
                         {
-                            slab.WriteLine(param.AsDouble() * 0.3048);
+                            slab.WriteLine((param.AsDouble() * 0.3048).ToString(CultureInfo.InvariantCulture));
                             floorThickness = param.AsDouble() * 0.3048;
                             Str.Log.AddLine("default thickness is " + param.AsDouble() * 0.3048);
                         }
@@ -540,11 +541,11 @@ namespace DradaTec
                         {
                             Arc arc = (Arc)x;
                             Str.Log.AddLine("found a Cyclic curve");
-                            slab.WriteLine(x.GetEndPoint(0).X * 0.3048);
+                            slab.WriteLine((x.GetEndPoint(0).X * 0.3048).ToString(CultureInfo.InvariantCulture));
                             Str.Log.AddLine("starting point is : " + x.GetEndPoint(0) + " and ending point is :" + x.GetEndPoint(1));
-                            slab.WriteLine(x.GetEndPoint(0).Y * 0.3048);
+                            slab.WriteLine((x.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                             Str.Log.AddLine("period value is: " + x.Period + " and end parameter 1 is :" + x.GetEndParameter(0) + " and end parameter 2 is :" + x.GetEndParameter(1));
-                            slab.WriteLine(getBulge(x.GetEndParameter(0), x.GetEndParameter(1), x.Period, x.GetEndPoint(0), x.GetEndPoint(1), arc.Center, arc.Radius, 1));
+                            slab.WriteLine(getBulge(x.GetEndParameter(0), x.GetEndParameter(1), x.Period, x.GetEndPoint(0), x.GetEndPoint(1), arc.Center, arc.Radius, 1).ToString(CultureInfo.InvariantCulture));
                             slab.WriteLine("0");
                             foreach (Parameter p in mainFloor.GetOrderedParameters())
                             {
@@ -567,8 +568,8 @@ namespace DradaTec
                         else
                         {
                             XYZ p = x.GetEndPoint(0);
-                            slab.WriteLine((p.X * 0.3048).ToString("0.#################"));
-                            slab.WriteLine((p.Y * 0.3048).ToString("0.#################"));
+                            slab.WriteLine((p.X * 0.3048).ToString("0.#################", CultureInfo.InvariantCulture));
+                            slab.WriteLine((p.Y * 0.3048).ToString("0.#################", CultureInfo.InvariantCulture));
                             slab.WriteLine("0");
                             slab.WriteLine("0");
                             foreach (Parameter pp in mainFloor.GetOrderedParameters())
@@ -640,7 +641,7 @@ namespace DradaTec
                             if (Al.HostElementId == Floor_Base1.Id)
                                 if (Al.LoadCaseName == lc.Name)
                                 {
-                                    slab.WriteLine(Al.ForceVector1.Z / 3048);
+                                    slab.WriteLine((Al.ForceVector1.Z / 3048).ToString(CultureInfo.InvariantCulture));
                                     Str.Log.AddLine("found area load");
                                     exists = true;
                                 }
@@ -702,7 +703,7 @@ namespace DradaTec
                                             {
                                                 if (p.Definition.Name == "Young modulus")
                                                 {
-                                                    output2 += (p.AsDouble() / 3048).ToString() + "\r\n";
+                                                    output2 += (p.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                 }
                                             }
                                         }
@@ -724,8 +725,8 @@ namespace DradaTec
                         foreach (Curve cur in Curves)
                         {
                             output += "0\r\n";
-                            output += (cur.GetEndPoint(0).X * 0.3048) + "\r\n";
-                            output += (cur.GetEndPoint(0).Y * 0.3048) + "\r\n";
+                            output += (cur.GetEndPoint(0).X * 0.3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                            output += (cur.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                         }
                         output += "0\r\n";
                         Str.Log.AddLine("exted drop coordinates and they are : " + output);
@@ -740,7 +741,7 @@ namespace DradaTec
                                 {
                                     // The thickness step between drop and slab is always positive.
                                     // Example: slab 0.25 m and drop 0.40 m give 0.15.
-                                    output += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)) + "\r\n";
+                                    output += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                     Str.Log.AddLine("found thickness = " + p.AsDouble() * 0.3048);
                                     // +1 when the drop is thicker than the slab, -1 when it is
                                     // equal or thinner. Both direction branches write the same
@@ -754,7 +755,7 @@ namespace DradaTec
                                 }
                                 else
                                 {
-                                    output += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)) + "\r\n";
+                                    output += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                     Str.Log.AddLine("found thickness = " + p.AsDouble() * 0.3048);
                                     if (floorThickness - p.AsDouble() * 0.3048 < 0)
                                         output2 += 1 + "\r\n";
@@ -916,21 +917,21 @@ namespace DradaTec
                 // with "0.5" gives 24.
                 SoilSupport.WriteLine(
                     "0" + "\r\n" +
-                    X2 + "\r\n" +
-                    Y2 + "\r\n" +
+                    X2.ToString(CultureInfo.InvariantCulture) + "\r\n" +
+                    Y2.ToString(CultureInfo.InvariantCulture) + "\r\n" +
                     "0" + "\r\n" +
-                    X1 + "\r\n" +
-                    Y2 + "\r\n" +
+                    X1.ToString(CultureInfo.InvariantCulture) + "\r\n" +
+                    Y2.ToString(CultureInfo.InvariantCulture) + "\r\n" +
                     "0" + "\r\n" +
-                    X1 + "\r\n" +
-                    Y1 + "\r\n" +
+                    X1.ToString(CultureInfo.InvariantCulture) + "\r\n" +
+                    Y1.ToString(CultureInfo.InvariantCulture) + "\r\n" +
                     "0" + "\r\n" +
-                    X2 + "\r\n" +
-                    Y1 + "\r\n" +
+                    X2.ToString(CultureInfo.InvariantCulture) + "\r\n" +
+                    Y1.ToString(CultureInfo.InvariantCulture) + "\r\n" +
                     "0" + "\r\n" +
                     "-17" + "\r\n" +
-                    ((int)(-X1 + X2) / Convert.ToDouble(N1Soil)) + "\r\n" +
-                    ((int)(-Y1 + Y2) / Convert.ToDouble(N1Soil)) + "\r\n"
+                    ((int)(-X1 + X2) / Convert.ToDouble(N1Soil)).ToString(CultureInfo.InvariantCulture) + "\r\n" +
+                    ((int)(-Y1 + Y2) / Convert.ToDouble(N1Soil)).ToString(CultureInfo.InvariantCulture) + "\r\n"
                     );
 
                 // Soil Data output//////////
@@ -1026,14 +1027,14 @@ namespace DradaTec
                 {
                     Soil.WriteLine(lyrs.Count + " " + 17 + " " + 12);
                 }
-                Soil.WriteLine(((int)(-X1 + X2) / Convert.ToDouble(N1Soil)) + " " + ((int)(-Y1 + Y2) / Convert.ToDouble(N1Soil)));
+                Soil.WriteLine(((int)(-X1 + X2) / Convert.ToDouble(N1Soil)).ToString(CultureInfo.InvariantCulture) + " " + ((int)(-Y1 + Y2) / Convert.ToDouble(N1Soil)).ToString(CultureInfo.InvariantCulture));
                 Str.Log.AddLine("check 3 for soils file");
                 Str.Log.AddLine("file output :");
                 Str.Log.AddLine(output);
                 Str.Log.AddLine("End of output for soil");
                 Soil.Write(output);
                 // Last line: the full width and depth of the support box in metres.
-                Soil.WriteLine((-X1 + X2) + " " + (-Y1 + Y2));
+                Soil.WriteLine((-X1 + X2).ToString(CultureInfo.InvariantCulture) + " " + (-Y1 + Y2).ToString(CultureInfo.InvariantCulture));
                 Soil.Close();
                 SoilSupport.Close();
             }
@@ -1140,13 +1141,13 @@ namespace DradaTec
                 {
                     Soil.WriteLine(lyrs.Count + " " + 17 + " " + 12);
                 }
-                Soil.WriteLine(((int)(-X1 + X2) / Convert.ToDouble(N1Soil)) + " " + ((int)(-Y1 + Y2) / Convert.ToDouble(N1Soil)));
+                Soil.WriteLine(((int)(-X1 + X2) / Convert.ToDouble(N1Soil)).ToString(CultureInfo.InvariantCulture) + " " + ((int)(-Y1 + Y2) / Convert.ToDouble(N1Soil)).ToString(CultureInfo.InvariantCulture));
                 Str.Log.AddLine("check 3 for soils file");
                 Str.Log.AddLine("file output :");
                 Str.Log.AddLine(output);
                 Str.Log.AddLine("End of output for soil");
                 Soil.Write(output);
-                Soil.WriteLine((-X1 + X2) + " " + (-Y1 + Y2));
+                Soil.WriteLine((-X1 + X2).ToString(CultureInfo.InvariantCulture) + " " + (-Y1 + Y2).ToString(CultureInfo.InvariantCulture));
                 Soil.Close();
             }
         }
@@ -1164,7 +1165,7 @@ namespace DradaTec
             { y = YoungsModolus; p = poissonsRatio; h = Height; o = Offset; }
             public override string ToString()
             {
-                return h.ToString() + " " + y.ToString() + " " + p.ToString() + "\r\n";
+                return h.ToString(CultureInfo.InvariantCulture) + " " + y.ToString(CultureInfo.InvariantCulture) + " " + p.ToString(CultureInfo.InvariantCulture) + "\r\n";
             }
         }
         /// <summary>

@@ -4,6 +4,7 @@ using Autodesk.Revit.UI.Events;
 using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using Autodesk.Revit.DB.Structure;
@@ -289,8 +290,8 @@ namespace DradaTec
                                             {
                                                 // Coordinates are converted to metres here;
                                                 // WallPoints itself stays in feet.
-                                                wallsupport.WriteLine(pnt.X * 0.3048);
-                                                wallsupport.WriteLine(pnt.Y * 0.3048);
+                                                wallsupport.WriteLine((pnt.X * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                wallsupport.WriteLine((pnt.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                 wallsupport.WriteLine("0");
                                                 Str.Log.AddLine("jack Bot");
                                             }
@@ -320,7 +321,7 @@ namespace DradaTec
                                                 {
                                                     // This writes the same converted height as
                                                     // SpecialHeight.
-                                                    wallsupport.WriteLine((param.AsDouble() * 0.3048).ToString());
+                                                    wallsupport.WriteLine((param.AsDouble() * 0.3048).ToString(CultureInfo.InvariantCulture));
                                                 }
                                             }
 

@@ -130,13 +130,28 @@ namespace DradaTec.Tests
             string beams = Path.Combine(dir, "Floor_ID_16", "Beams.txt");
             Assert.Equal(new double[] { 2, 0, 0, 3.048, 0, 0, 0, 0, 6, 0.61, 0.305, -1, 0, 0, 3.048, 3.048, 3.048, 1, -2, 0, 6, 0.61, 0.305, -1, 0 }, Numbers(beams));
             Assert.Equal("2", File.ReadLines(Path.Combine(dir, "Floor_ID_16", "Materials.txt")).First());
-            // Beams alone, where decimals are written with commas, write the same file.
-            string before = File.ReadAllText(beams);
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-            try { Assert.Equal(Result.Succeeded, TestSupport.Run(document, "beams")); }
-            finally { Thread.CurrentThread.CurrentCulture = culture; }
-            Assert.Equal(before, File.ReadAllText(beams));
+        }
+
+        [Fact]
+        public void WhereDecimalsAreWrittenWithCommasTheExportWritesTheSameFiles()
+        {
+            // The sample without its slab's Comments spacing, a text the user types in the culture's form.
+            string[] sample = File.ReadAllLines(Path.Combine(TestSupport.Repo, "stubs", "sample", "model.txt")).Select(l => l.Replace(" comments=1.5", "")).ToArray();
+            Func<string, string[]> files = d => Directory.GetFiles(d, "*", SearchOption.AllDirectories).Select(f => f.Substring(d.Length)).Where(f => !f.EndsWith("Log.txt")).OrderBy(f => f).ToArray();
+            foreach (string[] model in new[] { sample, RulesModel })
+            {
+                string solver, comma;
+                string dir = Export(Model(model), out solver);
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try { comma = Export(Model(model), out solver); }
+                finally { Thread.CurrentThread.CurrentCulture = culture; }
+                Assert.Equal(files(dir), files(comma));
+                foreach (string f in files(dir))
+                {
+                    Assert.Equal(File.ReadAllText(dir + f), File.ReadAllText(comma + f).Replace(comma, dir));
+                }
+            }
         }
 
         [Fact]
