@@ -294,7 +294,8 @@ namespace DradaTec
 
         /// <summary>
         /// One cable segment between two plan points. The constructor works out the profile points
-        /// for the template number and places them as instances of the first type of "pt family5".
+        /// for the template number and places them as instances of the type of "pt family5" for
+        /// its strand count.
         /// Template numbers other than 1 to 13 place nothing and raise no error.
         /// </summary>
         private class PT_templetes
@@ -473,19 +474,21 @@ namespace DradaTec
 
                     Family family = collector.FirstOrDefault<Element>(e => e.Name.Equals("pt family5")) as Family;
                     FamilySymbol familySymbol = null;
-                    // The family is looked up again for every segment, and only its first type is
-                    // used. A missing family throws here, and the caller's catch handles it. An
-                    // inactive type has to be activated before instances of it can be placed.
+                    // The family is looked up again for every segment, and its first type gives
+                    // the type for the strand count. A missing family throws here, and the
+                    // caller's catch handles it. An inactive type has to be activated before
+                    // instances of it can be placed.
                     foreach (ElementId symbolId in family.GetFamilySymbolIds())
                     {
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
-                    // Strands is read from the type's parameters, not the instance's. Setting it
-                    // changes every placed instance of this type, including cables placed earlier,
-                    // so the last segment placed decides the value they all show.
+                    // Strands is read from the type's parameters, not the instance's. Each strand
+                    // count has its own type, so setting it leaves cables of other counts as they
+                    // are.
                     foreach (Parameter para in familySymbol.Parameters)
                     {
                         Definition paraDef = para.Definition;
@@ -605,6 +608,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -695,6 +699,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -770,6 +775,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -845,6 +851,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -934,6 +941,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1015,6 +1023,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1079,6 +1088,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1142,6 +1152,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1203,6 +1214,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1291,6 +1303,7 @@ namespace DradaTec
                         break;
                     }
 
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1437,6 +1450,7 @@ namespace DradaTec
                         break;
                     }
 
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1594,6 +1608,7 @@ namespace DradaTec
                         familySymbol = family.Document.GetElement(symbolId) as FamilySymbol;
                         break;
                     }
+                    familySymbol = StrandsType(family, familySymbol, No_Strands);
                     familySymbol.Activate();
 
                     foreach (Parameter para in familySymbol.Parameters)
@@ -1628,9 +1643,9 @@ namespace DradaTec
                     end0 = new XYZ(X4 / 0.3048, Y4 / 0.3048, Z4 / 0.3048);
                     end1 = new XYZ(X6 / 0.3048, Y6 / 0.3048, Z6 / 0.3048);
 
-                    // The line runs from X3 to X6, which is halfway to the second break at height
-                    // (q2 + q3)/2. The closing arc starts at X6 and passes through X7.
-                    arc = Line.CreateBound(origin, end1);
+                    // The line runs from X3 to the second break X4 at L - p2, height q3. The
+                    // closing arc starts at X4 and passes through X7.
+                    arc = Line.CreateBound(origin, end0);
                     addedInstance = doc.Create.NewFamilyInstance(arc, familySymbol, null, st);
 
                     foreach (Parameter para in addedInstance.Parameters)
@@ -1644,7 +1659,7 @@ namespace DradaTec
                         }
                     }
 
-                    origin = new XYZ(X6 / 0.3048, Y6 / 0.3048, Z6 / 0.3048);
+                    origin = new XYZ(X4 / 0.3048, Y4 / 0.3048, Z4 / 0.3048);
                     end0 = new XYZ(X7 / 0.3048, Y7 / 0.3048, Z7 / 0.3048);
                     end1 = new XYZ(X2 / 0.3048, Y2 / 0.3048, Z2 / 0.3048);
 
@@ -1665,6 +1680,21 @@ namespace DradaTec
 
             }
 
+            /// <summary>
+            /// The family's type named after the first type and the strand count, made from the
+            /// first type when the model has none yet.
+            /// </summary>
+            private static FamilySymbol StrandsType(Family family, FamilySymbol first, string strands)
+            {
+                foreach (ElementId symbolId in family.GetFamilySymbolIds())
+                {
+                    if (family.Document.GetElement(symbolId).Name == first.Name + " " + strands)
+                    {
+                        return family.Document.GetElement(symbolId) as FamilySymbol;
+                    }
+                }
+                return first.Duplicate(first.Name + " " + strands) as FamilySymbol;
+            }
         }
     }
 }

@@ -158,6 +158,7 @@ namespace Autodesk.Revit.DB
         public bool Set(int v) { return Store(StorageType.Integer, v); }
         public bool Set(string v) { return Store(StorageType.String, v); }
         public bool Set(ElementId v) { return Store(StorageType.ElementId, v); }
+        internal Parameter Copy() { return new Parameter(Definition.Name, StorageType, value, valueString); }
 
         private bool Store(StorageType storage, object v)
         {
@@ -236,13 +237,26 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         public readonly List<ElementId> SymbolIds = new List<ElementId>();
-        public ISet<ElementId> GetFamilySymbolIds() { return new HashSet<ElementId>(SymbolIds); }
+        /// <summary>Its types still in the document (a rolled-back duplicate is gone).</summary>
+        public ISet<ElementId> GetFamilySymbolIds() { return new HashSet<ElementId>(SymbolIds.Where(id => Document.GetElement(id) != null)); }
     }
 
     public class FamilySymbol : ElementType
     {
+        internal Family Family;
         public bool IsActive { get; private set; }
         public void Activate() { IsActive = true; }
+
+        /// <summary>A new type of the same family, named name, with this type's parameter values.</summary>
+        public ElementType Duplicate(string name)
+        {
+            Document.RequireTransaction();
+            if (Family.GetFamilySymbolIds().Any(id => Document.GetElement(id).Name == name)) throw new ArgumentException("The name is already in use.");
+            FamilySymbol copy = new FamilySymbol { Name = name, Category = Category, Family = Family };
+            copy.ParameterList.AddRange(ParameterList.Select(p => p.Copy()));
+            Family.SymbolIds.Add(Document.Add(copy).Id);
+            return copy;
+        }
     }
 
     public class FamilyInstance : Element

@@ -157,7 +157,7 @@ namespace RevitStandIn
                     break;
                 case "familysymbol":
                     Family family = l.Ref<Family>(doc, "family");
-                    FamilySymbol familySymbol = new FamilySymbol { Id = l.Id, Name = l.Text("name"), Category = family.Category };
+                    FamilySymbol familySymbol = new FamilySymbol { Id = l.Id, Name = l.Text("name"), Category = family.Category, Family = family };
                     familySymbol.AddParameter("Strands", StorageType.String, l.Text("strands", null));
                     family.SymbolIds.Add(doc.Add(familySymbol).Id);
                     break;

@@ -112,14 +112,16 @@ namespace DradaTec.Tests
             // Level 1 holds floor 110 (250 mm) and drop panel 120 (400 mm); each gets both cables. C1
             // is template 1 (3 arcs) then template 4 (a line), C2 template 13 (arc, line, arc);
             // heights are metres above the soffit, at 2.75 m for 110 and 2.6 m for 120.
-            FamilyInstance[] pieces = document.Elements.OfType<FamilyInstance>().Where(f => f.Name == "PT tendon").ToArray();
+            FamilyInstance[] pieces = document.Elements.OfType<FamilyInstance>().Where(f => f.Name.StartsWith("PT tendon")).ToArray();
             string[] cables = { "Arc", "Arc", "Arc", "Line", "Arc", "Line", "Arc" };
             Assert.Equal(cables.Concat(cables), pieces.Select(p => ((LocationCurve)p.Location).Curve.GetType().Name));
             Assert.All(pieces, p => Assert.Equal(1, Named(p, "z Justification").AsInteger()));
             Line(((LocationCurve)pieces[3].Location).Curve, 8 * M, 0, 2.9 * M, 10 * M, 0, 2.85 * M);
-            Line(((LocationCurve)pieces[5].Location).Curve, 1.6 * M, 2 * M, 2.8 * M, 4 * M, 2 * M, 2.8 * M);
-            Line(((LocationCurve)pieces[12].Location).Curve, 1.6 * M, 2 * M, 2.65 * M, 4 * M, 2 * M, 2.65 * M);
-            Assert.Equal("6", Named(document.GetElement(new ElementId(1001)), "Strands").AsString());
+            Line(((LocationCurve)pieces[5].Location).Curve, 1.6 * M, 2 * M, 2.8 * M, 6.4 * M, 2 * M, 2.8 * M);
+            Line(((LocationCurve)pieces[12].Location).Curve, 1.6 * M, 2 * M, 2.65 * M, 6.4 * M, 2 * M, 2.65 * M);
+            // Each cable's pieces show its own strand count.
+            string[] strands = { "4", "4", "4", "4", "6", "6", "6" };
+            Assert.Equal(strands.Concat(strands), pieces.Select(p => Named(p.Symbol, "Strands").AsString()));
         }
 
         [Fact]
@@ -150,7 +152,7 @@ namespace DradaTec.Tests
 
             // C2 is a parabola with equal end heights: its three points are on a line, so no arc.
             Assert.Contains("Error in modling cable no \"C2\"", log);
-            Assert.Single(document.Elements.OfType<FamilyInstance>().Where(f => f.Name == "PT tendon"));
+            Assert.Single(document.Elements.OfType<FamilyInstance>().Where(f => f.Name.StartsWith("PT tendon")));
         }
     }
 }
