@@ -13,9 +13,9 @@ namespace DradaTec
         public Result Execute(ExternalCommandData commandData,
             ref string message, ElementSet elements)
         {
-            // Absolute fixed path. The folder must exist, and the file is overwritten on each
-            // call.
-            StreamWriter debugger = new StreamWriter("C:\\Users\\Jordan Reyes\\Desktop\\Revit Output\\" + "Import Columns Results.txt");
+            // The Revit Output folder on the user's desktop. The folder must exist, and the file
+            // is overwritten on each call.
+            StreamWriter debugger = new StreamWriter(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + "\\Revit Output\\" + "Import Columns Results.txt");
             debugger.WriteLine("Import Columns Result Class Called");
             debugger.Close();
             return Result.Succeeded;

@@ -125,6 +125,18 @@ namespace DradaTec.Tests
         }
 
         [Fact]
+        public void ResultImportsNoteTheirCallInRevitOutputOnTheDesktop()
+        {
+            string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "Revit Output");
+            Directory.CreateDirectory(output);
+            foreach (string kind in new[] { "Beams", "Columns", "Slabs" })
+            {
+                Assert.Equal(Result.Succeeded, TestSupport.Run(new Document(), "import_" + kind.ToLower() + "_results"));
+                Assert.Equal("Import " + kind + " Result Class Called" + Environment.NewLine, File.ReadAllText(Path.Combine(output, "Import " + kind + " Results.txt")));
+            }
+        }
+
+        [Fact]
         public void ColumnImportPutsAWallsBarsOnTheWallInAModelWithoutColumns()
         {
             string model = Path.Combine(TestSupport.NewFolder("model"), "model.txt");
