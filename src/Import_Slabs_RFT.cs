@@ -201,6 +201,9 @@ namespace DradaTec
                         else
                         {
                             barTypeexft = 0;
+                            // The reinforcement is still created with a bar type; this layer is
+                            // switched off below.
+                            barType_t = RebarBarType.Create(doc).Id;
                             allStringsindex = allStringsindex + 1;
 
                         }
@@ -280,15 +283,17 @@ namespace DradaTec
                         Double unformulacoverval = Convert.ToDouble(allStrings[totlength - 2]);
                         if (unformulacoverval != 0)
                         {
-                            // These cover types keep fixed names and are created again for each
-                            // matching floor whose cover value is non-zero.
-                            RebarCoverType cover = RebarCoverType.Create(doc, "TOP COVER", unformulacoverval);
+                            // These cover types keep fixed names: the first matching floor whose
+                            // cover value is non-zero creates each, later ones reuse it.
+                            RebarCoverType cover = new FilteredElementCollector(doc).OfClass(typeof(RebarCoverType)).FirstOrDefault(c => c.Name == "TOP COVER") as RebarCoverType ?? RebarCoverType.Create(doc, "TOP COVER", unformulacoverval);
+                            cover.CoverDistance = unformulacoverval;
                         }
 
                         Double bformulacoverval = Convert.ToDouble(allStrings[totlength - 1]);
                         if (bformulacoverval != 0)
                         {
-                            RebarCoverType cover1 = RebarCoverType.Create(doc, "BOTTOM COVER", bformulacoverval);
+                            RebarCoverType cover1 = new FilteredElementCollector(doc).OfClass(typeof(RebarCoverType)).FirstOrDefault(c => c.Name == "BOTTOM COVER") as RebarCoverType ?? RebarCoverType.Create(doc, "BOTTOM COVER", bformulacoverval);
+                            cover1.CoverDistance = bformulacoverval;
                         }
 
                         // Worked example: a top cover of 0.1 and a top major diameter of 0.05 give

@@ -77,10 +77,11 @@ namespace Autodesk.Revit.DB.Structure
 
     public class RebarCoverType : ElementType
     {
-        public double CoverDistance { get; private set; }
+        public double CoverDistance { get; set; }
         public static RebarCoverType Create(Document doc, string name, double coverDistance)
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentException("The name is empty.");
+            if (doc.Elements.OfType<RebarCoverType>().Any(c => c.Name == name)) throw new ArgumentException("The name is already in use.");
             if (coverDistance < 0) throw new ArgumentOutOfRangeException("coverDistance");
             doc.RequireTransaction();
             return doc.Add(new RebarCoverType { Name = name, CoverDistance = coverDistance });

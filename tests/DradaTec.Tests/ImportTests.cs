@@ -97,7 +97,8 @@ namespace DradaTec.Tests
             Assert.Equal(4, area.Curves.Count);
             Assert.Equal(0.4921, Named(area, "Bottom Major Spacing").AsDouble());
             Assert.Equal(0.0525, ((RebarBarType)document.GetElement(Named(area, "Bottom Major Bar Type").AsElementId())).BarDiameter);
-            Assert.Equal(new[] { 1, 0, 1, 0 }, new[] { "Top Major", "Top Minor", "Bottom Major", "Bottom Minor" }.Select(l => Named(area, l + " Direction").AsInteger()));
+            // The file gives the bottom major layer and no top major one.
+            Assert.Equal(new[] { 0, 0, 1, 0 }, new[] { "Top Major", "Top Minor", "Bottom Major", "Bottom Minor" }.Select(l => Named(area, l + " Direction").AsInteger()));
             Assert.Equal(new[] { "TOP COVER", "BOTTOM COVER" }, document.Elements.OfType<RebarCoverType>().Select(c => c.Name));
         }
 

@@ -26,6 +26,8 @@ namespace DradaTec.Tests
             double Value(AreaReinforcement a, string name) => a.Parameters.Cast<Parameter>().First(p => p.Definition.Name == name).AsDouble();
             Assert.Equal(0.4921, Value(areas[1], "Top Major Spacing"));
             Assert.Equal(0, areas[2].Parameters.Cast<Parameter>().First(p => p.Definition.Name == "Top Minor Direction").AsInteger());
+            // Both floors have the file's covers: each cover type is made once.
+            Assert.Equal(new[] { "TOP COVER", "BOTTOM COVER" }, document.Elements.OfType<RebarCoverType>().Select(c => c.Name));
         }
     }
 }
