@@ -140,8 +140,8 @@ namespace DradaTec
                         // (about 0.25 m) of the file point in X and Y, and its top end and the
                         // file's start Z round up to the same whole foot. For example, a top of
                         // 9.84 ft and a Z1 of 9.2 ft both round up to 10, so their difference is
-                        // 0. A column that passes this test reads the next block of bar data from
-                        // the file.
+                        // 0. The first column that passes this test reads the next block of bar
+                        // data from the file.
                         if (x_diff < 0.82 && y_diff < 0.82 && z_diff1 == 0)
                         {
                             log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Matched Column has been found ");
@@ -271,6 +271,8 @@ namespace DradaTec
                             }
                             log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Stirrups RFT for column no " + i + " had been model ");
                             log.Add("--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*");
+                            // The file column's bar data is read once, for its first match.
+                            break;
                         }
 
 
@@ -280,6 +282,10 @@ namespace DradaTec
                     }
                     if (matched_column_found == false)
                     {
+                        // Skips the bar data: the bar count and three values a bar, the spacing
+                        // and diameter, then the stirrup point count and two values a point.
+                        rr += 3 * Convert.ToInt16(Colrow[rr]) + 3;
+                        rr += 2 * Convert.ToInt16(Colrow[rr]) + 1;
                         log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Column No " + i + " doesnot has match in this model");
                         log.Add("--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*--*");
                     }
@@ -301,6 +307,13 @@ namespace DradaTec
                     double Z2 = Convert.ToDouble(Colrow[rr]) / 0.3048;
                     rr++;
 
+                    // A model without walls passes over the wall's bar data, laid out as a
+                    // column's.
+                    if (walls.FirstOrDefault() == null)
+                    {
+                        rr += 3 * Convert.ToInt16(Colrow[rr]) + 3;
+                        rr += 2 * Convert.ToInt16(Colrow[rr]) + 1;
+                    }
                     // The break at the end means this body runs at most once, on the first element
                     // of the walls collector. It places the wall bars on that wall.
                     foreach (Element Wallobj in walls )

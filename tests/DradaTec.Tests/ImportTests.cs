@@ -51,8 +51,10 @@ namespace DradaTec.Tests
             Document document = TestSupport.OpenSample();
             string log = Import(document, "import_columns_RFT", Input("columns.TXT"), "Column LOG.txt");
             Assert.Contains("Matched Column has been found", log);
+            Assert.Contains("Column No 0 doesnot has match in this model", log);
 
             Rebar[] bars = document.Elements.OfType<Rebar>().ToArray();
+            // The column at (20, 20) m has none in the model; its bars are passed over.
             // Column 200 (Level 0 to 1 at (5, 5) m), not 220 above it: 2 vertical bars, then 4
             // levels (3 m / 0.9 m rounded up) of 2 stirrup legs. Wall 400: 1 vertical bar and 4 levels.
             Assert.Equal(Enumerable.Repeat(200, 10).Concat(Enumerable.Repeat(400, 5)), bars.Select(b => b.Host.Id.IntegerValue));
@@ -154,6 +156,23 @@ namespace DradaTec.Tests
             Assert.Equal(Enumerable.Repeat(10, 5), bars.Select(b => b.Host.Id.IntegerValue));
             Line(bars[0].Curves[0], 1 * M, 0, 3 * M, 1 * M, 0, 0);
             Line(bars[4].Curves[0], 0, 0, 2.7 * M, 3 * M, 0, 2.7 * M);
+        }
+
+        [Fact]
+        public void ColumnImportPassesOverAWallInAModelWithoutWalls()
+        {
+            string model = Path.Combine(TestSupport.NewFolder("model"), "model.txt");
+            File.WriteAllLines(model, new[]
+            {
+                "level id=1 name=A elevation=0", "level id=2 name=B elevation=10", "asset id=3 name=C young=1 poisson=0.2 unitweight=1 shear=1",
+                "material id=4 name=C asset=3", "column id=10 model=11 base=1 top=2 at=0,0 b=1 h=1 material=4",
+            });
+            Document document = RevitStandIn.Model.Open(model);
+            Import(document, "import_columns_RFT", Input("wall.TXT", "2", "1", "1", "0", "3", "1", "3", "0", "1", "1", "0", "12", "900", "10", "2", "0", "0", "3", "0",
+                "0", "0", "0", "3.048", "0", "0", "0", "1", "0.1", "0.1", "16", "3048", "8", "2", "-0.1", "-0.1", "0.1", "-0.1"), "Column LOG.txt");
+
+            // The column's vertical bar and its one level of stirrups.
+            Assert.Equal(new[] { 10, 10 }, document.Elements.OfType<Rebar>().Select(b => b.Host.Id.IntegerValue));
         }
 
         [Fact]
