@@ -2121,8 +2121,8 @@ namespace DradaTec
                                                 // The end support does not advance slooop. It always
                                                 // uses the last cor entry, which after the sort by X
                                                 // is the last stirrup of the last mid-span region.
-                                                // Stirrups start from that point and step toward the
-                                                // last break.
+                                                // Stirrups start one spacing past that stirrup and
+                                                // step toward the last break.
                                                 double End_Break_PTX_Spp = cor[cor.Count - 1].PTX;
 
                                                 double Start_Break_PTY_Spp = Breakinf[Breakinf.Count - 1].BreakY;
@@ -2207,7 +2207,9 @@ namespace DradaTec
 
 
                                                 //stirrups run from the last mid span stirrup towards the end support
-                                                for (double sloop_ = 0; sloop_ < Stirrup_loop_checker_Spp; sloop_++)
+                                                End_Break_PTX_Spp = End_Break_PTX_Spp + (space_of_stirrup_Spp) * System.Math.Cos(teta_Spp);
+                                                End_Break_PTY_Spp = End_Break_PTY_Spp + (space_of_stirrup_Spp) * System.Math.Sin(teta_Spp);
+                                                for (double sloop_ = 1; sloop_ < Stirrup_loop_checker_Spp; sloop_++)
                                                 {
 
 
@@ -2345,13 +2347,16 @@ namespace DradaTec
 
 
                                                 // Example: gap from x = 4.0 to x = 8.0 with spacing
-                                                // 0.15 gives 26.67, rounded to 27 stirrups, starting
-                                                // on the first point.
+                                                // 0.15 gives 26.67, rounded to 27; the first point
+                                                // already has its mid-span stirrup, so 26 stirrups
+                                                // start one spacing past it.
                                                 double Stirrup_loop_checker_Sup = Math.Round(Bar_Supported_Factor_F_Sup / space_of_stirrup_Sup, 0);
+                                                Start_Break_PTX_Sup = Start_Break_PTX_Sup + (space_of_stirrup_Sup) * Stirrup_Point_IncrX;
+                                                Start_Break_PTY_Sup = Start_Break_PTY_Sup + (space_of_stirrup_Sup) * Stirrup_Point_IncrY;
 
 
 
-                                                for (double s_ = 0; s_ < Stirrup_loop_checker_Sup; s_++)
+                                                for (double s_ = 1; s_ < Stirrup_loop_checker_Sup; s_++)
                                                 {
 
 
@@ -2463,6 +2468,8 @@ namespace DradaTec
                                     // level loops.
                                     break;
                                 }
+                                // The file beam's records are read once, for its first match.
+                                break;
 
                             }
 

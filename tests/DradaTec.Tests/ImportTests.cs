@@ -68,23 +68,28 @@ namespace DradaTec.Tests
         [Fact]
         public void BeamImportSkipsAnUnmatchedBeamAndReinforcesTheNext()
         {
-            Document document = TestSupport.OpenSample();
+            // A second Level 2 beam 0.3 ft beside 310, also within B1's match tolerance.
+            string model = Path.Combine(TestSupport.NewFolder("model"), "model.txt");
+            File.WriteAllLines(model, File.ReadAllLines(Path.Combine(TestSupport.Repo, "stubs", "sample", "model.txt"))
+                .Concat(new[] { "beam id=330 model=331 level=3 type=30 material=11 from=0,0.3,19.68503937007874 to=20,0.3,19.68503937007874" }));
+            Document document = RevitStandIn.Model.Open(model);
             string log = Import(document, "import_beams_RFT", Input("beams.BRFMT"), "Beams LOG.txt");
             Assert.Contains("B0 didn't find matching Beam", log);
             Assert.Contains("RFT modeling for  B1 finished", log);
 
-            // Beam 310 (Level 2, 20 ft along X, b 0.82 ft, h 1.64 ft, top at 19.685 ft).
+            // Beam 310 (Level 2, 20 ft along X, b 0.82 ft, h 1.64 ft, top at 19.685 ft), the first match.
             Rebar[] bars = document.Elements.OfType<Rebar>().ToArray();
             Assert.All(bars, b => Assert.Equal(310, b.Host.Id.IntegerValue));
             Rebar[] straight = bars.Where(b => b.Curves.Count == 1).ToArray();
             Rebar[] stirrups = bars.Where(b => b.Curves.Count == 4).ToArray();
             Assert.Equal(11, straight.Length);
-            Assert.Equal(15 + 15 + 18, stirrups.Length);
+            Assert.Equal(15 + 15 + 17, stirrups.Length);
+            Assert.Equal(stirrups.Length, stirrups.Select(s => Math.Round(s.Curves[0].GetEndPoint(0).X, 4)).Distinct().Count());
             double bottom = 19.68503937007874 - 1.6404199475065615 + 0.082 + 0.0328 + 0.0525 / 2;
             Line(straight[0].Curves[0], 0, -0.2691, bottom, 20, -0.2691, bottom);
             Line(straight[3].Curves[0], 20 / 3.0, -0.2756, 19.5505, 40 / 3.0, -0.2756, 19.5505);
             Line(straight[10].Curves[0], 20, 0.2691, 19.544, 20 - 20 / 3.0 - 60 * 0.0525, 0.2691, 19.544);
-            Assert.Equal(new[] { 5, 0, 19.76 }, new[] { stirrups[0], stirrups[15], stirrups[47] }.Select(s => Math.Round(s.Curves[0].GetEndPoint(0).X, 4)));
+            Assert.Equal(new[] { 5, 0, 19.76 }, new[] { stirrups[0], stirrups[15], stirrups[46] }.Select(s => Math.Round(s.Curves[0].GetEndPoint(0).X, 4)));
         }
 
         [Fact]
