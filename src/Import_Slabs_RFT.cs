@@ -80,7 +80,7 @@ namespace DradaTec
                 // beyond 32767.
                 int noofpoints = Convert.ToInt16(allStrings[allStringsindex]);
                 allStringsindex = allStringsindex + 1;
-                foreach (Floor slabs in SlabCollector)
+                foreach (Floor slabs in SlabCollector.ToElements())
                 {
                     string levelofslab = null;
                     // Takes the display string of the parameter named "Level", and the last match

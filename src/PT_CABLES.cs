@@ -126,7 +126,7 @@ namespace DradaTec
             foreach (string item in dummy_bel_again)
             {
                 log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Searching for matching floor with " + item);
-                foreach (Floor flor in elms)
+                foreach (Floor flor in elms.ToElements())
                 {
                     string flor_name = null;
 

@@ -15,6 +15,8 @@ namespace Autodesk.Revit.DB
     {
         internal readonly List<Element> elements = new List<Element>();
         private int nextId = 1;
+        /// <summary>Counts additions to the element table; a collector's iteration checks it.</summary>
+        internal int Changes;
 
         public Document() { Create = new Creation.Document(this); }
         public Creation.Document Create { get; private set; }
@@ -36,6 +38,7 @@ namespace Autodesk.Revit.DB
             nextId = Math.Max(nextId, element.Id.IntegerValue + 1);
             element.Document = this;
             elements.Add(element);
+            Changes++;
             return element;
         }
 
@@ -309,7 +312,17 @@ namespace Autodesk.Revit.DB
         }
         public ICollection<ElementId> ToElementIds() { return Matches().Select(e => e.Id).ToList(); }
         public IList<Element> ToElements() { return Matches().ToList(); }
-        public IEnumerator<Element> GetEnumerator() { return Matches().GetEnumerator(); }
+        /// <summary>Like Revit, the iteration cannot go on to a next element once elements were added.</summary>
+        public IEnumerator<Element> GetEnumerator()
+        {
+            int changes = document.Changes;
+            foreach (Element e in Matches())
+            {
+                if (document.Changes != changes)
+                    throw new InvalidOperationException("The iterator cannot proceed due to changes made to the Element table in Revit's database.");
+                yield return e;
+            }
+        }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }
