@@ -15,6 +15,8 @@ namespace Autodesk.Revit.DB
     {
         internal readonly List<Element> elements = new List<Element>();
         private int nextId = 1;
+        /// <summary>Counts additions to the element table; a collector's iteration checks it.</summary>
+        internal int Changes;
 
         public Document() { Create = new Creation.Document(this); }
         public Creation.Document Create { get; private set; }
@@ -36,6 +38,7 @@ namespace Autodesk.Revit.DB
             nextId = Math.Max(nextId, element.Id.IntegerValue + 1);
             element.Document = this;
             elements.Add(element);
+            Changes++;
             return element;
         }
 
@@ -158,6 +161,7 @@ namespace Autodesk.Revit.DB
         public bool Set(int v) { return Store(StorageType.Integer, v); }
         public bool Set(string v) { return Store(StorageType.String, v); }
         public bool Set(ElementId v) { return Store(StorageType.ElementId, v); }
+        internal Parameter Copy() { return new Parameter(Definition.Name, StorageType, value, valueString); }
 
         private bool Store(StorageType storage, object v)
         {
@@ -236,13 +240,26 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         public readonly List<ElementId> SymbolIds = new List<ElementId>();
-        public ISet<ElementId> GetFamilySymbolIds() { return new HashSet<ElementId>(SymbolIds); }
+        /// <summary>Its types still in the document (a rolled-back duplicate is gone).</summary>
+        public ISet<ElementId> GetFamilySymbolIds() { return new HashSet<ElementId>(SymbolIds.Where(id => Document.GetElement(id) != null)); }
     }
 
     public class FamilySymbol : ElementType
     {
+        internal Family Family;
         public bool IsActive { get; private set; }
         public void Activate() { IsActive = true; }
+
+        /// <summary>A new type of the same family, named name, with this type's parameter values.</summary>
+        public ElementType Duplicate(string name)
+        {
+            Document.RequireTransaction();
+            if (Family.GetFamilySymbolIds().Any(id => Document.GetElement(id).Name == name)) throw new ArgumentException("The name is already in use.");
+            FamilySymbol copy = new FamilySymbol { Name = name, Category = Category, Family = Family };
+            copy.ParameterList.AddRange(ParameterList.Select(p => p.Copy()));
+            Family.SymbolIds.Add(Document.Add(copy).Id);
+            return copy;
+        }
     }
 
     public class FamilyInstance : Element
@@ -295,7 +312,17 @@ namespace Autodesk.Revit.DB
         }
         public ICollection<ElementId> ToElementIds() { return Matches().Select(e => e.Id).ToList(); }
         public IList<Element> ToElements() { return Matches().ToList(); }
-        public IEnumerator<Element> GetEnumerator() { return Matches().GetEnumerator(); }
+        /// <summary>Like Revit, the iteration cannot go on to a next element once elements were added.</summary>
+        public IEnumerator<Element> GetEnumerator()
+        {
+            int changes = document.Changes;
+            foreach (Element e in Matches())
+            {
+                if (document.Changes != changes)
+                    throw new InvalidOperationException("The iterator cannot proceed due to changes made to the Element table in Revit's database.");
+                yield return e;
+            }
+        }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 }

@@ -51,8 +51,10 @@ namespace DradaTec.Tests
             Document document = TestSupport.OpenSample();
             string log = Import(document, "import_columns_RFT", Input("columns.TXT"), "Column LOG.txt");
             Assert.Contains("Matched Column has been found", log);
+            Assert.Contains("Column No 0 doesnot has match in this model", log);
 
             Rebar[] bars = document.Elements.OfType<Rebar>().ToArray();
+            // The column at (20, 20) m has none in the model; its bars are passed over.
             // Column 200 (Level 0 to 1 at (5, 5) m), not 220 above it: 2 vertical bars, then 4
             // levels (3 m / 0.9 m rounded up) of 2 stirrup legs. Wall 400: 1 vertical bar and 4 levels.
             Assert.Equal(Enumerable.Repeat(200, 10).Concat(Enumerable.Repeat(400, 5)), bars.Select(b => b.Host.Id.IntegerValue));
@@ -66,23 +68,28 @@ namespace DradaTec.Tests
         [Fact]
         public void BeamImportSkipsAnUnmatchedBeamAndReinforcesTheNext()
         {
-            Document document = TestSupport.OpenSample();
+            // A second Level 2 beam 0.3 ft beside 310, also within B1's match tolerance.
+            string model = Path.Combine(TestSupport.NewFolder("model"), "model.txt");
+            File.WriteAllLines(model, File.ReadAllLines(Path.Combine(TestSupport.Repo, "stubs", "sample", "model.txt"))
+                .Concat(new[] { "beam id=330 model=331 level=3 type=30 material=11 from=0,0.3,19.68503937007874 to=20,0.3,19.68503937007874" }));
+            Document document = RevitStandIn.Model.Open(model);
             string log = Import(document, "import_beams_RFT", Input("beams.BRFMT"), "Beams LOG.txt");
             Assert.Contains("B0 didn't find matching Beam", log);
             Assert.Contains("RFT modeling for  B1 finished", log);
 
-            // Beam 310 (Level 2, 20 ft along X, b 0.82 ft, h 1.64 ft, top at 19.685 ft).
+            // Beam 310 (Level 2, 20 ft along X, b 0.82 ft, h 1.64 ft, top at 19.685 ft), the first match.
             Rebar[] bars = document.Elements.OfType<Rebar>().ToArray();
             Assert.All(bars, b => Assert.Equal(310, b.Host.Id.IntegerValue));
             Rebar[] straight = bars.Where(b => b.Curves.Count == 1).ToArray();
             Rebar[] stirrups = bars.Where(b => b.Curves.Count == 4).ToArray();
             Assert.Equal(11, straight.Length);
-            Assert.Equal(15 + 15 + 18, stirrups.Length);
+            Assert.Equal(15 + 15 + 17, stirrups.Length);
+            Assert.Equal(stirrups.Length, stirrups.Select(s => Math.Round(s.Curves[0].GetEndPoint(0).X, 4)).Distinct().Count());
             double bottom = 19.68503937007874 - 1.6404199475065615 + 0.082 + 0.0328 + 0.0525 / 2;
             Line(straight[0].Curves[0], 0, -0.2691, bottom, 20, -0.2691, bottom);
             Line(straight[3].Curves[0], 20 / 3.0, -0.2756, 19.5505, 40 / 3.0, -0.2756, 19.5505);
             Line(straight[10].Curves[0], 20, 0.2691, 19.544, 20 - 20 / 3.0 - 60 * 0.0525, 0.2691, 19.544);
-            Assert.Equal(new[] { 5, 0, 19.76 }, new[] { stirrups[0], stirrups[15], stirrups[47] }.Select(s => Math.Round(s.Curves[0].GetEndPoint(0).X, 4)));
+            Assert.Equal(new[] { 5, 0, 19.76 }, new[] { stirrups[0], stirrups[15], stirrups[46] }.Select(s => Math.Round(s.Curves[0].GetEndPoint(0).X, 4)));
         }
 
         [Fact]
@@ -97,7 +104,8 @@ namespace DradaTec.Tests
             Assert.Equal(4, area.Curves.Count);
             Assert.Equal(0.4921, Named(area, "Bottom Major Spacing").AsDouble());
             Assert.Equal(0.0525, ((RebarBarType)document.GetElement(Named(area, "Bottom Major Bar Type").AsElementId())).BarDiameter);
-            Assert.Equal(new[] { 1, 0, 1, 0 }, new[] { "Top Major", "Top Minor", "Bottom Major", "Bottom Minor" }.Select(l => Named(area, l + " Direction").AsInteger()));
+            // The file gives the bottom major layer and no top major one.
+            Assert.Equal(new[] { 0, 0, 1, 0 }, new[] { "Top Major", "Top Minor", "Bottom Major", "Bottom Minor" }.Select(l => Named(area, l + " Direction").AsInteger()));
             Assert.Equal(new[] { "TOP COVER", "BOTTOM COVER" }, document.Elements.OfType<RebarCoverType>().Select(c => c.Name));
         }
 
@@ -112,14 +120,28 @@ namespace DradaTec.Tests
             // Level 1 holds floor 110 (250 mm) and drop panel 120 (400 mm); each gets both cables. C1
             // is template 1 (3 arcs) then template 4 (a line), C2 template 13 (arc, line, arc);
             // heights are metres above the soffit, at 2.75 m for 110 and 2.6 m for 120.
-            FamilyInstance[] pieces = document.Elements.OfType<FamilyInstance>().Where(f => f.Name == "PT tendon").ToArray();
+            FamilyInstance[] pieces = document.Elements.OfType<FamilyInstance>().Where(f => f.Name.StartsWith("PT tendon")).ToArray();
             string[] cables = { "Arc", "Arc", "Arc", "Line", "Arc", "Line", "Arc" };
             Assert.Equal(cables.Concat(cables), pieces.Select(p => ((LocationCurve)p.Location).Curve.GetType().Name));
             Assert.All(pieces, p => Assert.Equal(1, Named(p, "z Justification").AsInteger()));
             Line(((LocationCurve)pieces[3].Location).Curve, 8 * M, 0, 2.9 * M, 10 * M, 0, 2.85 * M);
-            Line(((LocationCurve)pieces[5].Location).Curve, 1.6 * M, 2 * M, 2.8 * M, 4 * M, 2 * M, 2.8 * M);
-            Line(((LocationCurve)pieces[12].Location).Curve, 1.6 * M, 2 * M, 2.65 * M, 4 * M, 2 * M, 2.65 * M);
-            Assert.Equal("6", Named(document.GetElement(new ElementId(1001)), "Strands").AsString());
+            Line(((LocationCurve)pieces[5].Location).Curve, 1.6 * M, 2 * M, 2.8 * M, 6.4 * M, 2 * M, 2.8 * M);
+            Line(((LocationCurve)pieces[12].Location).Curve, 1.6 * M, 2 * M, 2.65 * M, 6.4 * M, 2 * M, 2.65 * M);
+            // Each cable's pieces show its own strand count.
+            string[] strands = { "4", "4", "4", "4", "6", "6", "6" };
+            Assert.Equal(strands.Concat(strands), pieces.Select(p => Named(p.Symbol, "Strands").AsString()));
+        }
+
+        [Fact]
+        public void ResultImportsNoteTheirCallInRevitOutputOnTheDesktop()
+        {
+            string output = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "Revit Output");
+            Directory.CreateDirectory(output);
+            foreach (string kind in new[] { "Beams", "Columns", "Slabs" })
+            {
+                Assert.Equal(Result.Succeeded, TestSupport.Run(new Document(), "import_" + kind.ToLower() + "_results"));
+                Assert.Equal("Import " + kind + " Result Class Called" + Environment.NewLine, File.ReadAllText(Path.Combine(output, "Import " + kind + " Results.txt")));
+            }
         }
 
         [Fact]
@@ -142,6 +164,23 @@ namespace DradaTec.Tests
         }
 
         [Fact]
+        public void ColumnImportPassesOverAWallInAModelWithoutWalls()
+        {
+            string model = Path.Combine(TestSupport.NewFolder("model"), "model.txt");
+            File.WriteAllLines(model, new[]
+            {
+                "level id=1 name=A elevation=0", "level id=2 name=B elevation=10", "asset id=3 name=C young=1 poisson=0.2 unitweight=1 shear=1",
+                "material id=4 name=C asset=3", "column id=10 model=11 base=1 top=2 at=0,0 b=1 h=1 material=4",
+            });
+            Document document = RevitStandIn.Model.Open(model);
+            Import(document, "import_columns_RFT", Input("wall.TXT", "2", "1", "1", "0", "3", "1", "3", "0", "1", "1", "0", "12", "900", "10", "2", "0", "0", "3", "0",
+                "0", "0", "0", "3.048", "0", "0", "0", "1", "0.1", "0.1", "16", "3048", "8", "2", "-0.1", "-0.1", "0.1", "-0.1"), "Column LOG.txt");
+
+            // The column's vertical bar and its one level of stirrups.
+            Assert.Equal(new[] { 10, 10 }, document.Elements.OfType<Rebar>().Select(b => b.Host.Id.IntegerValue));
+        }
+
+        [Fact]
         public void PtCableThatCannotBeDrawnStopsTheImportKeepingTheCablesBefore()
         {
             Document document = TestSupport.OpenSample();
@@ -150,7 +189,7 @@ namespace DradaTec.Tests
 
             // C2 is a parabola with equal end heights: its three points are on a line, so no arc.
             Assert.Contains("Error in modling cable no \"C2\"", log);
-            Assert.Single(document.Elements.OfType<FamilyInstance>().Where(f => f.Name == "PT tendon"));
+            Assert.Single(document.Elements.OfType<FamilyInstance>().Where(f => f.Name.StartsWith("PT tendon")));
         }
     }
 }
