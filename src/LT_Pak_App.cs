@@ -5,7 +5,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB.Analysis;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using PLPackClassLibrary;
 using System.CodeDom;
 using System.Media;
 using static DradaTec.Addin_Functions;

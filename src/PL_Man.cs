@@ -1,6 +1,5 @@
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.Diagnostics;
 using Autodesk.Revit.Attributes;

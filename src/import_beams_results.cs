@@ -1,6 +1,5 @@
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.IO;
 using System.Windows.Forms;
 using Autodesk.Revit.Attributes;

@@ -2,10 +2,8 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.Attributes;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
 
-using Excel1 = Microsoft.Office.Interop.Excel;
 
 namespace DradaTec
 {

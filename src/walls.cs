@@ -1,7 +1,6 @@
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Events;
-using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.IO;
 using System.Globalization;
