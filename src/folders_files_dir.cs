@@ -103,10 +103,10 @@ namespace DradaTec
                 Str.Log.AddLine("Lateral Folder created");
 
                 // Levels come in collector order, not sorted by elevation as in Dir_Method_Stages.
-                foreach (Autodesk.Revit.DB.Level room in levelCollector)
+                foreach (Autodesk.Revit.DB.Level level in levelCollector)
                 {
 
-                    Str.levelclass l = new Str.levelclass(room);
+                    Str.levelclass l = new Str.levelclass(level);
                     //each element is added to the floors of that lvl
                     foreach (Floor floor in floorCollector)
                     {
@@ -140,8 +140,8 @@ namespace DradaTec
                 {
                     // The main floor's Id names the folder. For example, id 312 gives
                     // <out>\Floor_ID_312, or <out>\Raft_Floor_ID_312 for a level at elevation 0.
-                    Floor i = r.MainFloor();
-                    string id = i.Id.ToString();
+                    Floor floor = r.MainFloor();
+                    string id = floor.Id.ToString();
                     string dir;
                     // This is an exact double comparison, so only a level at exactly 0 gets the
                     // raft prefix.
@@ -214,13 +214,13 @@ namespace DradaTec
         public static void Dir_Method_Stages(ExternalCommandData commandData)
         {
             TALDELOR_Directory d = new TALDELOR_Directory();
-            // Stages.txt layout: the stage count, a second line read into FireDir, then a level
+            // Stages.txt layout: the stage count, a second line read into StagesDir, then a level
             // name line and a last-level index line for each stage.
             StreamReader sr = new StreamReader(d.Dir + "\\Stages.txt");
             int NumOfStages;
-            string FireDir;
+            string StagesDir;
             NumOfStages = Convert.ToInt32(sr.ReadLine());
-            FireDir = sr.ReadLine();
+            StagesDir = sr.ReadLine();
             int counter = 0;
             int[] LastLevel;
             LastLevel = new int[NumOfStages];
@@ -274,24 +274,24 @@ namespace DradaTec
             Str.Log.AddLine("Lateral Folder created");
             int LvlCounter = 0;
             List<Autodesk.Revit.DB.Level> LevelCollList = new List<Autodesk.Revit.DB.Level>();
-            foreach (Autodesk.Revit.DB.Level room in levelCollector)
+            foreach (Autodesk.Revit.DB.Level level in levelCollector)
             {
-                LevelCollList.Add(room);
+                LevelCollList.Add(level);
             }
 
-            List<Autodesk.Revit.DB.Level> orderedStudents = new List<Autodesk.Revit.DB.Level>();
+            List<Autodesk.Revit.DB.Level> orderedLevels = new List<Autodesk.Revit.DB.Level>();
             // Levels are sorted ascending by elevation so that the counter below takes them from
             // the bottom up.
-            orderedStudents = LevelCollList.OrderBy(x => x.Elevation).ToList();
+            orderedLevels = LevelCollList.OrderBy(x => x.Elevation).ToList();
 
-            foreach (Autodesk.Revit.DB.Level room in orderedStudents)
+            foreach (Autodesk.Revit.DB.Level level in orderedLevels)
             {
                 LvlCounter++;
                 // LastLevel values are 0-based indexes. With LastLvlIndex 3, the four lowest
                 // levels (counters 1 to 4) are kept.
                 if (LvlCounter <= LastLvlIndex + 1)
                 {
-                    Str.levelclass l = new Str.levelclass(room);
+                    Str.levelclass l = new Str.levelclass(level);
                     //each element is added to the floors of that lvl
                     foreach (Floor floor in floorCollector)
                     {
@@ -324,8 +324,8 @@ namespace DradaTec
             foreach (Str.levelclass r in Str.LevelList) //creating a folders for each level with his main floor
             {
 
-                Floor i = r.MainFloor();
-                string id = i.Id.ToString();
+                Floor floor = r.MainFloor();
+                string id = floor.Id.ToString();
                 string dir;
                 // Only a level at exactly elevation 0 gets the raft prefix.
                 if (r.elevation == 0)
@@ -392,18 +392,18 @@ namespace DradaTec
 
             // The summary file is named after the folder itself. For example, output folder
             // C:\Out\Stage2 gives C:\Out\Stage2.txt.
-            StreamWriter sow = new StreamWriter(projectfilepath + ".txt");
+            StreamWriter summary = new StreamWriter(projectfilepath + ".txt");
 
             // Layout: "Stage<n>", then the last-level index, then for each non-raft level its full
             // folder path and its folder name.
-            sow.WriteLine("Stage" + CurrentStage.ToString());
-            sow.WriteLine(LastLvlIndex.ToString());
+            summary.WriteLine("Stage" + CurrentStage.ToString());
+            summary.WriteLine(LastLvlIndex.ToString());
 
             foreach (Str.levelclass r in Str.LevelList)
             {
 
-                Floor i = r.MainFloor();
-                string id = i.Id.ToString();
+                Floor floor = r.MainFloor();
+                string id = floor.Id.ToString();
                 string dir;
                 // Levels at exactly elevation 0 are left out of the summary.
                 if (r.elevation == 0)
@@ -412,12 +412,12 @@ namespace DradaTec
                 else
                 {
                     dir = projectfilepath + "\\Floor_ID_" + id;
-                    sow.WriteLine(projectfilepath + "\\Floor_ID_" + id);
-                    sow.WriteLine("Floor_ID_" + id);
+                    summary.WriteLine(projectfilepath + "\\Floor_ID_" + id);
+                    summary.WriteLine("Floor_ID_" + id);
                 }
 
             }
-            sow.Close();
+            summary.Close();
 
         }
 
@@ -431,9 +431,9 @@ namespace DradaTec
             TALDELOR_Directory d = new TALDELOR_Directory();
             StreamReader sr = new StreamReader(d.Dir + "\\Stages.txt");
             int NumOfStages;
-            string FireDir;
+            string StagesDir;
             NumOfStages = Convert.ToInt32(sr.ReadLine());
-            FireDir = sr.ReadLine();
+            StagesDir = sr.ReadLine();
             int counter = 0;
             int[] LastLevel;
             LastLevel = new int[NumOfStages];
@@ -477,7 +477,7 @@ namespace DradaTec
 
             int LvlCounter = 0;
             // Counts every level in the model, not only those up to LastLvlIndex.
-            foreach (Autodesk.Revit.DB.Level room in levelCollector)
+            foreach (Autodesk.Revit.DB.Level level in levelCollector)
             {
                 LvlCounter++;
             }
