@@ -65,13 +65,13 @@ namespace TaldeLor_Revit_Link
 
                 // Export resets both control files to 1, the unchecked-GPU value, whatever
                 // checkBox1 shows. A later checkbox change or the mass step rewrites them.
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
-                fll.WriteLine("1");
-                fll.Close();
+                System.IO.StreamWriter gpuControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
+                gpuControl.WriteLine("1");
+                gpuControl.Close();
 
-                System.IO.StreamWriter fii = new System.IO.StreamWriter(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
-                fii.WriteLine("1");
-                fii.Close();
+                System.IO.StreamWriter stiffnessControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
+                stiffnessControl.WriteLine("1");
+                stiffnessControl.Close();
 
 
                 Str.Start();
@@ -200,21 +200,21 @@ namespace TaldeLor_Revit_Link
             listBox1.Items.Add("Translator has modified Revit files.");
 
             File.Delete(dirs.Dir + "\\" + "$BEAMSMODE$");
-            System.IO.StreamWriter file2 = new System.IO.StreamWriter(dirs.Dir + "\\" + "$BEAMSMODE$");
-            file2.WriteLine("1");
-            file2.Close();
+            System.IO.StreamWriter beamsMode = new System.IO.StreamWriter(dirs.Dir + "\\" + "$BEAMSMODE$");
+            beamsMode.WriteLine("1");
+            beamsMode.Close();
             listBox1.Items.Add("BEAMMODE has been modified.");
 
             File.Delete(dirs.Dir + "\\" + "$RUNCONTROL$");
-            System.IO.StreamWriter file1 = new System.IO.StreamWriter(dirs.Dir + "\\" + "$RUNCONTROL$");
+            System.IO.StreamWriter runControl = new System.IO.StreamWriter(dirs.Dir + "\\" + "$RUNCONTROL$");
 
 
-            file1.WriteLine("2");
+            runControl.WriteLine("2");
 
 
-            file1.WriteLine("1");
-            file1.WriteLine("2");
-            file1.Close();
+            runControl.WriteLine("1");
+            runControl.WriteLine("2");
+            runControl.Close();
 
 
 
@@ -283,15 +283,15 @@ namespace TaldeLor_Revit_Link
             File.Delete(dirs.Dir + @"\" + "$GPUCONTROL$");
             if (checkBox1.Checked == true)
             {
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
-                fll.WriteLine("2");
-                fll.Close();
+                System.IO.StreamWriter gpuControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
+                gpuControl.WriteLine("2");
+                gpuControl.Close();
             }
             else if (checkBox1.Checked == false)
             {
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
-                fll.WriteLine("1");
-                fll.Close();
+                System.IO.StreamWriter gpuControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
+                gpuControl.WriteLine("1");
+                gpuControl.Close();
             }
 
             Process proces = new Process();
@@ -305,9 +305,9 @@ namespace TaldeLor_Revit_Link
             listBox1.Items.Add("Translator has modified Revit files.");
 
             File.Delete(dirs.Dir + "\\" + "$BEAMSMODE$");
-            System.IO.StreamWriter file2 = new System.IO.StreamWriter(dirs.Dir + "\\" + "$BEAMSMODE$");
-            file2.WriteLine("1");
-            file2.Close();
+            System.IO.StreamWriter beamsMode = new System.IO.StreamWriter(dirs.Dir + "\\" + "$BEAMSMODE$");
+            beamsMode.WriteLine("1");
+            beamsMode.Close();
             listBox1.Items.Add("BEAMMODE has been modified.");
 
             // Deleted rather than written, so FreeV1-1 runs with no $RUNCONTROL$ present, unlike
@@ -338,13 +338,13 @@ namespace TaldeLor_Revit_Link
         
         private void TimeHistFile_Click(object sender, EventArgs e)
         {
-            OpenFileDialog OpenLoadsFolder = new OpenFileDialog();
+            OpenFileDialog fileDialog = new OpenFileDialog();
 
 
-            OpenLoadsFolder.ShowDialog();
+            fileDialog.ShowDialog();
 
 
-            String filename = OpenLoadsFolder.FileName;
+            String filename = fileDialog.FileName;
             // FileName stays empty when the dialog is cancelled.
             if (filename == "")
             {
@@ -407,7 +407,7 @@ namespace TaldeLor_Revit_Link
                 string writestring = "";
                 string str1 = Steps + " " + TimeS + "\r\n";
                 writestring += str1;
-                string str2 = "";
+                string levelRows = "";
                 // Steps must parse as an integer or Convert throws. A count above the record
                 // length only warns, and all Acc lines are still written. A count below it does
                 // not trim them.
@@ -417,30 +417,30 @@ namespace TaldeLor_Revit_Link
                 }
                 for (int i = 0; i < Str.LevelList.Count; i++)
                 {
-                    str2 += "0 0 0 ";
+                    levelRows += "0 0 0 ";
                     // Matching is on exact text. Any other DirofVib value, including an empty one,
                     // leaves 0 in both rows.
                     if (DirofVib == "X-direction")
                     {
-                        str2 += "1\r\n";
+                        levelRows += "1\r\n";
                     }
                     else
-                        str2 += "0\r\n";
+                        levelRows += "0\r\n";
 
-                    str2 += "0 0 0 ";
+                    levelRows += "0 0 0 ";
                     if (DirofVib == "Y-direction")
                     {
-                        str2 += "1\r\n";
+                        levelRows += "1\r\n";
                     }
                     else
-                        str2 += "0\r\n";
+                        levelRows += "0\r\n";
 
 
 
-                    str2 += "0 0 0 0\r\n";
+                    levelRows += "0 0 0 0\r\n";
                 }
 
-                writestring += str2;
+                writestring += levelRows;
 
                 for (int i = 0; i < Acc.Length; i++)
                 {
@@ -475,20 +475,20 @@ namespace TaldeLor_Revit_Link
 
         private void Browse_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog OpenLoadsFolder = new FolderBrowserDialog();
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
 
 
-            OpenLoadsFolder.RootFolder = Environment.SpecialFolder.Desktop;
-            OpenLoadsFolder.ShowNewFolderButton = true;
-            OpenLoadsFolder.Description = "Select TALDELOR Folder Directory";
+            folderDialog.RootFolder = Environment.SpecialFolder.Desktop;
+            folderDialog.ShowNewFolderButton = true;
+            folderDialog.Description = "Select TALDELOR Folder Directory";
 
-            if (OpenLoadsFolder.ShowDialog() != DialogResult.OK) return;
+            if (folderDialog.ShowDialog() != DialogResult.OK) return;
             
 
             // The text box is only repainted, not reloaded.
-            TALDELOR_newdir = OpenLoadsFolder.SelectedPath;
+            TALDELOR_newdir = folderDialog.SelectedPath;
             StreamWriter lastpath = new StreamWriter(@directory.revitaddin_dir + "\\" + "Addin Data" + "\\" + "TALDELOR directory.txt");
-            lastpath.Write(OpenLoadsFolder.SelectedPath);
+            lastpath.Write(folderDialog.SelectedPath);
             lastpath.Close();
             textBox1.Update();
             textBox1.Refresh();
@@ -521,28 +521,28 @@ namespace TaldeLor_Revit_Link
             File.Delete(dirs.Dir + @"\" + "$GPUCONTROL$");
             if (checkBox1.Checked==true)
             {
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
-                fll.WriteLine("2");
-                fll.Close();
+                System.IO.StreamWriter gpuControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
+                gpuControl.WriteLine("2");
+                gpuControl.Close();
             }
             else if (checkBox1.Checked == false)
             {
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
-                fll.WriteLine("1");
-                fll.Close();
+                System.IO.StreamWriter gpuControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$GPUCONTROL$");
+                gpuControl.WriteLine("1");
+                gpuControl.Close();
             }
             File.Delete(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
             if (checkBox1.Checked == true)
             {
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
-                fll.WriteLine("2");
-                fll.Close();
+                System.IO.StreamWriter stiffnessControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
+                stiffnessControl.WriteLine("2");
+                stiffnessControl.Close();
             }
             else if (checkBox1.Checked == false)
             {
-                System.IO.StreamWriter fll = new System.IO.StreamWriter(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
-                fll.WriteLine("1");
-                fll.Close();
+                System.IO.StreamWriter stiffnessControl = new System.IO.StreamWriter(dirs.Dir + @"\" + "$STIFFNESSCONTROL$");
+                stiffnessControl.WriteLine("1");
+                stiffnessControl.Close();
             }
         }
 
@@ -676,14 +676,14 @@ namespace TaldeLor_Revit_Link
         {
             try
             {
-                System.Windows.Forms.FolderBrowserDialog OpenLoadsFolder = new System.Windows.Forms.FolderBrowserDialog();
+                System.Windows.Forms.FolderBrowserDialog folderDialog = new System.Windows.Forms.FolderBrowserDialog();
 
 
-                OpenLoadsFolder.RootFolder = Environment.SpecialFolder.Desktop;
-                OpenLoadsFolder.Description = "Get Saved Files Directory";
+                folderDialog.RootFolder = Environment.SpecialFolder.Desktop;
+                folderDialog.Description = "Get Saved Files Directory";
 
-                OpenLoadsFolder.ShowDialog();
-                if (OpenLoadsFolder.SelectedPath == "")
+                folderDialog.ShowDialog();
+                if (folderDialog.SelectedPath == "")
                 {
                     return;
                 }
@@ -691,7 +691,7 @@ namespace TaldeLor_Revit_Link
 
                 // This changes the shared directory.dir and LatDir, so later exports, TH-DAT files
                 // and saves use the chosen folder.
-                directory.dir = OpenLoadsFolder.SelectedPath;
+                directory.dir = folderDialog.SelectedPath;
                 directory.LatDir = directory.dir + "\\" + "Overall Structure Files";
                 TALDELOR_Directory dirs = new TALDELOR_Directory();
                 // The manifest is read from the solver folder, not from the chosen folder.
@@ -713,17 +713,17 @@ namespace TaldeLor_Revit_Link
                     if (Convert.ToInt32(line.Split()[0]) > 0)
                     {
                        
-                            string destPath = directory.LatDir + "\\" + relativepath;
-                            string srcpath = dirs.Dir + "\\" + relativepath;
+                            string savedPath = directory.LatDir + "\\" + relativepath;
+                            string solverPath = dirs.Dir + "\\" + relativepath;
 
                         try
                         {
-                            // Here destPath is the saved copy and srcpath the solver copy, so the
+                            // Here savedPath is the saved copy and solverPath the solver copy, so the
                             // copy runs from the saved folder into the solver folder and
                             // overwrites. An IOException, including a missing file or folder, is
                             // shown and the loop goes on. Any other exception ends the whole load
                             // in the outer catch.
-                            File.Copy(destPath, srcpath,true);
+                            File.Copy(savedPath, solverPath,true);
                         }
                         catch (IOException iox)
                         {
@@ -746,12 +746,12 @@ namespace TaldeLor_Revit_Link
                             // gives the suffix ".AB". An empty line makes Remove throw, which ends
                             // the load.
                             string LCnameswithnoend = LCLIST[i].Remove(LCLIST[i].Length - 1);
-                            string destPath = directory.LatDir + "\\" + relativepath +"."+ LCnameswithnoend;
-                            string srcpath = dirs.Dir + "\\" + relativepath + "." + LCnameswithnoend;
+                            string savedPath = directory.LatDir + "\\" + relativepath +"."+ LCnameswithnoend;
+                            string solverPath = dirs.Dir + "\\" + relativepath + "." + LCnameswithnoend;
 
                             try
                             {
-                                File.Copy(destPath, srcpath,true);
+                                File.Copy(savedPath, solverPath,true);
                             }
                             catch (IOException iox)
                             {
