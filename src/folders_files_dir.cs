@@ -485,9 +485,7 @@ namespace DradaTec
             StreamWriter sw = new StreamWriter(d.Dir + "\\NumFloors.txt");
 
 
-            int num = LvlCounter;
-
-            sw.WriteLine(num);
+            sw.WriteLine(LvlCounter);
 
             sw.Close();
         }

@@ -54,8 +54,7 @@ namespace TaldeLor_Revit_Link
                 button2.Enabled = false;
                 button4.Enabled = false;
 
-                Boolean exists = System.IO.File.Exists(dirs.Dir + "\\" + "Stages.txt");
-                if (exists)
+                if (System.IO.File.Exists(dirs.Dir + "\\" + "Stages.txt"))
                 {
                     System.IO.File.Delete(dirs.Dir + "\\" + "Stages.txt");
                 }
@@ -144,8 +143,7 @@ namespace TaldeLor_Revit_Link
             {
                 // On failure the error goes only to the log. No message is shown and button2 stays
                 // disabled.
-                String error = "exception happened " + e.ToString();
-                Str.Log.AddLine(error);
+                Str.Log.AddLine("exception happened " + e.ToString());
                 Str.Log.AddLine("Unloading error happned, and cused the program to treminate");
                 Str.Log.UnLoad();
             }
@@ -405,8 +403,7 @@ namespace TaldeLor_Revit_Link
             public string ToStringTHDAT()
             {
                 string writestring = "";
-                string str1 = Steps + " " + TimeS + "\r\n";
-                writestring += str1;
+                writestring += Steps + " " + TimeS + "\r\n";
                 string levelRows = "";
                 // Steps must parse as an integer or Convert throws. A count above the record
                 // length only warns, and all Acc lines are still written. A count below it does
@@ -465,10 +462,7 @@ namespace TaldeLor_Revit_Link
             // path changes only through Browse. An empty file makes lines[0] throw.
             List<string> lines = File.ReadLines(@directory.revitaddin_dir + "\\" + "Addin Data" + "\\" + "TALDELOR directory.txt").ToList<string>();
 
-           string DIR=lines[0];
-
-
-            textBox1.Text = DIR;
+            textBox1.Text = lines[0];
             textBox1.Update();
             textBox1.Refresh();
         }
