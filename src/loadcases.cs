@@ -33,9 +33,9 @@ namespace DradaTec
             FilteredElementCollector FloorFc = new FilteredElementCollector(rvtDoc);
             FloorFc.WherePasses(floorReferenceFilter);
 
-            ElementClassFilter LoadCaseFiltter = new ElementClassFilter(typeof(LoadCase));
+            ElementClassFilter LoadCaseFilter = new ElementClassFilter(typeof(LoadCase));
             FilteredElementCollector LoadCaseFC = new FilteredElementCollector(rvtDoc);
-            LoadCaseFC.WherePasses(LoadCaseFiltter);
+            LoadCaseFC.WherePasses(LoadCaseFilter);
             Str.Log.AddLine("Floors, loadcases filter applied");
             string directoryfloor = directory.dir;
             int i = 0;
@@ -45,12 +45,12 @@ namespace DradaTec
             if (File.Exists(dd.Dir + "\\Stages.txt"))
             {
                 Str.Log.AddLine("Adding loadcase names in the Stages folders");
-                StreamReader sab = new StreamReader(dd.Dir + "\\Stages.txt");
+                StreamReader stagesReader = new StreamReader(dd.Dir + "\\Stages.txt");
                 int stagecount = 0;
                 string StagesLocation;
-                string stageline = sab.ReadLine();
-                StagesLocation = sab.ReadLine();
-                sab.Close();
+                string stageline = stagesReader.ReadLine();
+                StagesLocation = stagesReader.ReadLine();
+                stagesReader.Close();
                 stagecount = Convert.ToInt32(stageline);
 
                 if (File.Exists(directoryfloor + "\\StagesLoadCases.txt"))

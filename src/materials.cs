@@ -55,9 +55,9 @@ namespace DradaTec
             Str.Log.AddLine("Floors, material filter applied");
             string directoryroot = directory.dir;
             int i = 0;
-            // name builds one entry at a time across the loops. It must be reset after each Add,
+            // materialEntry builds one entry at a time across the loops. It must be reset after each Add,
             // or lines from one entry carry into the next.
-            string name = "";
+            string materialEntry = "";
             int PS_ID = 0;
             foreach (Str.levelclass fc in Str.LevelList)
             {
@@ -101,7 +101,7 @@ namespace DradaTec
                                     {
                                         if (p.Definition.Name == "Property Set Name")
                                         {
-                                            name = name + p.AsString() + "\r\n";
+                                            materialEntry = materialEntry + p.AsString() + "\r\n";
                                         }
 
                                     }
@@ -110,7 +110,7 @@ namespace DradaTec
                                         if (p.Definition.Name == "Young modulus")
                                         {
                                             // Divided by 3048, so a stored 30480 is written as 10.
-                                            name = name + (p.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                            materialEntry = materialEntry + (p.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                         }
 
                                     }
@@ -118,7 +118,7 @@ namespace DradaTec
                                     {
                                         if (p.Definition.Name == "Poisson ratio")
                                         {
-                                            name = name + p.AsDouble().ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                            materialEntry = materialEntry + p.AsDouble().ToString(CultureInfo.InvariantCulture) + "\r\n";
                                         }
 
                                     }
@@ -126,7 +126,7 @@ namespace DradaTec
                                     {
                                         if (p.Definition.Name == "Unit weight")
                                         {
-                                            name = name + (p.AsDouble() / 929.3286287).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                            materialEntry = materialEntry + (p.AsDouble() / 929.3286287).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                         }
                                     }
                                 }
@@ -137,9 +137,9 @@ namespace DradaTec
 
                 // The floor entry always comes first, even when it is empty, so beam material
                 // entries start at list index 1.
-                Str.MatGroup.Add(name);
-                matinfo.Add(name);
-                name = "";
+                Str.MatGroup.Add(materialEntry);
+                matinfo.Add(materialEntry);
+                materialEntry = "";
                 Str.Log.AddLine("Loop starting point for floor order (" + i + ") and coded with the value : " + f.Id.ToString() + "\r\n at the level:" + fc.elevation);
                 int count = 0;
 
@@ -184,7 +184,7 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Property Set Name")
                                                             {
-                                                                name = name + p1.AsString() + "\r\n";
+                                                                materialEntry = materialEntry + p1.AsString() + "\r\n";
                                                             }
 
                                                         }
@@ -192,7 +192,7 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Young modulus")
                                                             {
-                                                                name = name + (p1.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                                                materialEntry = materialEntry + (p1.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                             }
 
                                                         }
@@ -200,7 +200,7 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Poisson ratio")
                                                             {
-                                                                name = name + p1.AsDouble().ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                                                materialEntry = materialEntry + p1.AsDouble().ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                             }
 
                                                         }
@@ -208,13 +208,13 @@ namespace DradaTec
                                                         {
                                                             if (p1.Definition.Name == "Unit weight")
                                                             {
-                                                                name = name + (p1.AsDouble() / 929.3286287).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                                                materialEntry = materialEntry + (p1.AsDouble() / 929.3286287).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                             }
                                                         }
                                                         fc.MatID.Add(frame.StructuralMaterialId);
-                                                        Str.MatGroup.Add(name);
-                                                        matinfo.Add(name);
-                                                        name = "";
+                                                        Str.MatGroup.Add(materialEntry);
+                                                        matinfo.Add(materialEntry);
+                                                        materialEntry = "";
                                                     }
                                                 }
                                             }
@@ -229,7 +229,7 @@ namespace DradaTec
                     }
                 }
 
-                name = "";
+                materialEntry = "";
 
                 // The header counts entries, not lines. Write is used because every entry already
                 // ends in \r\n.
