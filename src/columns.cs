@@ -92,9 +92,9 @@ ElementSet elements)
                 // Each StreamWriter creates its file or overwrites an existing one. The column
                 // load file is closed right after the loads are written. The other two stay open
                 // until the end of this level's iteration.
-                StreamWriter file = new StreamWriter(FloorDirectory + "\\Columns-1.txt");
-                StreamWriter file2 = new StreamWriter(FloorDirectory + "\\Nodes.txt");
-                StreamWriter file3 = new StreamWriter(FloorDirectory + "\\Column load.txt");
+                StreamWriter columnsFile = new StreamWriter(FloorDirectory + "\\Columns-1.txt");
+                StreamWriter nodesFile = new StreamWriter(FloorDirectory + "\\Nodes.txt");
+                StreamWriter columnLoadFile = new StreamWriter(FloorDirectory + "\\Column load.txt");
 
                     foreach (Element e in PointCol)
                     {
@@ -125,12 +125,12 @@ ElementSet elements)
                     // one record per load.
                     lvl.CreateColumnLoads();
                     Str.Log.AddLine("the count for the point loads in s is :" + lvl.PointLoads.Count.ToString());
-                    file3.WriteLine(lvl.ColumnLoads.Count.ToString());
+                    columnLoadFile.WriteLine(lvl.ColumnLoads.Count.ToString());
                     foreach (Str.ColumnLoad col in lvl.ColumnLoads)
                     {
-                        file3.Write(col.ToString());
+                        columnLoadFile.Write(col.ToString());
                     }
-                    file3.Close();
+                    columnLoadFile.Close();
 
                     ParameterMap params_floor = floor.ParametersMap;
 
@@ -408,7 +408,7 @@ ElementSet elements)
 
                             // Header of Columns-1.txt: the first-pass count of column solids with
                             // positive volume. One record per such solid follows.
-                            file.WriteLine(columnsCounter);
+                            columnsFile.WriteLine(columnsCounter);
                             Str.Log.AddLine("write the count of elements");
 
                             Str.Log.AddLine("Start looping for elements in a floor AGAIN");
@@ -442,8 +442,8 @@ ElementSet elements)
                                                         // Each record starts with "ID" and 0, then the
                                                         // section lines, then "0", the analytical length in
                                                         // metres, "0" and "0".
-                                                        file.WriteLine("ID");
-                                                        file.WriteLine(0);
+                                                        columnsFile.WriteLine("ID");
+                                                        columnsFile.WriteLine(0);
 
 
                                                         //here I must test for the faces of that column in order to take the section
@@ -483,18 +483,18 @@ ElementSet elements)
                                                                     // centre plus the radius, the centre Y again, and
                                                                     // "-x". For example, centre (10, 20) ft with radius
                                                                     // 1 ft writes 3.048, 6.096, 3.3528, 6.096.
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine((arc.Center.X * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                                    file.WriteLine((arc.Center.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                                    file.WriteLine("-x");
-                                                                    file.WriteLine((arc.Center.X * 0.3048 + arc.Radius * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                                    file.WriteLine((arc.Center.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                                    file.WriteLine("-x");
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine((arc.Center.X * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                    columnsFile.WriteLine((arc.Center.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                    columnsFile.WriteLine("-x");
+                                                                    columnsFile.WriteLine((arc.Center.X * 0.3048 + arc.Radius * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                    columnsFile.WriteLine((arc.Center.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                    columnsFile.WriteLine("-x");
                                                                     Curve curve = clm_.GetAnalyticalModel().GetCurve();
                                                                     Str.Node topnode = new Str.Node(curve.GetEndPoint(1) * 0.3048);
                                                                     Str.Log.AddLine("Assign top node as center of circular column");
@@ -531,9 +531,9 @@ ElementSet elements)
                                                                         {
                                                                             Curve crv = ed.AsCurve();
                                                                             XYZ P = crv.GetEndPoint(0);
-                                                                            file.WriteLine((P.X * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                                            file.WriteLine((P.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                                            file.WriteLine("0");
+                                                                            columnsFile.WriteLine((P.X * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                            columnsFile.WriteLine((P.Y * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                                            columnsFile.WriteLine("0");
                                                                             lsofpos.Add(P * 0.3048);
 
                                                                         }
@@ -554,13 +554,13 @@ ElementSet elements)
                                                         // The record's closing fields: "0", the length in
                                                         // metres, "0", "0". They are written even when no
                                                         // cap matched and no section lines were written.
-                                                        file.WriteLine("0");
+                                                        columnsFile.WriteLine("0");
                                                         AnalyticalModel a = clm_.GetAnalyticalModel();
                                                         Curve curv = a.GetCurve();
                                                         Str.Log.AddLine("Add hight to column property");
-                                                        file.WriteLine((curv.ApproximateLength * 0.3048).ToString(CultureInfo.InvariantCulture));
-                                                        file.WriteLine("0");
-                                                        file.WriteLine("0");
+                                                        columnsFile.WriteLine((curv.ApproximateLength * 0.3048).ToString(CultureInfo.InvariantCulture));
+                                                        columnsFile.WriteLine("0");
+                                                        columnsFile.WriteLine("0");
 
 
 
@@ -591,7 +591,7 @@ ElementSet elements)
                             // returns them.
                             foreach (Str.Node nod in ArrayOfNodes)
                             {
-                                file2.WriteLine(nod.ToString());
+                                nodesFile.WriteLine(nod.ToString());
                                 Str.Log.AddLine(nod.ToString());
 
                             }
@@ -608,9 +608,9 @@ ElementSet elements)
                     }
                 // The column and node files are closed once per level, whether or not the "Level"
                 // branch ran.
-                file.Close();
+                columnsFile.Close();
                 Str.Log.AddLine("Column file close  ");
-                file2.Close();
+                nodesFile.Close();
                 Str.Log.AddLine("Node file close");
 
                 Str.floorsList.Add(FloorRecord);
