@@ -94,15 +94,15 @@ namespace DradaTec
 
             string LTpakfolder = directory.dir;
             int index1 = 0;
-            foreach(Str.levelclass i in Str.LevelList)
+            foreach(Str.levelclass level in Str.LevelList)
             {
-                Floor mainFloor = i.MainFloor();
+                Floor mainFloor = level.MainFloor();
                 double floorThickness = 0;
                 index1++;
-                Str.Log.AddLine("Loop starting point for floor order (" + index1 + ") and coded with the value : " + mainFloor.Id + "\r\n at the level:" + i.elevation);
+                Str.Log.AddLine("Loop starting point for floor order (" + index1 + ") and coded with the value : " + mainFloor.Id + "\r\n at the level:" + level.elevation);
                 string FolderName = mainFloor.Id.ToString();
                 string subDirectory = "";
-                if (i.elevation==0)
+                if (level.elevation==0)
                 {
                     subDirectory = LTpakfolder + "\\Raft_Floor_ID_" + FolderName;
                 }
@@ -110,9 +110,9 @@ namespace DradaTec
                 {
                     subDirectory = LTpakfolder + "\\Floor_ID_" + FolderName;
                 }
-                int n = 0;
-                int n2 = 0;
-                int n3 = 0;
+                int openingCurveCount = 0;
+                int outlineCurveCount = 0;
+                int slabCurveCount = 0;
                 int n4 = 0;
 
                 //Load analytical model from current floor
@@ -183,10 +183,10 @@ namespace DradaTec
                 Str.Log.AddLine("section closed //// \r\n number of contours is " + TotalContour.Count + " and closed contours\r\n the number of elements in each contour as follows: \r\n" + allInCountours);
                 // Sorted by descending enclosed area, so index 0 is the largest loop, taken as the
                 // slab outline, and the rest are openings. The outline comes from TotalContour,
-                // while openings are read from i.MainContours, so both lists are sorted the same
+                // while openings are read from level.MainContours, so both lists are sorted the same
                 // way.
-                TotalContour.Sort(Compareers);
-                i.MainContours.Sort(Compareers);
+                TotalContour.Sort(CompareByArea);
+                level.MainContours.Sort(CompareByArea);
 
                 ////////////////////////////////////////////////////////////////
                 ////              START OF OPENING FILE !                    ///
@@ -198,9 +198,9 @@ namespace DradaTec
                     int ncounter = 0;
                     // The count skips index 0 and empty contours, which matches exactly what the
                     // loop below writes.
-                    for (int i1 = 1; i1 < i.MainContours.Count; i1++)
+                    for (int i1 = 1; i1 < level.MainContours.Count; i1++)
                     {
-                        if (i.MainContours[i1].Length != 0)
+                        if (level.MainContours[i1].Length != 0)
                         {
                             ncounter++;
                             
@@ -209,7 +209,7 @@ namespace DradaTec
                     OpeningData.WriteLine(ncounter);
                     int OpeningsNumber = 0;
                     Str.Log.AddLine("Entered the Loops for opening");
-                    foreach (Curve[] x in i.MainContours)
+                    foreach (Curve[] x in level.MainContours)
                     {
                         if (OpeningsNumber == 0)
                         {
@@ -230,7 +230,7 @@ namespace DradaTec
                             foreach (Curve y in x)
                             {
                                 Str.Log.AddLine("Entered the reading loop for element : " + y);
-                                n++;
+                                openingCurveCount++;
                                 // Each curve record is start X, start Y, bulge, 0, and a division
                                 // count. Only start points are written, because each end point is
                                 // the next curve's start.
@@ -242,8 +242,8 @@ namespace DradaTec
                                     Str.Log.AddLine("starting point is : " + y.GetEndPoint(0) + " and ending point is :" + y.GetEndPoint(1));
                                     OpeningData.WriteLine((y.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture));
                                     Str.Log.AddLine("period value is: " + y.Period + " and end parameter 1 is :" + y.GetEndParameter(0) + " and end parameter 2 is :" + y.GetEndParameter(1));
-                                    double internalPulge = getBulge(y.GetEndParameter(0), y.GetEndParameter(1), y.Period, y.GetEndPoint(0), y.GetEndPoint(1), arc.Center, arc.Radius, -1);
-                                    OpeningData.WriteLine(internalPulge.ToString(CultureInfo.InvariantCulture));
+                                    double bulge = getBulge(y.GetEndParameter(0), y.GetEndParameter(1), y.Period, y.GetEndPoint(0), y.GetEndPoint(1), arc.Center, arc.Radius, -1);
+                                    OpeningData.WriteLine(bulge.ToString(CultureInfo.InvariantCulture));
                                     OpeningData.WriteLine("0");
                                     // The floor's "Comments" value is read as a division spacing
                                     // in metres: divisions = curve length in metres / spacing.
@@ -338,13 +338,13 @@ namespace DradaTec
 
                     foreach (Curve x in TotalContour[0])
                     {
-                        n2++;
+                        outlineCurveCount++;
                     }
                     int n_SlabForloopCounter = 0;
-                    // n is only raised inside the opening branch, but here n3 takes the full
-                    // outline count, so the guard below never skips a curve.
-                    n3 = n2;
-                    slab.WriteLine(n3);
+                    // openingCurveCount is only raised inside the opening branch, but here slabCurveCount
+                    // takes the full outline count, so the guard below never skips a curve.
+                    slabCurveCount = outlineCurveCount;
+                    slab.WriteLine(slabCurveCount);
                     slab.WriteLine("0");
                     // Load flag line: 1 when the caller asks for loads, otherwise 0.
                     if (checkforload)
@@ -359,7 +359,7 @@ namespace DradaTec
                     foreach (Curve x in TotalContour[0])
                     {
                         n_SlabForloopCounter++;
-                        if (n_SlabForloopCounter > n3)
+                        if (n_SlabForloopCounter > slabCurveCount)
                             continue;
                         if (x.IsCyclic)
                         {
@@ -421,44 +421,44 @@ namespace DradaTec
 
                     // Load wcasing of slab
 
-                    List<AreaLoad> AreaLoadCollectino2 = new List<AreaLoad>();
+                    List<AreaLoad> allAreaLoads = new List<AreaLoad>();
                     // A separate list of every area load, used below to match loads hosted on this
                     // floor.
                     foreach (AreaLoad coll in AreaLoadCollection)
                     {
-                        AreaLoadCollectino2.Add(coll);
+                        allAreaLoads.Add(coll);
                     }
-                    Str.Log.AddLine("Area loads count is : " + AreaLoadCollectino2.Count);
+                    Str.Log.AddLine("Area loads count is : " + allAreaLoads.Count);
                     // Load case names are added to the level on every level iteration, in
                     // collector order. The per-case values below follow the same order.
                     foreach (LoadCase lc in LC_Collector)
                     {
-                        i.addLoadCase(lc.Name);
+                        level.addLoadCase(lc.Name);
                     }
                     foreach (AreaLoad x in AreaLoadCollection)
                     {
                         // Only unhosted loads become patch loads. Hosted ones are written into the
                         // slab file instead.
                         if (x.HostElement != null) { continue; }
-                        Str.Log.AddLine("elevation of current level is : " + i.elevation);
+                        Str.Log.AddLine("elevation of current level is : " + level.elevation);
                         Str.Log.AddLine("elevation of current load is : " + x.GetRefPoint(0).Z);
                         // Exact equality between the load's first reference Z and the level
                         // elevation, so a load off by any rounding error is not collected.
-                        if (x.GetRefPoint(0).Z == i.elevation)
+                        if (x.GetRefPoint(0).Z == level.elevation)
                         {
-                            i.AreaLoads.Add(x);
+                            level.AreaLoads.Add(x);
                         }
                     }
-                    Str.Log.AddLine("area loads collected ! and count is :" + i.AreaLoads.Count);
+                    Str.Log.AddLine("area loads collected ! and count is :" + level.AreaLoads.Count);
                     // With no patch loads, Load Patch.txt is left empty rather than holding a 0.
-                    if (i.AreaLoads.Count != 0)
+                    if (level.AreaLoads.Count != 0)
                     {
                         Str.Log.AddLine("area loads collected !");
-                        i.CreateAreaLoads();
+                        level.CreateAreaLoads();
                         Str.Log.AddLine("area load patches created");
-                        loadPatchFile.WriteLine(i.patchloads.Count);
-                        Str.Log.AddLine("area loads count is " + i.patchloads.Count);
-                        foreach (Str.PatchLoad pl in i.patchloads)
+                        loadPatchFile.WriteLine(level.patchloads.Count);
+                        Str.Log.AddLine("area loads count is " + level.patchloads.Count);
+                        foreach (Str.PatchLoad pl in level.patchloads)
                         {
                             loadPatchFile.Write(pl.ToString());
                             Str.Log.AddLine(pl.ToString());
@@ -474,7 +474,7 @@ namespace DradaTec
                     foreach (LoadCase lc in LC_Collector)
                     {
                         exists = false;
-                        foreach (AreaLoad Al in AreaLoadCollectino2)
+                        foreach (AreaLoad Al in allAreaLoads)
                         {
                             // The host id is compared with the floor's analytical model id, not
                             // the floor's own id.
@@ -516,13 +516,13 @@ namespace DradaTec
 
                     foreach (Curve x in TotalContour[0])
                     {
-                        n2++;
+                        outlineCurveCount++;
                     }
                     int n_SlabForloopCounter = 0;
-                    // n stays 0 in this branch, because it is only raised while writing openings,
-                    // so every outline curve is written.
-                    n3 = n2 - n;
-                    slab.WriteLine(n3);
+                    // openingCurveCount stays 0 in this branch, because it is only raised while writing
+                    // openings, so every outline curve is written.
+                    slabCurveCount = outlineCurveCount - openingCurveCount;
+                    slab.WriteLine(slabCurveCount);
                     slab.WriteLine("0");
                     if (checkforload)
                     {
@@ -535,7 +535,7 @@ namespace DradaTec
                     foreach (Curve x in TotalContour[0])
                     {
                         n_SlabForloopCounter++;
-                        if (n_SlabForloopCounter > n3)
+                        if (n_SlabForloopCounter > slabCurveCount)
                             continue;
                         if (x.IsCyclic)
                         {
@@ -594,35 +594,35 @@ namespace DradaTec
                     Str.Log.AddLine("Exited the Loop for Slab");
                     // Load wcasing of slab
 
-                    List<AreaLoad> AreaLoadCollectino2 = new List<AreaLoad>();
+                    List<AreaLoad> allAreaLoads = new List<AreaLoad>();
                     foreach (AreaLoad coll in AreaLoadCollection)
                     {
-                        AreaLoadCollectino2.Add(coll);
+                        allAreaLoads.Add(coll);
                     }
-                    Str.Log.AddLine("Area loads count is : " + AreaLoadCollectino2.Count);
+                    Str.Log.AddLine("Area loads count is : " + allAreaLoads.Count);
                     foreach (LoadCase lc in LC_Collector)
                     {
-                        i.addLoadCase(lc.Name);
+                        level.addLoadCase(lc.Name);
                     }
                     foreach (AreaLoad x in AreaLoadCollection)
                     {
                         if (x.HostElement != null) { continue; }
-                        Str.Log.AddLine("elevation of current level is : " + i.elevation);
+                        Str.Log.AddLine("elevation of current level is : " + level.elevation);
                         Str.Log.AddLine("elevation of current load is : " + x.GetRefPoint(0).Z);
-                        if (x.GetRefPoint(0).Z == i.elevation)
+                        if (x.GetRefPoint(0).Z == level.elevation)
                         {
-                            i.AreaLoads.Add(x);
+                            level.AreaLoads.Add(x);
                         }
                     }
-                    Str.Log.AddLine("area loads collected ! and count is :" + i.AreaLoads.Count);
-                    if (i.AreaLoads.Count != 0)
+                    Str.Log.AddLine("area loads collected ! and count is :" + level.AreaLoads.Count);
+                    if (level.AreaLoads.Count != 0)
                     {
                         Str.Log.AddLine("area loads collected !");
-                        i.CreateAreaLoads();
+                        level.CreateAreaLoads();
                         Str.Log.AddLine("area load patches created");
-                        loadPatchFile.WriteLine(i.patchloads.Count);
-                        Str.Log.AddLine("area loads count is " + i.patchloads.Count);
-                        foreach (Str.PatchLoad pl in i.patchloads)
+                        loadPatchFile.WriteLine(level.patchloads.Count);
+                        Str.Log.AddLine("area loads count is " + level.patchloads.Count);
+                        foreach (Str.PatchLoad pl in level.patchloads)
                         {
                             loadPatchFile.Write(pl.ToString());
                             Str.Log.AddLine(pl.ToString());
@@ -636,7 +636,7 @@ namespace DradaTec
                     foreach (LoadCase lc in LC_Collector)
                     {
                         exists = false;
-                        foreach (AreaLoad Al in AreaLoadCollectino2)
+                        foreach (AreaLoad Al in allAreaLoads)
                         {
                             if (Al.HostElementId == Floor_Base1.Id)
                                 if (Al.LoadCaseName == lc.Name)
@@ -660,9 +660,9 @@ namespace DradaTec
                 StreamWriter dropsCondition = new StreamWriter(subDirectory + "\\DropsCondition.txt");
                 /////////////////////////////////////////////////////////////
                 /// Generate Drops files
-                string output = "";
-                string output2 = "";
-                if (i.DropsList.Length == 0)
+                string dropsText = "";
+                string conditionsText = "";
+                if (level.DropsList.Length == 0)
                 {
                     Str.Log.AddLine("No Drops Found");
                     drops.WriteLine("0");
@@ -673,15 +673,15 @@ namespace DradaTec
                 }
                 else
                 {
-                    output += i.DropsList.Length + "\r\n";
-                    output2 += i.DropsList.Length + "\r\n";
+                    dropsText += level.DropsList.Length + "\r\n";
+                    conditionsText += level.DropsList.Length + "\r\n";
                     int indexDrop = 0;
                     int indexDrop2 = 1;
-                    foreach (Floor y in i.DropsList)
+                    foreach (Floor y in level.DropsList)
                     {
                         // DropsCondition.txt record: 1-based drop index, Young modulus values, a
                         // thickness sign, then a direction code.
-                        output2 += indexDrop2 + "\r\n";
+                        conditionsText += indexDrop2 + "\r\n";
                         indexDrop2++;
 
                         // One modulus line is written per material whose structural asset has
@@ -703,7 +703,7 @@ namespace DradaTec
                                             {
                                                 if (p.Definition.Name == "Young modulus")
                                                 {
-                                                    output2 += (p.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                                    conditionsText += (p.AsDouble() / 3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                                 }
                                             }
                                         }
@@ -724,12 +724,12 @@ namespace DradaTec
                         // closing 0.
                         foreach (Curve cur in Curves)
                         {
-                            output += "0\r\n";
-                            output += (cur.GetEndPoint(0).X * 0.3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
-                            output += (cur.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                            dropsText += "0\r\n";
+                            dropsText += (cur.GetEndPoint(0).X * 0.3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                            dropsText += (cur.GetEndPoint(0).Y * 0.3048).ToString(CultureInfo.InvariantCulture) + "\r\n";
                         }
-                        output += "0\r\n";
-                        Str.Log.AddLine("exted drop coordinates and they are : " + output);
+                        dropsText += "0\r\n";
+                        Str.Log.AddLine("exted drop coordinates and they are : " + dropsText);
                         IList<Parameter> param = y.FloorType.GetOrderedParameters();
                         foreach (Parameter p in param)
                         {
@@ -737,47 +737,47 @@ namespace DradaTec
                             {
                                 // DropsDirection is indexed in step with DropsList by indexDrop,
                                 // so both must have matching order and length.
-                                if (i.DropsDirection[indexDrop] == 1)
+                                if (level.DropsDirection[indexDrop] == 1)
                                 {
                                     // The thickness step between drop and slab is always positive.
                                     // Example: slab 0.25 m and drop 0.40 m give 0.15.
-                                    output += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                    dropsText += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                     Str.Log.AddLine("found thickness = " + p.AsDouble() * 0.3048);
                                     // +1 when the drop is thicker than the slab, -1 when it is
                                     // equal or thinner. Both direction branches write the same
                                     // thickness and differ only in the final code, 2 or 1.
                                     if (floorThickness - p.AsDouble() * 0.3048 < 0)
-                                        output2 += 1 + "\r\n";
+                                        conditionsText += 1 + "\r\n";
                                     else
-                                        output2 += -1 + "\r\n";
+                                        conditionsText += -1 + "\r\n";
 
-                                    output2 += 2 + "\r\n";
+                                    conditionsText += 2 + "\r\n";
                                 }
                                 else
                                 {
-                                    output += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)).ToString(CultureInfo.InvariantCulture) + "\r\n";
+                                    dropsText += Math.Abs(-1 * (floorThickness - p.AsDouble() * 0.3048)).ToString(CultureInfo.InvariantCulture) + "\r\n";
                                     Str.Log.AddLine("found thickness = " + p.AsDouble() * 0.3048);
                                     if (floorThickness - p.AsDouble() * 0.3048 < 0)
-                                        output2 += 1 + "\r\n";
+                                        conditionsText += 1 + "\r\n";
                                     else
-                                        output2 += -1 + "\r\n";
+                                        conditionsText += -1 + "\r\n";
 
-                                    output2 += 1 + "\r\n";
+                                    conditionsText += 1 + "\r\n";
                                 }
                             }
                         }
-                        output += XX + "\r\n";
-                        output += YY + "\r\n";
+                        dropsText += XX + "\r\n";
+                        dropsText += YY + "\r\n";
                         indexDrop++;
                     }
-                    drops.Write(output);
+                    drops.Write(dropsText);
                     drops.Close();
-                    dropsCondition.Write(output2);
+                    dropsCondition.Write(conditionsText);
                     dropsCondition.Close();
                 }
                 // This uses a tolerance, while the folder name above uses exact == 0. An elevation
                 // of 1e-6 gets a Floor_ID_ folder but still writes soil files.
-                if (Math.Abs(i.elevation) < 0.00001)
+                if (Math.Abs(level.elevation) < 0.00001)
                 {
                     Str.Log.AddLine("found level 0");
                     Generate_SoilSupport(subDirectory, mainFloor, BM_Collector, N1Soil);
@@ -788,7 +788,7 @@ namespace DradaTec
         /// <summary>
         /// Sorts larger areas first. Only the order matters here, not the size.
         /// </summary>
-        private static int Compareers(Curve[] x, Curve[] y)
+        private static int CompareByArea(Curve[] x, Curve[] y)
         {
             if (Area(x) > Area(y))
             {
@@ -818,13 +818,13 @@ namespace DradaTec
                     Arc arc = (Arc)i;
                     // tan⁻¹(bulge) × 4 is the sweep, and dividing by 180 gives the angle of each
                     // chord. Example: bulge 0.4142 gives π/2, so each chord spans π/360.
-                    double inedAngle = Math.Atan(getBulge(i.GetEndParameter(0), i.GetEndParameter(1), i.Period, i.GetEndPoint(0), i.GetEndPoint(1), arc.Center, arc.Radius, 1)) * 4 / 180;
+                    double chordAngle = Math.Atan(getBulge(i.GetEndParameter(0), i.GetEndParameter(1), i.Period, i.GetEndPoint(0), i.GetEndPoint(1), arc.Center, arc.Radius, 1)) * 4 / 180;
                     for (int w = 0; w < 180; w++)
                     {
                         // The atan result is shifted by π when the start point lies left of the
                         // centre, to recover the full-circle angle.
-                        double startAngle = ((i.GetEndPoint(0).X - arc.Center.X) >= 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + inedAngle * (w - 1);
-                        double endAngle = ((i.GetEndPoint(0).X - arc.Center.X) >= 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + inedAngle * w;
+                        double startAngle = ((i.GetEndPoint(0).X - arc.Center.X) >= 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + chordAngle * (w - 1);
+                        double endAngle = ((i.GetEndPoint(0).X - arc.Center.X) >= 0 ? Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)) : (Math.PI + Math.Atan((i.GetEndPoint(0).Y - arc.Center.Y) / (i.GetEndPoint(0).X - arc.Center.X)))) + chordAngle * w;
                         double x0 = arc.Center.X + arc.Radius * Math.Cos(startAngle);
                         double y0 = arc.Center.Y + arc.Radius * Math.Sin(startAngle);
                         double x1 = arc.Center.X + arc.Radius * Math.Cos(endAngle);
@@ -844,9 +844,9 @@ namespace DradaTec
         {
 
             Str.Log.AddLine("check 1 entered generate soil file");
-            ICollection<ElementId> subDirectory2 = new List<ElementId>();
-            subDirectory2 = fec.ToElementIds();
-            Str.Log.AddLine("collection count is :" + subDirectory2.Count);
+            ICollection<ElementId> elementIds = new List<ElementId>();
+            elementIds = fec.ToElementIds();
+            Str.Log.AddLine("collection count is :" + elementIds.Count);
             List<Element> allElements = new List<Element>();
             List<ElementId> Generic_ID = new List<ElementId>();
             List<ElementId> Generic_Type_ID = new List<ElementId>();
@@ -1217,18 +1217,18 @@ namespace DradaTec
                 // coincide.
                 double Projection = ((End.Y - Start.Y) * Center.X - (End.X - Start.X) * Center.Y + End.X * Start.Y - End.Y * Start.X) / Math.Abs((Start - End).GetLength());
                 Str.Log.AddLine("projection = " + Projection + " and radius = " + r);
-                double internalPulation = (2 * type * (Math.Abs(Projection) + r)) / Math.Abs((Start - End).GetLength());
-                Str.Log.AddLine("internal Pulge = " + internalPulation);
-                return Math.Round(internalPulation, 5);
+                double bulge = (2 * type * (Math.Abs(Projection) + r)) / Math.Abs((Start - End).GetLength());
+                Str.Log.AddLine("internal Pulge = " + bulge);
+                return Math.Round(bulge, 5);
             }
             else if ((2 * (PAREnd - PARStart)) / Period > 1)
             {
                 Str.Log.AddLine("(2 * (PAREnd - PARStart)) / Period > 1 ==> is true");
                 double Projection = ((End.Y - Start.Y) * Center.X - (End.X - Start.X) * Center.Y + End.X * Start.Y - End.Y * Start.X) / Math.Abs((Start - End).GetLength());
                 Str.Log.AddLine("projection = " + Projection + " and radius = " + r);
-                double internalPulation = (2 * type * Math.Sign(Projection) * (Math.Abs(Projection) + r)) / Math.Abs((Start - End).GetLength());
-                Str.Log.AddLine("internal Pulge = " + internalPulation);
-                return internalPulation;
+                double bulge = (2 * type * Math.Sign(Projection) * (Math.Abs(Projection) + r)) / Math.Abs((Start - End).GetLength());
+                Str.Log.AddLine("internal Pulge = " + bulge);
+                return bulge;
             }
             else
             {
@@ -1237,9 +1237,9 @@ namespace DradaTec
                 Str.Log.AddLine("(2 * (PAREnd - PARStart)) / Period > 1 ==> is false");
                 double Projection = ((End.Y - Start.Y) * Center.X - (End.X - Start.X) * Center.Y + End.X * Start.Y - End.Y * Start.X) / Math.Abs((Start - End).GetLength());
                 Str.Log.AddLine("projection = " + Projection + " and radius = " + r);
-                double internalPulation = (2 * type * Math.Sign(Projection) * (Math.Abs(Projection) - r)) / Math.Abs((Start - End).GetLength());
-                Str.Log.AddLine("internal Pulge = " + internalPulation);
-                return internalPulation;
+                double bulge = (2 * type * Math.Sign(Projection) * (Math.Abs(Projection) - r)) / Math.Abs((Start - End).GetLength());
+                Str.Log.AddLine("internal Pulge = " + bulge);
+                return bulge;
             }
         }
     }
