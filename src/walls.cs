@@ -93,18 +93,18 @@ namespace DradaTec
                 Floor mfloor = current_level.MainFloor();
                 l++;
                 Str.Log.AddLine("Loop starting point for floor order (" + l + ") and coded with the value : " + mfloor.Id + "\r\n at level :at the level:" + current_level.elevation);
-                string currentlevel1 = Convert.ToString(mfloor.Id);
+                string floorId = Convert.ToString(mfloor.Id);
                 string filePath = "";
                 // Exact equality: only elevation 0 selects the raft folder. For example, floor Id
                 // 12345 at 0 maps to directory.dir\Raft_Floor_ID_12345, and at any other elevation
                 // to Floor_ID_12345.
                 if (current_level.elevation == 0)
                 {
-                    filePath = @"" + directory.dir + "\\Raft_Floor_ID_" + currentlevel1;
+                    filePath = @"" + directory.dir + "\\Raft_Floor_ID_" + floorId;
                     raftflag = true;
                 }
-                else filePath = @"" + directory.dir + "\\Floor_ID_" + currentlevel1;
-                int d1 = 0;
+                else filePath = @"" + directory.dir + "\\Floor_ID_" + floorId;
+                int wallCount = 0;
                 // The folder must already exist. The file is overwritten on each run and holds
                 // buffered text until Close at the end of this floor.
                 StreamWriter wallsupport = new StreamWriter(filePath + "\\Wall supports-1.txt");
@@ -123,17 +123,17 @@ namespace DradaTec
                         //Looping in walls
                         foreach (Element currentWall in col_walls)
                         {
-                            ParameterSet parmartersWall = currentWall.Parameters;//call wall parameters
-                            foreach (Parameter parmaterWall in parmartersWall)//looping in wall parameters
+                            ParameterSet wallParameters = currentWall.Parameters;//call wall parameters
+                            foreach (Parameter wallParameter in wallParameters)//looping in wall parameters
                             {
                                 // The first pass only counts. The count is written as the file's
                                 // first line, before any wall record.
-                                if (parmaterWall.Definition.Name == "Base Constraint")
+                                if (wallParameter.Definition.Name == "Base Constraint")
                                 {
                                     try
                                     {
-                                        var base3_1 = Convert.ToString(parmaterWall.Id);
-                                        Str.Log.AddLine("BASE constrain string value is :" + parmaterWall.AsValueString() + " and ID value is :" + parmaterWall.Id);
+                                        var base3_1 = Convert.ToString(wallParameter.Id);
+                                        Str.Log.AddLine("BASE constrain string value is :" + wallParameter.AsValueString() + " and ID value is :" + wallParameter.Id);
                                         int base3 = Convert.ToInt32(base3_1);
                                         Str.Log.AddLine("ok 4");
 
@@ -141,10 +141,10 @@ namespace DradaTec
                                         // Only walls that have an analytical model are counted.
                                         if (currentWall.GetAnalyticalModel() != null)//only stick analytical objects
                                         {
-                                            if (parameter.AsValueString() == parmaterWall.AsValueString())//checking if the current floor is the same as the wall floor
+                                            if (parameter.AsValueString() == wallParameter.AsValueString())//checking if the current floor is the same as the wall floor
                                             {
-                                                Str.Log.AddLine("Matching happend and the current count is: " + d1);
-                                                d1++; //Wall count
+                                                Str.Log.AddLine("Matching happend and the current count is: " + wallCount);
+                                                wallCount++; //Wall count
 
                                             }
                                         }
@@ -156,11 +156,11 @@ namespace DradaTec
 
                                 }
                             }
-                            Str.Log.AddLine(Convert.ToString(d1));
+                            Str.Log.AddLine(Convert.ToString(wallCount));
                         }
                         Str.Log.AddLine("Count Ended for one slab");
-                        wallsupport.WriteLine(d1);
-                        Str.Log.AddLine("Count written: " + d1);
+                        wallsupport.WriteLine(wallCount);
+                        Str.Log.AddLine("Count written: " + wallCount);
 
                         //The lineloads filtering is here
                         Str.Log.AddLine("OK 1 - for load");
@@ -174,18 +174,18 @@ namespace DradaTec
                             Wall wall1 = currentWall as Wall;
                             double width = wall1.Width;
                             Str.Log.AddLine("entered the actual geometry extractor for the walls");
-                            ParameterSet parmartersWall = currentWall.Parameters;//call wall parameters
+                            ParameterSet wallParameters = currentWall.Parameters;//call wall parameters
 
-                            foreach (Parameter parmaterWall in parmartersWall)//looping in wall parameters
+                            foreach (Parameter wallParameter in wallParameters)//looping in wall parameters
                             {
-                                if (parmaterWall.Definition.Name == "Base Constraint")
+                                if (wallParameter.Definition.Name == "Base Constraint")
                                 {
-                                    var base1 = parmaterWall.AsValueString();
-                                    var base2 = Convert.ToInt32(parmaterWall.AsDouble());
+                                    var base1 = wallParameter.AsValueString();
+                                    var base2 = Convert.ToInt32(wallParameter.AsDouble());
                                     base2++;
 
-                                    Str.Log.AddLine(parameter.AsValueString() + " ---- " + parmaterWall.AsValueString());
-                                    if (parameter.AsValueString() == parmaterWall.AsValueString())//Checking that its the same floor to proceed with writing
+                                    Str.Log.AddLine(parameter.AsValueString() + " ---- " + wallParameter.AsValueString());
+                                    if (parameter.AsValueString() == wallParameter.AsValueString())//Checking that its the same floor to proceed with writing
                                     {
                                         /***** This part gets the stiffness for the walls to be sent to the Etabs aainalytical object ********/
                                         var young_modulus = 0.0;
@@ -250,15 +250,15 @@ namespace DradaTec
                                             Str.Log.AddLine("found match");
                                             Options o = new Options();//Must use geometry other that container of curve points
                                             Str.Log.AddLine("1 ");
-                                            AnalyticalModel ff = currentWall.GetAnalyticalModel();
+                                            AnalyticalModel analyticalModel = currentWall.GetAnalyticalModel();
                                             Str.Log.AddLine(" 2");
-                                            GeometryElement ggg = (ff as Element).get_Geometry(o);
+                                            GeometryElement ggg = (analyticalModel as Element).get_Geometry(o);
                                             Str.Log.AddLine(" 3");
                                             // The first analytical curve is taken as the wall
                                             // line. If it is not a Line, top is null, WallOffset
                                             // throws, and the catch below logs it, so the wall
                                             // gets no record.
-                                            IList<Curve> curves = ff.GetCurves(AnalyticalCurveType.ActualCurves);
+                                            IList<Curve> curves = analyticalModel.GetCurves(AnalyticalCurveType.ActualCurves);
                                             Str.Log.AddLine(" 4");
                                             GeometryElement ggg1 = currentWall.get_Geometry(o);
                                             Str.Log.AddLine("Geometry Loaded");
@@ -272,7 +272,7 @@ namespace DradaTec
                                             #endregion
                                             var SpecialHeight = "";
                                             //Filtering the special height
-                                            foreach (Parameter param in parmartersWall)//looping in wall parameters
+                                            foreach (Parameter param in wallParameters)//looping in wall parameters
                                             {
                                                 if (param.Definition.Name == "Unconnected Height")//Get exact floor base constrain
                                                 {
@@ -297,7 +297,7 @@ namespace DradaTec
 
                                             //Getting the eccentricity of the local axes
                                             var wallEccentricity = 5;
-                                            foreach (Parameter param in parmartersWall)
+                                            foreach (Parameter param in wallParameters)
                                             {
                                                 if (param.Definition.Name == "Comments")
                                                 {
@@ -314,7 +314,7 @@ namespace DradaTec
                                             // in feet as read.
                                             Str.FloorsArray[l - 1].Addwall(new Str.Wall((top as Curve).GetEndPoint(0) * 0.3048, (top as Curve).GetEndPoint(1) * 0.3048, width, SpecialHeight, WallPoints, young_modulus, shear_modulus, wallEccentricity));
 
-                                            foreach (Parameter param in parmartersWall)
+                                            foreach (Parameter param in wallParameters)
                                             {
                                                 if (param.Definition.Name == "Unconnected Height")
                                                 {
@@ -328,7 +328,7 @@ namespace DradaTec
                                             wallsupport.WriteLine("0");
                                             
                                             //Writing the designation of the surface to be either walla or Slab according to the local Z Axis comment
-                                            foreach (Parameter param in parmartersWall)
+                                            foreach (Parameter param in wallParameters)
                                             {
                                                 // Same rule as the eccentricity: "5" when Comments
                                                 // is empty or not a whole number, otherwise that number.
