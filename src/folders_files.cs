@@ -61,14 +61,14 @@ namespace DradaTec
                 projectfilepath = directory.dir;
                 System.IO.Directory.CreateDirectory(projectfilepath + "\\Overall Structure Files");
                 int floor_no = 0;
-                foreach (Str.levelclass r in Str.LevelList) //creating a folders for each level with his main floor
+                foreach (Str.levelclass level in Str.LevelList) //creating a folders for each level with his main floor
                 {
 
-                    Floor i = r.MainFloor();
-                    string id = i.Id.ToString();
+                    Floor mainFloor = level.MainFloor();
+                    string id = mainFloor.Id.ToString();
                     string dir;
                     // Only a level at exactly elevation 0 gets the raft prefix.
-                    if (r.elevation == 0)
+                    if (level.elevation == 0)
                     {
                         dir = projectfilepath + "\\Raft_Floor_ID_" + id;
                     }
@@ -83,26 +83,26 @@ namespace DradaTec
 
                     // This index omits Warping Wall and Drop compared with the lists in
                     // folders_files_dir.
-                    StreamWriter create1 = new StreamWriter(dir + "\\Floor_ID_" + id + ".txt");
+                    StreamWriter indexFile = new StreamWriter(dir + "\\Floor_ID_" + id + ".txt");
 
 
-                    create1.WriteLine("Materials");
-                    create1.WriteLine("Loadcases");
-                    create1.WriteLine("Slab");
-                    create1.WriteLine("Columns");
-                    create1.WriteLine("Column load");
-                    create1.WriteLine("Wall Support");
-                    create1.WriteLine("Wall load");
-                    create1.WriteLine("Soil Support");
-                    create1.WriteLine("Load Patch");
-                    create1.WriteLine("Wall Support Assembly");
-                    create1.WriteLine("Wall load assembly");
-                    create1.WriteLine("Opening");
-                    create1.WriteLine("Beam");
-                    create1.WriteLine("AColumns");
-                    create1.WriteLine("AWall Support");
+                    indexFile.WriteLine("Materials");
+                    indexFile.WriteLine("Loadcases");
+                    indexFile.WriteLine("Slab");
+                    indexFile.WriteLine("Columns");
+                    indexFile.WriteLine("Column load");
+                    indexFile.WriteLine("Wall Support");
+                    indexFile.WriteLine("Wall load");
+                    indexFile.WriteLine("Soil Support");
+                    indexFile.WriteLine("Load Patch");
+                    indexFile.WriteLine("Wall Support Assembly");
+                    indexFile.WriteLine("Wall load assembly");
+                    indexFile.WriteLine("Opening");
+                    indexFile.WriteLine("Beam");
+                    indexFile.WriteLine("AColumns");
+                    indexFile.WriteLine("AWall Support");
 
-                    create1.Close();
+                    indexFile.Close();
                     // Each file starts as "0", overwriting any earlier contents in the chosen
                     // folder.
                     string text = "0";

@@ -40,12 +40,12 @@ namespace DradaTec
             // With id 312 this gives "Floor_ID_312\Floor_ID_312", or "Raft_Floor_ID_312\Floor_ID_312"
             // for a level at elevation 0, whose folder folders_files_dir names so.
             string dir = (Str.LevelList[0].elevation == 0 ? "Raft_" : "") + "Floor_ID_" + id + "\\Floor_ID_" + id;
-            System.Diagnostics.Process p2 = new System.Diagnostics.Process();
+            System.Diagnostics.Process genProcess = new System.Diagnostics.Process();
             // A .gen path is not an executable. Process.Start opens it through the shell's file
             // association, which is the default on .NET Framework.
-            p2.StartInfo.FileName = directory.dir + "\\" + dir + ".gen";
-            p2.Start();
-            p2.WaitForExit();
+            genProcess.StartInfo.FileName = directory.dir + "\\" + dir + ".gen";
+            genProcess.Start();
+            genProcess.WaitForExit();
             return Result.Succeeded;
         }
 
