@@ -143,8 +143,7 @@ namespace DradaTec
                                             sw.WriteLine((endPoint.Y * .3048).ToString(CultureInfo.InvariantCulture));
                                         }
 
-                                        var fi = e as FamilyInstance;
-                                        ElementId matID = fi.StructuralMaterialId;
+                                        ElementId matID = frame.StructuralMaterialId;
                                         //find the material
                                         sw.WriteLine((fc.MatID.IndexOf(matID)+1).ToString());
 

@@ -107,7 +107,7 @@ namespace DradaTec
                 System.Windows.Forms.MessageBox.Show("Done");
                 return true;
             }
-            catch (Exception e) { string msg = "exception happened " + e.ToString(); Str.Log.AddLine(msg); Str.Log.AddLine("Unloading error happned, and cused the program to treminate"); Str.Log.UnLoad(); return false; }
+            catch (Exception e) { Str.Log.AddLine("exception happened " + e.ToString()); Str.Log.AddLine("Unloading error happned, and cused the program to treminate"); Str.Log.UnLoad(); return false; }
         }
     }
 }

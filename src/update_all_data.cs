@@ -120,8 +120,7 @@ namespace DradaTec
             }
             catch (Exception e)
             {
-                string message1 = "exception happened " + e.ToString();
-                Str.Log.AddLine(message1);
+                Str.Log.AddLine("exception happened " + e.ToString());
                 Str.Log.AddLine("Unloading error happned, and cused the program to treminate");
                 Str.Log.UnLoad();
                 return Autodesk.Revit.UI.Result.Failed;

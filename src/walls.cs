@@ -252,7 +252,7 @@ namespace DradaTec
                                             Str.Log.AddLine("1 ");
                                             AnalyticalModel analyticalModel = currentWall.GetAnalyticalModel();
                                             Str.Log.AddLine(" 2");
-                                            GeometryElement ggg = (analyticalModel as Element).get_Geometry(o);
+                                            GeometryElement ggg = analyticalModel.get_Geometry(o);
                                             Str.Log.AddLine(" 3");
                                             // The first analytical curve is taken as the wall
                                             // line. If it is not a Line, top is null, WallOffset
@@ -312,7 +312,7 @@ namespace DradaTec
 
                                             // Endpoints are converted to metres; width is passed
                                             // in feet as read.
-                                            Str.FloorsArray[l - 1].Addwall(new Str.Wall((top as Curve).GetEndPoint(0) * 0.3048, (top as Curve).GetEndPoint(1) * 0.3048, width, SpecialHeight, WallPoints, young_modulus, shear_modulus, wallEccentricity));
+                                            Str.FloorsArray[l - 1].Addwall(new Str.Wall(top.GetEndPoint(0) * 0.3048, top.GetEndPoint(1) * 0.3048, width, SpecialHeight, WallPoints, young_modulus, shear_modulus, wallEccentricity));
 
                                             foreach (Parameter param in wallParameters)
                                             {
