@@ -340,11 +340,11 @@ namespace DradaTec
                 Z *= 0.3048;
                 ts *= 0.3048;
 
-                double x = (double)(this.XS - this.XE);
-                double y = (double)(this.YS - this.YE);
+                double x = this.XS - this.XE;
+                double y = this.YS - this.YE;
                 // Ltemplate is the plan length of the run. All p and H inputs are fractions of it.
                 // Example: an 8 m run with p1 = 0.1 puts the first break 0.8 m from the start.
-                this.Ltemplate = (double)Math.Sqrt((double)(x * x + y * y));
+                this.Ltemplate = Math.Sqrt(x * x + y * y);
 
                 if (this.XS != this.XE)
                 {
@@ -352,7 +352,7 @@ namespace DradaTec
                     // fold that into 0 to 360, counter-clockwise from +X, using the signs of the
                     // run. Example: from (0,0) to (-1,1) the atan is -45, and the third branch
                     // gives 135.
-                    this.angletemplate = 57.29577951 * Math.Atan((double)((this.YE - this.YS) / (this.XE - this.XS)));
+                    this.angletemplate = 57.29577951 * Math.Atan((this.YE - this.YS) / (this.XE - this.XS));
                     if (this.angletemplate > 0 && this.XE > this.XS && this.YE > this.YS)
                     {
                         this.corrected = this.angletemplate;
@@ -827,18 +827,18 @@ namespace DradaTec
                     // 0.1, q3 = 0.2 give p1 = 5 and mid offsets of 0.1/√2 ≈ 0.0707.
                     this.p1 = (this.q3 - this.q1) * this.Ltemplate / (2 * this.q3 - this.q1 - this.q2);
                     this.k1 = (q3 - q1) / Math.Sqrt(p1);
-                    this.k2 = (q3 - q2) / Math.Sqrt((double)(Ltemplate - p1));
+                    this.k2 = (q3 - q2) / Math.Sqrt(Ltemplate - p1);
                     this.Z1 = Z - ts + q1 + Tstrand;
                     this.X4 = X1 + p1 / 2 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y4 = Y1 + p1 / 2 * Math.Sin(corrected * 3.141592654 / 180);
-                    this.w1 = k1 * (double)Math.Sqrt((double)(p1 / 2));
+                    this.w1 = k1 * Math.Sqrt(p1 / 2);
                     this.Z4 = Z - ts + (q1 + w1) + Tstrand;
                     this.X3 = X1 + p1 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y3 = Y1 + p1 * Math.Sin(corrected * 3.141592654 / 180);
                     this.Z3 = Z - ts + q3 + Tstrand;
                     this.X5 = X1 + (Ltemplate + p1) / 2 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y5 = Y1 + (Ltemplate + p1) / 2 * Math.Sin(corrected * 3.141592654 / 180);
-                    this.w2 = k2 * (double)Math.Sqrt((double)((Ltemplate - p1) / 2));
+                    this.w2 = k2 * Math.Sqrt((Ltemplate - p1) / 2);
                     this.Z5 = Z - ts + (q2 + w2) + Tstrand;
                     this.Z2 = Z - ts + q2 + Tstrand;
 
@@ -917,18 +917,18 @@ namespace DradaTec
                     // Same computation and placement as template 5.
                     this.p1 = (this.q3 - this.q1) * this.Ltemplate / (2 * this.q3 - this.q1 - this.q2);
                     this.k1 = (q3 - q1) / Math.Sqrt(p1);
-                    this.k2 = (q3 - q2) / Math.Sqrt((double)(Ltemplate - p1));
+                    this.k2 = (q3 - q2) / Math.Sqrt(Ltemplate - p1);
                     this.Z1 = Z - ts + q1 + Tstrand;
                     this.X4 = X1 + p1 / 2 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y4 = Y1 + p1 / 2 * Math.Sin(corrected * 3.141592654 / 180);
-                    this.w1 = k1 * (double)Math.Sqrt((double)(p1 / 2));
+                    this.w1 = k1 * Math.Sqrt(p1 / 2);
                     this.Z4 = Z - ts + (q1 + w1) + Tstrand;
                     this.X3 = X1 + p1 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y3 = Y1 + p1 * Math.Sin(corrected * 3.141592654 / 180);
                     this.Z3 = Z - ts + q3 + Tstrand;
                     this.X5 = X1 + (Ltemplate + p1) / 2 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y5 = Y1 + (Ltemplate + p1) / 2 * Math.Sin(corrected * 3.141592654 / 180);
-                    this.w2 = k2 * (double)Math.Sqrt((double)((Ltemplate - p1) / 2));
+                    this.w2 = k2 * Math.Sqrt((Ltemplate - p1) / 2);
                     this.Z5 = Z - ts + (q2 + w2) + Tstrand;
                     this.Z2 = Z - ts + q2 + Tstrand;
 
@@ -1071,12 +1071,12 @@ namespace DradaTec
                     // offset is (q2 - q1)/√2. Example: q1 = 0.05 and q2 = 0.15 give a mid height
                     // of about 0.1207. Equal heights make the points collinear, and the arc
                     // throws.
-                    this.k = (q2 - q1) / Math.Sqrt((double)Ltemplate);
+                    this.k = (q2 - q1) / Math.Sqrt(Ltemplate);
                     this.Z1 = Z - ts + q1 + Tstrand;
                     this.Z2 = Z - ts + q2 + Tstrand;
                     this.X3 = X1 + Ltemplate / 2 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y3 = Y1 + Ltemplate / 2 * Math.Sin(corrected * 3.141592654 / 180);
-                    this.w1 = k * (double)Math.Sqrt((double)(Ltemplate / 2));
+                    this.w1 = k * Math.Sqrt(Ltemplate / 2);
                     this.Z3 = Z - ts + (q1 + w1) + Tstrand;
 
                     Autodesk.Revit.DB.FilteredElementCollector collector = new FilteredElementCollector(doc).OfClass(typeof(Family));
@@ -1197,12 +1197,12 @@ namespace DradaTec
                     this.X2 = XE;
                     this.Y2 = YE;
                     // Same computation and placement as template 8.
-                    this.k = (q2 - q1) / Math.Sqrt((double)Ltemplate);
+                    this.k = (q2 - q1) / Math.Sqrt(Ltemplate);
                     this.Z1 = Z - ts + q1 + Tstrand;
                     this.Z2 = Z - ts + q2 + Tstrand;
                     this.X3 = X1 + Ltemplate / 2 * Math.Cos(corrected * 3.141592654 / 180);
                     this.Y3 = Y1 + Ltemplate / 2 * Math.Sin(corrected * 3.141592654 / 180);
-                    this.w1 = k * (double)Math.Sqrt((double)(Ltemplate / 2));
+                    this.w1 = k * Math.Sqrt(Ltemplate / 2);
                     this.Z3 = Z - ts + (q1 + w1) + Tstrand;
 
                     Autodesk.Revit.DB.FilteredElementCollector collector = new FilteredElementCollector(doc).OfClass(typeof(Family));
