@@ -309,9 +309,9 @@ namespace DradaTec
             public double Z1, Z2, Z3, Z4, Z5, Z6, Z7, Z8, Z9, Z10, Z11;
             public double Ltemplate;
             private double p1, p2, p3, q1, q2, q3, q4, a1, a2, H, i, j, k, k1, k2, m, Lav, Lav1, Lav2, w1, w2, angletemplate, corrected;
-            private string[] ayhaga;
-            private char[] cha = new char[] { '"' };
-            private char[] cha2 = new char[] { ',' };
+            private string[] values;
+            private char[] quote = new char[] { '"' };
+            private char[] comma = new char[] { ',' };
             /// <summary>
             /// Tstrand stays 0 throughout this class, so it adds nothing to any height.
             /// </summary>
@@ -331,11 +331,11 @@ namespace DradaTec
             public PT_templetes(Autodesk.Revit.DB.Floor flo, Autodesk.Revit.DB.Document doc, double Z, double ts, int Temp_id, string No_Strands, string cable_Corr, string cable_info)
             {
                 string dummy = cable_Corr;
-                this.ayhaga = dummy.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                this.XS = System.Convert.ToDouble(this.ayhaga[0]);
-                this.YS = System.Convert.ToDouble(this.ayhaga[1]);
-                this.XE = System.Convert.ToDouble(this.ayhaga[2]);
-                this.YE = System.Convert.ToDouble(this.ayhaga[3]);
+                this.values = dummy.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                this.XS = System.Convert.ToDouble(this.values[0]);
+                this.YS = System.Convert.ToDouble(this.values[1]);
+                this.XE = System.Convert.ToDouble(this.values[2]);
+                this.YE = System.Convert.ToDouble(this.values[3]);
 
                 Z *= 0.3048;
                 ts *= 0.3048;
@@ -397,13 +397,13 @@ namespace DradaTec
                 if (Temp_id == 1)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
 
-                    this.p1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.p2 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[2]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[3]);
-                    this.q3 = System.Convert.ToDouble(this.ayhaga[4]);
+                    this.p1 = System.Convert.ToDouble(this.values[0]);
+                    this.p2 = System.Convert.ToDouble(this.values[1]);
+                    this.q1 = System.Convert.ToDouble(this.values[2]);
+                    this.q2 = System.Convert.ToDouble(this.values[3]);
+                    this.q3 = System.Convert.ToDouble(this.values[4]);
 
 
                     // p1 and p2 set the lengths of the two end curves. q1 and q3 are the end
@@ -564,10 +564,10 @@ namespace DradaTec
                 if (Temp_id == 2)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.p1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[2]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.p1 = System.Convert.ToDouble(this.values[0]);
+                    this.q1 = System.Convert.ToDouble(this.values[1]);
+                    this.q2 = System.Convert.ToDouble(this.values[2]);
 
 
 
@@ -660,10 +660,10 @@ namespace DradaTec
                 if (Temp_id == 3)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.p1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[2]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.p1 = System.Convert.ToDouble(this.values[0]);
+                    this.q1 = System.Convert.ToDouble(this.values[1]);
+                    this.q2 = System.Convert.ToDouble(this.values[2]);
 
 
                     this.X1 = XS;
@@ -751,10 +751,10 @@ namespace DradaTec
                 if (Temp_id == 4)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
 
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
 
 
                     this.X1 = XS;
@@ -809,10 +809,10 @@ namespace DradaTec
                 if (Temp_id == 5)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.q3 = System.Convert.ToDouble(this.ayhaga[2]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
+                    this.q3 = System.Convert.ToDouble(this.values[2]);
 
 
 
@@ -903,10 +903,10 @@ namespace DradaTec
                 if (Temp_id == 6)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.q3 = System.Convert.ToDouble(this.ayhaga[2]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
+                    this.q3 = System.Convert.ToDouble(this.values[2]);
 
 
 
@@ -994,9 +994,9 @@ namespace DradaTec
                 if (Temp_id == 7)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
 
 
                     this.X1 = XS;
@@ -1058,9 +1058,9 @@ namespace DradaTec
                 if (Temp_id == 8)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
 
 
                     this.X1 = XS;
@@ -1124,9 +1124,9 @@ namespace DradaTec
                 {
                     string dummy4 = cable_info;
 
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
 
 
                     this.X1 = XS;
@@ -1187,9 +1187,9 @@ namespace DradaTec
                 if (Temp_id == 10)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[1]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.q1 = System.Convert.ToDouble(this.values[0]);
+                    this.q2 = System.Convert.ToDouble(this.values[1]);
 
 
                     this.X1 = XS;
@@ -1250,13 +1250,13 @@ namespace DradaTec
                 {
                     string dummy4 = cable_info;
 
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.p1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.p2 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.p3 = System.Convert.ToDouble(this.ayhaga[2]);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[3]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[4]);
-                    this.q3 = System.Convert.ToDouble(this.ayhaga[5]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.p1 = System.Convert.ToDouble(this.values[0]);
+                    this.p2 = System.Convert.ToDouble(this.values[1]);
+                    this.p3 = System.Convert.ToDouble(this.values[2]);
+                    this.q1 = System.Convert.ToDouble(this.values[3]);
+                    this.q2 = System.Convert.ToDouble(this.values[4]);
+                    this.q3 = System.Convert.ToDouble(this.values[5]);
 
                     this.X1 = XS;
                     this.Y1 = YS;
@@ -1376,18 +1376,18 @@ namespace DradaTec
                 {
                     string dummy4 = cable_info;
 
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
 
-                    this.p1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.p2 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.p3 = System.Convert.ToDouble(this.ayhaga[2]);
-                    this.H = System.Convert.ToDouble(this.ayhaga[3]);
+                    this.p1 = System.Convert.ToDouble(this.values[0]);
+                    this.p2 = System.Convert.ToDouble(this.values[1]);
+                    this.p3 = System.Convert.ToDouble(this.values[2]);
+                    this.H = System.Convert.ToDouble(this.values[3]);
 
 
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[4]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[5]);
+                    this.q1 = System.Convert.ToDouble(this.values[4]);
+                    this.q2 = System.Convert.ToDouble(this.values[5]);
 
-                    this.q3 = System.Convert.ToDouble(this.ayhaga[6]);
+                    this.q3 = System.Convert.ToDouble(this.values[6]);
 
                     this.X1 = XS;
                     this.Y1 = YS;
@@ -1554,13 +1554,13 @@ namespace DradaTec
                 if (Temp_id == 13)
                 {
                     string dummy4 = cable_info;
-                    this.ayhaga = dummy4.Split(this.cha2, StringSplitOptions.RemoveEmptyEntries);
-                    this.p1 = System.Convert.ToDouble(this.ayhaga[0]);
-                    this.p2 = System.Convert.ToDouble(this.ayhaga[1]);
-                    this.q1 = System.Convert.ToDouble(this.ayhaga[2]);
-                    this.q2 = System.Convert.ToDouble(this.ayhaga[3]);
-                    this.q3 = System.Convert.ToDouble(this.ayhaga[4]);
-                    this.q4 = System.Convert.ToDouble(this.ayhaga[5]);
+                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.p1 = System.Convert.ToDouble(this.values[0]);
+                    this.p2 = System.Convert.ToDouble(this.values[1]);
+                    this.q1 = System.Convert.ToDouble(this.values[2]);
+                    this.q2 = System.Convert.ToDouble(this.values[3]);
+                    this.q3 = System.Convert.ToDouble(this.values[4]);
+                    this.q4 = System.Convert.ToDouble(this.values[5]);
 
                     this.X1 = XS;
                     this.Y1 = YS;
