@@ -330,8 +330,7 @@ namespace DradaTec
             /// </summary>
             public PT_templetes(Autodesk.Revit.DB.Floor flo, Autodesk.Revit.DB.Document doc, double Z, double ts, int Temp_id, string No_Strands, string cable_Corr, string cable_info)
             {
-                string dummy = cable_Corr;
-                this.values = dummy.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                this.values = cable_Corr.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                 this.XS = System.Convert.ToDouble(this.values[0]);
                 this.YS = System.Convert.ToDouble(this.values[1]);
                 this.XE = System.Convert.ToDouble(this.values[2]);
@@ -396,8 +395,7 @@ namespace DradaTec
                 Autodesk.Revit.DB.Structure.StructuralType st = StructuralType.Beam;
                 if (Temp_id == 1)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
 
                     this.p1 = System.Convert.ToDouble(this.values[0]);
                     this.p2 = System.Convert.ToDouble(this.values[1]);
@@ -563,8 +561,7 @@ namespace DradaTec
 
                 if (Temp_id == 2)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.p1 = System.Convert.ToDouble(this.values[0]);
                     this.q1 = System.Convert.ToDouble(this.values[1]);
                     this.q2 = System.Convert.ToDouble(this.values[2]);
@@ -659,8 +656,7 @@ namespace DradaTec
 
                 if (Temp_id == 3)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.p1 = System.Convert.ToDouble(this.values[0]);
                     this.q1 = System.Convert.ToDouble(this.values[1]);
                     this.q2 = System.Convert.ToDouble(this.values[2]);
@@ -750,8 +746,7 @@ namespace DradaTec
 
                 if (Temp_id == 4)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
 
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
@@ -808,8 +803,7 @@ namespace DradaTec
 
                 if (Temp_id == 5)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
                     this.q3 = System.Convert.ToDouble(this.values[2]);
@@ -902,8 +896,7 @@ namespace DradaTec
 
                 if (Temp_id == 6)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
                     this.q3 = System.Convert.ToDouble(this.values[2]);
@@ -993,8 +986,7 @@ namespace DradaTec
 
                 if (Temp_id == 7)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
 
@@ -1057,8 +1049,7 @@ namespace DradaTec
 
                 if (Temp_id == 8)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
 
@@ -1122,9 +1113,7 @@ namespace DradaTec
 
                 if (Temp_id == 9)
                 {
-                    string dummy4 = cable_info;
-
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
 
@@ -1186,8 +1175,7 @@ namespace DradaTec
 
                 if (Temp_id == 10)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.q1 = System.Convert.ToDouble(this.values[0]);
                     this.q2 = System.Convert.ToDouble(this.values[1]);
 
@@ -1248,9 +1236,7 @@ namespace DradaTec
 
                 if (Temp_id == 11)
                 {
-                    string dummy4 = cable_info;
-
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.p1 = System.Convert.ToDouble(this.values[0]);
                     this.p2 = System.Convert.ToDouble(this.values[1]);
                     this.p3 = System.Convert.ToDouble(this.values[2]);
@@ -1374,9 +1360,7 @@ namespace DradaTec
 
                 if (Temp_id == 12)
                 {
-                    string dummy4 = cable_info;
-
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
 
                     this.p1 = System.Convert.ToDouble(this.values[0]);
                     this.p2 = System.Convert.ToDouble(this.values[1]);
@@ -1553,8 +1537,7 @@ namespace DradaTec
 
                 if (Temp_id == 13)
                 {
-                    string dummy4 = cable_info;
-                    this.values = dummy4.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
+                    this.values = cable_info.Split(this.comma, StringSplitOptions.RemoveEmptyEntries);
                     this.p1 = System.Convert.ToDouble(this.values[0]);
                     this.p2 = System.Convert.ToDouble(this.values[1]);
                     this.q1 = System.Convert.ToDouble(this.values[2]);
