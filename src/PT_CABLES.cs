@@ -40,19 +40,19 @@ namespace DradaTec
             // The transaction opens before the file dialog, so a cancel has to roll it back before
             // returning.
             trans.Start("PT Transaction");
-            OpenFileDialog open_log = new OpenFileDialog();
-            open_log.Title = "Slect Cables file";
-            open_log.Filter = "PTCABLES file (*.TXT*)|*.TXT*";
-            open_log.FilterIndex = 2;
-            open_log.RestoreDirectory = true;
+            OpenFileDialog open_cables = new OpenFileDialog();
+            open_cables.Title = "Slect Cables file";
+            open_cables.Filter = "PTCABLES file (*.TXT*)|*.TXT*";
+            open_cables.FilterIndex = 2;
+            open_cables.RestoreDirectory = true;
             // This local named Path hides System.IO.Path for the rest of the method. That is why
             // the directory lookup below writes out the namespace.
             string Path = null;
             string log_path = null;
-            if (open_log.ShowDialog() == DialogResult.OK)
+            if (open_cables.ShowDialog() == DialogResult.OK)
             {
-                Path = open_log.FileName;
-                log_path = System.Convert.ToString(System.IO.Path.GetDirectoryName(open_log.FileName));
+                Path = open_cables.FileName;
+                log_path = System.Convert.ToString(System.IO.Path.GetDirectoryName(open_cables.FileName));
             }
             else
             {
@@ -71,26 +71,26 @@ namespace DradaTec
 
             char[] Delimiter_quote = new char[] { '"' };
             char[] Delimiter_comm = new char[] { ',' };
-            string dummy_name = rd[k];
+            string levels_line = rd[k];
             k++;
             // This takes the first non-empty piece between quote characters. When the line starts
             // with a quote, that piece is the quoted text, which is then split on commas into
             // level names. Example: "\"Level 1,Level 2\"" gives two levels. Parse failures in this
             // header part are outside any try block and end the command with an exception.
-            string[] dummy_bel = dummy_name.Split(Delimiter_quote, StringSplitOptions.RemoveEmptyEntries);
-            dummy_name = System.Convert.ToString(dummy_bel[0]);
-            string[] dummy_bel_again = dummy_name.Split(Delimiter_comm, StringSplitOptions.RemoveEmptyEntries);
-            int No_Levels = dummy_bel_again.Length;
+            string[] quoted = levels_line.Split(Delimiter_quote, StringSplitOptions.RemoveEmptyEntries);
+            levels_line = System.Convert.ToString(quoted[0]);
+            string[] level_names = levels_line.Split(Delimiter_comm, StringSplitOptions.RemoveEmptyEntries);
+            int No_Levels = level_names.Length;
             log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Found " + No_Levels + " Level/s in text file");
-            string dummy_No_Cable = rd[k];
+            string cables_line = rd[k];
             k++;
             // The first cable header is the third line of the file, index 2. Every matching floor
             // starts reading again from here.
             int k_const = k;
-            dummy_bel = dummy_No_Cable.Split(Delimiter_quote, StringSplitOptions.RemoveEmptyEntries);
+            quoted = cables_line.Split(Delimiter_quote, StringSplitOptions.RemoveEmptyEntries);
             // This is the number of cable headers read for each matching floor. If the file holds
             // fewer, reading runs past the end of rd, throws, and the catch stops the import.
-            int No_Cables = System.Convert.ToInt16(dummy_bel[0]);
+            int No_Cables = System.Convert.ToInt16(quoted[0]);
             log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Found " + No_Cables + " Cable/s in text file");
 
             double cTh = 0;
@@ -123,7 +123,7 @@ namespace DradaTec
                 log.Add("[------------------------------------------------------------------------------------------------------------");
             }
             bool terminate = false;
-            foreach (string item in dummy_bel_again)
+            foreach (string item in level_names)
             {
                 log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Searching for matching floor with " + item);
                 foreach (Floor flor in elms.ToElements())
@@ -144,13 +144,13 @@ namespace DradaTec
                     }
                     AnalyticalModel modl = flor.GetAnalyticalModel();
                     IList<Autodesk.Revit.DB.Curve> flor_curves = modl.GetCurves(AnalyticalCurveType.ActiveCurves);
-                    double Lcheck = 0;
-                    // Lcheck ends up as the Z of the end point of the last active analytical
+                    double floor_z = 0;
+                    // floor_z ends up as the Z of the end point of the last active analytical
                     // curve, or 0 when the floor has none. It is passed as the reference height Z,
                     // in feet.
                     foreach (Autodesk.Revit.DB.Curve curv in flor_curves)
                     {
-                        Lcheck = curv.GetEndPoint(1).Z;
+                        floor_z = curv.GetEndPoint(1).Z;
                     }
                     String flor_id = flor.Id.ToString();
                     // The match is exact and case-sensitive. Names from the file keep any spaces
@@ -162,7 +162,7 @@ namespace DradaTec
                         // every level in the file gets its own copy of the same set of cables, each
                         // drawn at its own floor's height.
                         k = k_const;
-                        string dummy = "0";
+                        string last_header = "0";
                         // Each pass reads one cable: a header line, which must contain a quote;
                         // the Strands value; a template number; then a coordinate line and a
                         // profile line. Any further segment of the same cable adds its own
@@ -171,33 +171,33 @@ namespace DradaTec
                         {
                             try
                             {
-                                string dummy_t = rd[k];
-                                dummy = dummy_t;
+                                string cable_header = rd[k];
+                                last_header = cable_header;
                                 k++;
-                                log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Reading data of Cable No " + dummy_t);
-                                string C_pair = rd[k];
+                                log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Reading data of Cable No " + cable_header);
+                                string strands = rd[k];
                                 k++;
-                                // This value is the template number, not a strand count, because
-                                // it is passed as Temp_id. Convert.ToInt16 throws on text or on
+                                // This value is the template number, as it is passed as
+                                // Temp_id. Convert.ToInt16 throws on text or on
                                 // values outside -32768..32767. The catch below then stops the
                                 // whole import.
-                                int No_strand = System.Convert.ToInt16(rd[k]);
+                                int template_no = System.Convert.ToInt16(rd[k]);
                                 int u = 1;
                                 while (true)
                                 {
-                                    log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Reading curve no " + u + " in cable no " + dummy_t);
+                                    log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Reading curve no " + u + " in cable no " + cable_header);
                                     u++;
                                     k++;
-                                    string start = rd[k];
+                                    string coordinates = rd[k];
                                     k++;
-                                    string end = rd[k];
-                                    // The arguments line up by position, not by name. No_strand
-                                    // goes into Temp_id and picks the profile template. C_pair
+                                    string profile = rd[k];
+                                    // The arguments line up by position, not by name. template_no
+                                    // goes into Temp_id and picks the profile template. strands
                                     // goes into No_Strands and is written to the Strands
-                                    // parameter. start gives the plan coordinates and end gives
-                                    // the profile values. The constructor does all the work,
-                                    // including placing elements; t is not used afterwards.
-                                    PT_templetes t = new PT_templetes(flor, document, Lcheck, cTh, No_strand, C_pair, start, end);
+                                    // parameter. coordinates gives the plan coordinates and
+                                    // profile the profile values. The constructor does all the
+                                    // work, including placing elements; t is not used afterwards.
+                                    PT_templetes t = new PT_templetes(flor, document, floor_z, cTh, template_no, strands, coordinates, profile);
                                     // At least one line must follow the profile line to look for
                                     // another segment. On the last line the loop ends without
                                     // moving k. A further pass of the for loop would then re-read
@@ -205,7 +205,7 @@ namespace DradaTec
                                     if (k < rd.Count - 1)
                                     {
                                         k++;
-                                        string dummy_s = rd[k];
+                                        string next_line = rd[k];
                                         // Split on the quote character with a count of 3 gives a
                                         // single piece only when the line has no quote. A quoted
                                         // line is the next cable's header, so the loop ends and
@@ -214,14 +214,14 @@ namespace DradaTec
                                         // of the same cable, and its coordinate and profile lines
                                         // are read next. Example: "\"C2\"" splits into three
                                         // pieces and "4" into one.
-                                        string[] dum3 = dummy_s.Split(Delimiter_quote, 3);
-                                        if (dum3.Length != 1)
+                                        string[] next_pieces = next_line.Split(Delimiter_quote, 3);
+                                        if (next_pieces.Length != 1)
                                         {
                                             break;
                                         }
                                         else
                                         {
-                                            No_strand = System.Convert.ToInt16(dum3[0]);
+                                            template_no = System.Convert.ToInt16(next_pieces[0]);
                                         }
                                     }
                                     else
@@ -229,7 +229,7 @@ namespace DradaTec
                                         break;
                                     }
                                 }
-                                log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Reading data and modeling finished for Cable No " + dummy_t);
+                                log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Reading data and modeling finished for Cable No " + cable_header);
                             }
                             catch
                             {
@@ -238,7 +238,7 @@ namespace DradaTec
                                 // placing. The last header read is logged, and the terminate flag
                                 // then breaks out of both the floor loop and the level loop.
                                 log.Add("[------------------------------------------------------------------------------------------------------------");
-                                log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Error in modling cable no " + dummy);
+                                log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Error in modling cable no " + last_header);
                                 log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] It may be q1 , q2 and q3  have the same value or Pt family is not loaded ");
                                 log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Kindly note that the cable ID may be diffrent with +1 to -1 count ");
                                 log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Importing will terminate ");
