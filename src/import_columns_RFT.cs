@@ -36,15 +36,15 @@ namespace DradaTec
             Document doc = uidoc.Document;
             ElementStructuralTypeFilter structuralTypeFilter = new ElementStructuralTypeFilter(StructuralType.Column);
             FilteredElementCollector Columns = new FilteredElementCollector(doc);
-            ElementClassFilter ty = new ElementClassFilter(typeof(Wall));
+            ElementClassFilter wallFilter = new ElementClassFilter(typeof(Wall));
             FilteredElementCollector walls = new FilteredElementCollector(doc);
-            Transaction T5 = new Transaction(doc);
-            walls.WherePasses(ty);
+            Transaction trans = new Transaction(doc);
+            walls.WherePasses(wallFilter);
 
             Columns.WherePasses(structuralTypeFilter);
             // The transaction opens before the file is chosen, so every exit from here on must
             // either roll it back or commit it.
-            T5.Start("COL Transaction");
+            trans.Start("COL Transaction");
 
             #endregion
             
@@ -57,18 +57,18 @@ namespace DradaTec
             openFileDialog1.FilterIndex = 2;
             openFileDialog1.RestoreDirectory = true;
             string Colfile_path_name = null;
-            string obj_location = null;
+            string log_folder = null;
             if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 Colfile_path_name = openFileDialog1.FileName;
                 // The log is written next to the chosen input file.
-                obj_location = Convert.ToString(Path.GetDirectoryName(openFileDialog1.FileName));
+                log_folder = Convert.ToString(Path.GetDirectoryName(openFileDialog1.FileName));
             }
             // The file name stays null when the dialog is cancelled or closed. The open
             // transaction is rolled back so nothing is left pending.
             if (Colfile_path_name == null)
             {
-                T5.RollBack();
+                trans.RollBack();
                 return Result.Cancelled;
             }
 
@@ -443,7 +443,7 @@ namespace DradaTec
 
             #region logWriter
             // This overwrites any earlier "Column LOG.txt" in that folder.
-            using (StreamWriter outputFile = new StreamWriter(obj_location + "/Column LOG.txt"))
+            using (StreamWriter outputFile = new StreamWriter(log_folder + "/Column LOG.txt"))
             {
 
                 foreach (var item in log)
@@ -456,13 +456,13 @@ namespace DradaTec
             // The viewer receives the folder and the file name separately. The name keeps its
             // leading "/" so that joining the two gives the same path the writer used.
             RFT_mport info = new RFT_mport();
-            info.path = obj_location;
+            info.path = log_folder;
             info.file_name = "/Column LOG.txt";
             info.ShowDialog();
             #endregion
             // Every rebar and bar type is committed together, only after the log viewer has
             // closed.
-            T5.Commit();
+            trans.Commit();
             return Result.Succeeded;
 
         }//End of Main()
