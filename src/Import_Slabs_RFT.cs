@@ -75,10 +75,10 @@ namespace DradaTec
             {
                 string currlvl = levelsinfile[ilvl];
                 allStringsindex = 1;
-                // This count includes the slab itself, and noofpoints - 1 extra rectangles follow
+                // This count includes the slab itself, and noofareas - 1 extra rectangles follow
                 // each floor's slab block. Convert.ToInt16 throws on non-numeric text or on values
                 // beyond 32767.
-                int noofpoints = Convert.ToInt16(allStrings[allStringsindex]);
+                int noofareas = Convert.ToInt16(allStrings[allStringsindex]);
                 allStringsindex = allStringsindex + 1;
                 foreach (Floor slabs in SlabCollector.ToElements())
                 {
@@ -430,8 +430,8 @@ namespace DradaTec
 
                         // A count of 1 reads no extra regions. A count of 0 or less also skips
                         // this loop.
-                        int YesHoles = noofpoints - 1;
-                        for (int w = 0; w < YesHoles; w++)
+                        int noofholes = noofareas - 1;
+                        for (int w = 0; w < noofholes; w++)
                         {
                             double[] ppntsx = new double[4];
                             double[] ppntsy = new double[4];
