@@ -64,13 +64,13 @@ namespace DradaTec
             theDialog.RestoreDirectory = true;
 
             string Filename = null;
-            string file_to_open = null;
+            string log_folder = null;
 
             if (theDialog.ShowDialog() == DialogResult.OK)
             {
                 Filename = theDialog.FileName;
                 // Folder of the chosen file; the log file is written there.
-                file_to_open = Convert.ToString(System.IO.Path.GetDirectoryName(theDialog.FileName));
+                log_folder = Convert.ToString(System.IO.Path.GetDirectoryName(theDialog.FileName));
                 
             }
 
@@ -102,12 +102,12 @@ namespace DradaTec
 
             //read number of Levels defined
 
-            string Beam_file = file[x];
+            string Levels_line = file[x];
             // The first line is a comma-separated list of level names; empty entries are dropped.
             // Spaces are kept, so "L1, L2" yields " L2", which will not equal a level named "L2".
-            string[] NO_of_beams = Beam_file.Split(new char[] { ','}, StringSplitOptions.RemoveEmptyEntries);
+            string[] Level_names = Levels_line.Split(new char[] { ','}, StringSplitOptions.RemoveEmptyEntries);
 
-            log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Found " + NO_of_beams.Length.ToString() + " Level/s in text file");
+            log.Add("[" + DateTime.Now.ToString("h:mm:ss tt") + "] Found " + Level_names.Length.ToString() + " Level/s in text file");
             //End read number of Levels
 
 
@@ -118,13 +118,13 @@ namespace DradaTec
             // Set only by the catch; once set, no further beam or level is read.
             bool import_terminated = false;
 
-            for (int j = 0; j < NO_of_beams.Length; j++)
+            for (int j = 0; j < Level_names.Length; j++)
             {
                 
                 //Beam level
 
 
-                string Level_name = NO_of_beams[j];
+                string Level_name = Level_names[j];
 
                 //Read material Defaults
 
@@ -235,7 +235,7 @@ namespace DradaTec
 
                         //define beam location and cordinates, rotation cordinates
                         LocationCurve Beam_Curve = Beam.Location as LocationCurve;
-                        Curve photographer = Beam_Curve.Curve;
+                        Curve Beam_Axis = Beam_Curve.Curve;
 
                     
 
@@ -257,14 +257,14 @@ namespace DradaTec
 
                         //read beam parameters at model
 
-                        double Beam_SP_X = photographer.GetEndPoint(0).X;
-                        double Beam_SP_Y = photographer.GetEndPoint(0).Y;
-                        double Beam_EP_X = photographer.GetEndPoint(1).X;
-                        double Beam_EP_Y = photographer.GetEndPoint(1).Y;
+                        double Beam_SP_X = Beam_Axis.GetEndPoint(0).X;
+                        double Beam_SP_Y = Beam_Axis.GetEndPoint(0).Y;
+                        double Beam_EP_X = Beam_Axis.GetEndPoint(1).X;
+                        double Beam_EP_Y = Beam_Axis.GetEndPoint(1).Y;
                         // All bar and stirrup heights below are measured down from this end-point
                         // Z, taken as the top of the beam. Every height in one beam uses this
                         // single value.
-                        double Beam_EP_Z = photographer.GetEndPoint(1).Z;
+                        double Beam_EP_Z = Beam_Axis.GetEndPoint(1).Z;
 
                         IList<Autodesk.Revit.DB.Parameter> myParams = Beam.Symbol.GetOrderedParameters();
                         foreach (Autodesk.Revit.DB.Parameter p in myParams)
@@ -299,7 +299,7 @@ namespace DradaTec
 
                         //Local axis and section data
                         double Local_Axis_Sin = 1;
-                        double Length = photographer.Length;
+                        double Length = Beam_Axis.Length;
                         // These are the plan sine and cosine of the beam direction. Example: ends
                         // (0, 0) and (3, 4) give Length 5, Corr 0.8 and Cos 0.6. Length is the 3D
                         // curve length, so on a sloped beam the pair is shorter than a unit
@@ -1439,13 +1439,13 @@ namespace DradaTec
 
                                             for (int z = 0; z < Side_Bar_Mid_Number; z++)
                                             {
-                                                double Side_Bars_x_Corrd = 0;
+                                                double Side_Bars_z_Corrd = 0;
 
                                                 double Side_Bars_x_Corrd_mul = 0;
 
-                                                // Despite the name, this is a height: beam bottom
-                                                // (top Z minus h) plus the side bar's y.
-                                                Side_Bars_x_Corrd = Beam_EP_Z - H_IN + REGION.Side_Bar[z].y ; 
+                                                // A height: beam bottom (top Z minus h) plus the
+                                                // side bar's y.
+                                                Side_Bars_z_Corrd = Beam_EP_Z - H_IN + REGION.Side_Bar[z].y ; 
                                                 Side_Bars_x_Corrd_mul = REGION.Side_Bar[z].x;
 
                                        
@@ -1459,7 +1459,7 @@ namespace DradaTec
                                                 0,
                                                 REGION.Breaks.Start_Break_PTX,
                                                 REGION.Breaks.Start_Break_PTY,
-                                                Side_Bars_x_Corrd,
+                                                Side_Bars_z_Corrd,
                                                 Local_Axis_Corr,
                                                 Local_Axis_Cos,
                                                 point_global_corr_1S);
@@ -1475,7 +1475,7 @@ namespace DradaTec
                                                0,
                                                 REGION.Breaks.End_Break_PTX,
                                                 REGION.Breaks.End_Break_PTY,
-                                                Side_Bars_x_Corrd,
+                                                Side_Bars_z_Corrd,
                                                 Local_Axis_Corr,
                                                 Local_Axis_Cos,
                                                 point_global_corr_1S);
@@ -2555,7 +2555,7 @@ namespace DradaTec
 
 
 
-            StreamWriter SW = new StreamWriter(file_to_open + "/Beams LOG.txt");
+            StreamWriter SW = new StreamWriter(log_folder + "/Beams LOG.txt");
 
             // The StreamWriter above replaces any earlier Beams LOG.txt in the folder of the
             // chosen file.
@@ -2569,7 +2569,7 @@ namespace DradaTec
             SW.Close();
             RFT_mport RFT_M = new RFT_mport();
 
-            RFT_M.path = @file_to_open;
+            RFT_M.path = @log_folder;
             RFT_M.file_name = "/Beams LOG.txt";
             
             // ShowDialog blocks until the log window is closed; the transaction stays open until
