@@ -435,15 +435,15 @@ namespace DradaTec
                                         string SUPPORT_or_MID_Flage = "MID";
                                         //check supports or mid span
 
-                                        foreach (Break_Info brrr in Breakinf)
+                                        foreach (Break_Info brk in Breakinf)
                                         {
 
                                             // A region is a support when its section point is
                                             // strictly less than 1 unit away in both X and Y from
                                             // any break. Example: section (10.4, 5.0) and break
                                             // (10.0, 5.0) give 0.4 and 0, so it is a support.
-                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brrr.BreakX, 5));
-                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brrr.BreakY, 5));
+                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brk.BreakX, 5));
+                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brk.BreakY, 5));
 
                                        
                                             if(Diff_checker_SPX_msp < 1 && Diff_checker_SPY_msp < 1)
@@ -564,10 +564,10 @@ namespace DradaTec
 
                                                     //middle bar calc
 
-                                                    for (int good = 0; good < No_of_bars; good++)
+                                                    for (int bar_no = 0; bar_no < No_of_bars; bar_no++)
                                                     {
                                                         //define start and end bar points 
-                                                        if (good != 0)
+                                                        if (bar_no != 0)
                                                         {
                                                             Mid_Rebarl_Bar_Offset_Start = Mid_Rebarl_Bar_Offset_Start + Mid_Rebarl_Bar_Offset_space;
 
@@ -626,7 +626,7 @@ namespace DradaTec
                                                             // a horizontal plane; both end points share the same
                                                             // Z here. The last two flags are: do not reuse an
                                                             // existing shape, and create a new one.
-                                                            Rebar Mid_barrrrr = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
+                                                            Rebar Mid_bar = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
 
 
                                                             model.Regenerate();
@@ -647,7 +647,7 @@ namespace DradaTec
                                                             List<Curve> Mid_curveArray = new List<Curve>();
                                                             Mid_curveArray.Add(Mid_line_bound);
                                                             RebarHookType Mid_rebarHookType = RebarHookType.Create(model, hook_angle, Local_Axis_Sin);
-                                                            Rebar Mid_barrrrr = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
+                                                            Rebar Mid_bar = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
 
 
                                                             model.Regenerate();
@@ -914,7 +914,7 @@ namespace DradaTec
                                                         List<Curve> Mid_curveArray = new List<Curve>();
                                                         Mid_curveArray.Add(Mid_line_bound);
                                                         RebarHookType Mid_rebarHookType = RebarHookType.Create(model, hook_angle, Local_Axis_Sin);
-                                                        Rebar Mid_barrrrr = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
+                                                        Rebar Mid_bar = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
 
 
                                                         model.Regenerate();
@@ -942,11 +942,11 @@ namespace DradaTec
                                         string SUPPORT_or_MID_Flage = "MID";
                                         //check supports or mid span
 
-                                        foreach (Break_Info brrr in Breakinf)
+                                        foreach (Break_Info brk in Breakinf)
                                         {
 
-                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brrr.BreakX, 5));
-                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brrr.BreakY, 5));
+                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brk.BreakX, 5));
+                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brk.BreakY, 5));
 
 
                                             // Inclusive test: a difference of exactly 1 still
@@ -1411,15 +1411,15 @@ namespace DradaTec
                                         string SUPPORT_or_MID_Flage = "MID";
                                         //check supports or mid span
 
-                                        foreach (Break_Info brrr in Breakinf)
+                                        foreach (Break_Info brk in Breakinf)
                                         {
 
                                             // Support when both coordinates round up to the same
                                             // whole number as a break's. Example: 10.2 and 10.9
                                             // both give 11 and match, while 10.0 and 10.1 give 10
                                             // and 11 and do not.
-                                            if ((Math.Ceiling(REGION.Section_Corrdinates.X) == Math.Ceiling(brrr.BreakX)) &&
-                                                 (Math.Ceiling(REGION.Section_Corrdinates.Y) == Math.Ceiling(brrr.BreakY)))
+                                            if ((Math.Ceiling(REGION.Section_Corrdinates.X) == Math.Ceiling(brk.BreakX)) &&
+                                                 (Math.Ceiling(REGION.Section_Corrdinates.Y) == Math.Ceiling(brk.BreakY)))
                                             {
                                                 SUPPORT_or_MID_Flage = "SUPPORT";
                                             
@@ -1528,7 +1528,7 @@ namespace DradaTec
                                                 // sized by that bar's own diameter.
                                                 Mid_Rebar_T_Type.BarDiameter = REGION.Side_Bar[z].Dia;
 
-                                                Rebar Mid_barrrrr = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
+                                                Rebar Mid_bar = Rebar.CreateFromCurves(model, RebarStyle.Standard, Mid_Rebar_T_Type, null, null, Beam, bar_normal_middle, Mid_curveArray, RebarHookOrientation.Right, RebarHookOrientation.Right, false, true);
 
 
                                                 model.Regenerate();
@@ -1545,7 +1545,7 @@ namespace DradaTec
 
                                     //Start Draw Mid span stirrups  
 
-                                    List<double> abx = new List<double>();
+                                    List<double> mid_stirrup_xy = new List<double>();
                                     List<STIRUPS_CORR> cor = new List<STIRUPS_CORR>();
 
 
@@ -1616,11 +1616,11 @@ namespace DradaTec
                                         //check supports or mid span
 
 
-                                        foreach (Break_Info brrr in Breakinf)
+                                        foreach (Break_Info brk in Breakinf)
                                         {
 
-                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brrr.BreakX, 5));
-                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brrr.BreakY, 5));
+                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brk.BreakX, 5));
+                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brk.BreakY, 5));
 
                                         
                                             if (Diff_checker_SPX_msp < 1 && Diff_checker_SPY_msp < 1)
@@ -1719,32 +1719,32 @@ namespace DradaTec
                                             for (double sloop = 0; sloop < Stirrups_loop_checker; sloop++)
                                             {
                                                 // Only the first and last stirrup positions of each
-                                                // mid region are recorded in cor and abx. The
+                                                // mid region are recorded in cor and mid_stirrup_xy. The
                                                 // last-position test comes first, so a region with
                                                 // one stirrup adds a single entry and a region whose
                                                 // count rounds to 0 adds none.
                                                 if (sloop == (Stirrups_loop_checker - 1))
                                                 {
-                                                    STIRUPS_CORR ccc = new STIRUPS_CORR();
-                                                    ccc.PTX = Start_Break_PTX;
-                                                    ccc.PTY = Start_Break_PTY;
+                                                    STIRUPS_CORR stirrup_point = new STIRUPS_CORR();
+                                                    stirrup_point.PTX = Start_Break_PTX;
+                                                    stirrup_point.PTY = Start_Break_PTY;
 
-                                                    cor.Add(ccc);
-                                                    abx.Add(Start_Break_PTX);
-                                                    abx.Add(Start_Break_PTY);
+                                                    cor.Add(stirrup_point);
+                                                    mid_stirrup_xy.Add(Start_Break_PTX);
+                                                    mid_stirrup_xy.Add(Start_Break_PTY);
                                                     
                                                 }
                                                 else if (sloop == 0)
                                                 {
 
 
-                                                    STIRUPS_CORR ccc = new STIRUPS_CORR();
-                                                    ccc.PTX = Start_Break_PTX;
-                                                    ccc.PTY = Start_Break_PTY;
+                                                    STIRUPS_CORR stirrup_point = new STIRUPS_CORR();
+                                                    stirrup_point.PTX = Start_Break_PTX;
+                                                    stirrup_point.PTY = Start_Break_PTY;
 
-                                                    cor.Add(ccc);
-                                                    abx.Add(Start_Break_PTX);
-                                                    abx.Add(Start_Break_PTY);
+                                                    cor.Add(stirrup_point);
+                                                    mid_stirrup_xy.Add(Start_Break_PTX);
+                                                    mid_stirrup_xy.Add(Start_Break_PTY);
                                                 }
                                                 //define start and end bar points 
                                                 //define calcualted stirrup spacing to chagne point of beginig 
@@ -1853,18 +1853,18 @@ namespace DradaTec
                                     cor = cor.OrderBy(STIRUPS_CORR => STIRUPS_CORR.PTY).ToList();
                                     cor = cor.OrderBy(STIRUPS_CORR => STIRUPS_CORR.PTX).ToList();
 
-                                    int slooop = 0;
+                                    int cor_index = 0;
 
                                     foreach (Designs_Regions REGION in O_L_Designs_Regions)
                                     {
                                         string SUPPORT_or_MID_Flage = "MID";
                                         //check supports or mid span
 
-                                        foreach (Break_Info brrr in Breakinf)
+                                        foreach (Break_Info brk in Breakinf)
                                         {
 
-                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brrr.BreakX, 5));
-                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brrr.BreakY, 5));
+                                            double Diff_checker_SPX_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.X - brk.BreakX, 5));
+                                            double Diff_checker_SPY_msp = Math.Abs(Math.Round(REGION.Section_Corrdinates.Y - brk.BreakY, 5));
 
 
                                             if (Diff_checker_SPX_msp <= 1 && Diff_checker_SPY_msp <= 1)
@@ -1911,17 +1911,17 @@ namespace DradaTec
                                                 double Start_Break_PTX_Spp = Breakinf[0].BreakX;
                                                 
 
-                                                // With slooop = 0, cor[slooop] is the first stirrup
+                                                // With cor_index = 0, cor[cor_index] is the first stirrup
                                                 // of the first mid-span region after the sort by X.
                                                 // Support stirrups fill the gap from the first break
-                                                // up to that point. slooop is shared by all support
+                                                // up to that point. cor_index is shared by all support
                                                 // regions of this beam; it advances by one here and
                                                 // by two in the intermediate branch.
-                                                double End_Break_PTX_Spp = cor[slooop].PTX;
+                                                double End_Break_PTX_Spp = cor[cor_index].PTX;
 
                                                 double Start_Break_PTY_Spp = Breakinf[0].BreakY;
-                                                double End_Break_PTY_Spp = cor[slooop].PTY;
-                                                ++slooop;
+                                                double End_Break_PTY_Spp = cor[cor_index].PTY;
+                                                ++cor_index;
                                                 double Start_Break_PTZ_Spp = Beam_EP_Z;
 
 
@@ -2118,7 +2118,7 @@ namespace DradaTec
                                                 double Start_Break_PTX_Spp = Breakinf[Breakinf.Count - 1].BreakX;
 
 
-                                                // The end support does not advance slooop. It always
+                                                // The end support does not advance cor_index. It always
                                                 // uses the last cor entry, which after the sort by X
                                                 // is the last stirrup of the last mid-span region.
                                                 // Stirrups start one spacing past that stirrup and
@@ -2325,16 +2325,16 @@ namespace DradaTec
                                                 // gap over the support between them. If cor has too
                                                 // few entries, an index exception is thrown, and the
                                                 // catch below turns it into a terminated import.
-                                                double Start_Break_PTX_Sup = cor[slooop].PTX;
-                                                double Start_Break_PTY_Sup = cor[slooop].PTY;
+                                                double Start_Break_PTX_Sup = cor[cor_index].PTX;
+                                                double Start_Break_PTY_Sup = cor[cor_index].PTY;
 
-                                                ++slooop;
+                                                ++cor_index;
 
 
-                                                double End_Break_PTX_Sup = cor[slooop].PTX;
-                                                double End_Break_PTY_Sup = cor[slooop].PTY;
+                                                double End_Break_PTX_Sup = cor[cor_index].PTX;
+                                                double End_Break_PTY_Sup = cor[cor_index].PTY;
 
-                                                ++slooop;
+                                                ++cor_index;
                                                 double Start_Break_PTZ_Sup = Beam_EP_Z;
 
 
