@@ -430,8 +430,8 @@ namespace DradaTec
 
                         // A count of 1 reads no extra regions. A count of 0 or less also skips
                         // this loop.
-                        int noofholes = noofareas - 1;
-                        for (int w = 0; w < noofholes; w++)
+                        int noofextraregions = noofareas - 1;
+                        for (int w = 0; w < noofextraregions; w++)
                         {
                             double[] ppntsx = new double[4];
                             double[] ppntsy = new double[4];
