@@ -252,7 +252,7 @@ namespace DradaTec
                                             Str.Log.AddLine("1 ");
                                             AnalyticalModel analyticalModel = currentWall.GetAnalyticalModel();
                                             Str.Log.AddLine(" 2");
-                                            GeometryElement ggg = analyticalModel.get_Geometry(o);
+                                            GeometryElement analyticalGeometry = analyticalModel.get_Geometry(o);
                                             Str.Log.AddLine(" 3");
                                             // The first analytical curve is taken as the wall
                                             // line. If it is not a Line, top is null, WallOffset
@@ -260,7 +260,7 @@ namespace DradaTec
                                             // gets no record.
                                             IList<Curve> curves = analyticalModel.GetCurves(AnalyticalCurveType.ActualCurves);
                                             Str.Log.AddLine(" 4");
-                                            GeometryElement ggg1 = currentWall.get_Geometry(o);
+                                            GeometryElement wallGeometry = currentWall.get_Geometry(o);
                                             Str.Log.AddLine("Geometry Loaded");
                                             Line top = curves[0] as Line;
                                             #region Wall offset function
