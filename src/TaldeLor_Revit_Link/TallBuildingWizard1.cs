@@ -74,9 +74,9 @@ namespace TaldeLor_Revit_Link
             listBox1.Items.Add("Translator has modified Revit files.");
 
             File.Delete(dirs.Dir + "\\" + "$BEAMSMODE$");
-            System.IO.StreamWriter file2 = new System.IO.StreamWriter(dirs.Dir + "\\" + "$BEAMSMODE$");
-            file2.WriteLine("1");
-            file2.Close();
+            System.IO.StreamWriter beamsMode = new System.IO.StreamWriter(dirs.Dir + "\\" + "$BEAMSMODE$");
+            beamsMode.WriteLine("1");
+            beamsMode.Close();
             listBox1.Items.Add("BEAMMODE has been modified.");
 
             // No $RUNCONTROL$, so TBPAK2 solves the whole structure rather than extracting
